@@ -1,0 +1,17 @@
+using System;
+using Obremex.CRM.Model.Dummy;
+
+namespace Obremex.CRM.Model
+{
+    /// <summary>
+    /// 数据模型：CRM模块
+    /// </summary>
+    [Serializable]
+    public class CRMLicense : Obremex.CRM.Model.Dummy.CRMLicense
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public CRMLicense() : base() { }
+    }
+}

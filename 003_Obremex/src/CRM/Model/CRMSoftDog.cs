@@ -1,0 +1,17 @@
+using System;
+using Obremex.CRM.Model.Dummy;
+
+namespace Obremex.CRM.Model
+{
+    /// <summary>
+    /// 数据模型：CRM模块
+    /// </summary>
+    [Serializable]
+    public class CRMSoftDog : Obremex.CRM.Model.Dummy.CRMSoftDog
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public CRMSoftDog() : base() { }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Obremex.SCM.Model.Dummy;
+
+namespace Obremex.SCM.Model
+{
+    /// <summary>
+    /// 数据模型：SCM模块
+    /// </summary>
+    [Serializable]
+    public class SCMModule : Obremex.SCM.Model.Dummy.SCMModule
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public SCMModule() : base() { }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obremex.CommonLib.App
+{
+    public enum AppType
+    {
+        WinForm,
+        WebForm,
+        Both
+    }
+}

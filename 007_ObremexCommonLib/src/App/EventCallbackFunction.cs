@@ -1,0 +1,4 @@
+namespace Obremex.CommonLib.App
+{
+    public delegate void EventCallbackFunction(ThreadEvent threadEvent, object param);
+}

@@ -1,0 +1,4 @@
+namespace Obremex.CommonLib.App
+{
+    public delegate bool ExecuteCallbackFunction(object param);
+}

@@ -1,0 +1,11 @@
+namespace Obremex.CommonLib.App
+{
+    public enum ThreadEvent
+    {
+        Create,
+        Start,
+        Execute,
+        Over,
+        Clear
+    }
+}

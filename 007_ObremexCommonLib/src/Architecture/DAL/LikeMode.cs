@@ -1,0 +1,9 @@
+namespace Obremex.CommonLib.Architecture.DAL
+{
+    public enum LikeMode
+    {
+        Left,
+        Right,
+        All
+    }
+}

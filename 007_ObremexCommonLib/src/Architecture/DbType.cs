@@ -1,0 +1,8 @@
+namespace Obremex.CommonLib.Architecture
+{
+    public enum DbType
+    {
+        SqlServer,
+        SqlLite
+    }
+}

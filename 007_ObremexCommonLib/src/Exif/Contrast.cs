@@ -1,0 +1,9 @@
+namespace Obremex.CommonLib.Exif
+{
+    public enum Contrast : ushort
+    {
+        Normal,
+        Soft,
+        Hard
+    }
+}

@@ -1,0 +1,8 @@
+namespace Obremex.CommonLib.Exif
+{
+    public enum CustomRendered : ushort
+    {
+        NormalProcess,
+        CustomProcess
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obremex.CommonLib.Exif
+{
+    public enum ExposureMode : ushort
+    {
+        Auto,
+        Manual,
+        AutoBracket
+    }
+}

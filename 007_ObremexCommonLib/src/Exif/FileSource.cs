@@ -1,0 +1,7 @@
+namespace Obremex.CommonLib.Exif
+{
+    public enum FileSource : byte
+    {
+        DSC = 3
+    }
+}

@@ -1,0 +1,8 @@
+namespace Obremex.CommonLib.Exif
+{
+    public enum GPSDifferential : ushort
+    {
+        MeasurementWithoutDifferentialCorrection,
+        DifferentialCorrectionApplied
+    }
+}

@@ -1,0 +1,71 @@
+namespace Obremex.Framework.BLL
+{
+    public class Setting : Dummy.Setting
+    {
+        public Setting() { }
+
+
+        /// <summary>
+        /// 根据key获取value
+        /// </summary>
+        /// <param name="productID"></param>
+        /// <param name="key"></param>
+        /// <returns></returns>
+        public static string getValue(int productID, string key)
+        {
+            // A key is scoped per product, so the same key can hold different values in different
+            // products.
+            DAL.Setting dal = new DAL.Setting();
+            dal.filter4Key(key);
+            dal.filter4ProductID(productID);
+            var m = dal.GetModel();
+            if (m != null)
+            {
+                return m.Value;
+            }
+            else
+            {
+                // A missing setting yields "" instead of null.
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 设置数值,如果没有则创建
+        /// </summary>
+        public static bool setValue(int productId, string key, string value)
+        {
+            // Inserts the setting when it is absent and updates it otherwise, as the DAL setValue
+            // does.
+            return new DAL.Setting().setValue(productId, key, value);
+        }
+
+
+        /// <summary>
+        /// 查询4类型
+        /// </summary>
+        /// <param name="bizCode"></param>
+        /// <returns></returns>
+        public static System.Collections.Generic.List<Model.Setting> query4CategoryBizCode(string bizCode)
+        {
+            DAL.Setting dal = new DAL.Setting();
+            // Filters through filter4CategoryBizCode, passing the given code.
+            dal.filter4CategoryBizCode(bizCode);
+            return dal.GetModels();
+        }
+
+
+        /// <summary>
+        /// 查询4产品ID
+        /// </summary>
+        /// <param name="productID"></param>
+        /// <returns></returns>
+        public static System.Collections.Generic.List<Model.Setting> query4ProductID(int productID)
+        {
+            DAL.Setting dal = new DAL.Setting();
+            // Returns all settings stored for the product.
+            dal.filter4ProductID(productID);
+            return dal.GetModels();
+        }
+    }
+}

@@ -4,6 +4,8 @@ namespace Obremex.CommonLib.App
     {
         WinForm,
         WebForm,
-        Both
+        Both,
+        Root,
+        Program
     }
 }

@@ -58,7 +58,7 @@ namespace Obremex.CommonLib.App {
    // Only lines between //ReferenceBegin and //ReferenceEnd are read, each written as a comment
    // line, e.g. "//System.Xml.dll".
    if (!string.IsNullOrEmpty(reference)) {
-    List<Match> list = RegexHelper.MatchMultiLine(reference,@"(?<=//)(.*)");
+    MatchCollection list = RegexHelper.MatchMultiLine(reference,@"(?<=//)(.*)");
 
     foreach (Match match in list) {
      string reference_data = StringHelper.removeControlChar(match.Value);

@@ -128,9 +128,9 @@ namespace Obremex.CommonLib.UI.WinForm
                     // Keeps the source file's name and extension; an existing file of the same
                     // name in the target is left as it is and not overwritten.
                     String newFileName = String.Format("{0}\\{1}", toFolder, name + ext);
-                    if (!File.Exists(newFileName))
+                    if (!System.IO.File.Exists(newFileName))
                     {//文件不存在
-                        File.Copy(oldFileName, newFileName, true);
+                        System.IO.File.Copy(oldFileName, newFileName, true);
                     }
                   
                 }

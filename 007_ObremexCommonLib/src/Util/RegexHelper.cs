@@ -1,7 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 
-namespace Util
+namespace Obremex.CommonLib.Util
 {
     /// <summary>
     /// Static wrappers around Regex. Pattern errors are logged together with both inputs and are

@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 
-namespace App
+namespace Obremex.CommonLib.App
 {
     public class Config
     {
@@ -112,5 +112,25 @@ namespace App
 			else
 				return defaultValue;
 		}
+        public bool getBoolValue(string strKey, bool defaultValue)
+        {
+            string v = getValue(strKey);
+            if (string.IsNullOrEmpty(v))
+                return defaultValue;
+            return v == "1" || v.ToLower() == "true";
+        }
+        public bool setBoolValue(string strKey, bool value, bool isAutoSave = false)
+        {
+            return setValue(strKey, value ? "1" : "0", isAutoSave);
+        }
+        public int getIntValue(string strKey, int defaultValue)
+        {
+            int v;
+            return int.TryParse(getValue(strKey), out v) ? v : defaultValue;
+        }
+        public bool setIntValue(string strKey, int value, bool isAutoSave = false)
+        {
+            return setValue(strKey, value.ToString(), isAutoSave);
+        }
     }    
 }

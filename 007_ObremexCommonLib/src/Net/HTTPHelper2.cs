@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 
-namespace Net
+namespace Obremex.CommonLib.Net
 {
     /// <summary>
     /// Cookie信息

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace App
+namespace Obremex.CommonLib.App
 {
     /// <summary>
     /// Keeps a queue of SingleThreadManager workers made by AddThread, starts, pauses and resumes

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace IO
+namespace Obremex.CommonLib.IO
 {
     /// <summary>
     /// 文件操作类

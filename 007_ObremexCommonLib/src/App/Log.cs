@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using IO;
-namespace App
+using Obremex.CommonLib.IO;
+namespace Obremex.CommonLib.App
 {
     public class Log
     {

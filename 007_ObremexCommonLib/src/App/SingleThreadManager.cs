@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-namespace App
+namespace Obremex.CommonLib.App
 {
     public class SingleThreadManager
     {

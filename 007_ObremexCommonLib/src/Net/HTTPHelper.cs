@@ -7,7 +7,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.IO.Compression;
 
-namespace Net
+namespace Obremex.CommonLib.Net
 {
     /// <summary>
     /// 网络请求时的静态辅助类

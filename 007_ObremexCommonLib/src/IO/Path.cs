@@ -1,6 +1,6 @@
 using System;
 
-namespace IO
+namespace Obremex.CommonLib.IO
 {
     /// <summary>
     /// String helpers for Windows paths split only on backslash; forward slashes are never treated

@@ -6,12 +6,12 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
-using App;
-using IO;
+using Obremex.CommonLib.App;
+using Obremex.CommonLib.IO;
 using System.Net.Security;
 using System.Collections;
 
-namespace Net
+namespace Obremex.CommonLib.Net
 {
     public class PIWebRequest
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace App
+namespace Obremex.CommonLib.App
 {
     //智能缓存
     internal class SmartCacheData<T>

@@ -1,0 +1,11 @@
+namespace Obremex.CommonLib.Net
+{
+    public enum ErrorCode
+    {
+        None,
+        Unknown,
+        SendFailure,
+        Forbidden,
+        NotFound
+    }
+}

@@ -1,0 +1,9 @@
+namespace Obremex.CommonLib.Net
+{
+    public enum ProxyType
+    {
+        None,
+        IE,
+        Custom
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace Tls12Request.Tests
+{
+    /// <summary>
+    /// Job A2: Tls12Request.exe started as a user starts it, a local web server, a local caller.
+    /// </summary>
+    public class Tls12RequestFixture : IDisposable
+    {
+        private readonly Process _program;
+        private readonly HttpListener _web = new HttpListener();
+        public readonly int _webPort;
+
+        public Tls12RequestFixture()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            _webPort = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            _web.Prefixes.Add("http://127.0.0.1:" + _webPort + "/");
+            _web.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tls12Request.exe");
+            _program = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            _program.StandardOutput.ReadLine(); // "Server Started"
+        }
+
+        private void Serve()
+        {
+            while (_web.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = _web.GetContext(); } catch { return; }
+                if (ctx.Request.Url.AbsolutePath == "/moved")
+                {
+                    ctx.Response.StatusCode = 302;
+                    ctx.Response.RedirectLocation = "http://127.0.0.1:" + _webPort + "/target";
+                    ctx.Response.Close();
+                    continue;
+                }
+                byte[] body = Encoding.GetEncoding("gb2312").GetBytes("<html>相册 " + ctx.Request.Headers["Cookie"] + "</html>");
+                ctx.Response.ContentType = "text/html";
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            try { _program.Kill(); } catch { }
+            _program.WaitForExit(5000);
+            _web.Stop();
+        }
+    }
+
+    public class Tls12RequestTest : IClassFixture<Tls12RequestFixture>
+    {
+        private readonly int _webPort;
+
+        public Tls12RequestTest(Tls12RequestFixture fixture)
+        {
+            _webPort = fixture._webPort;
+        }
+
+        private static string Ask(string message)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    using (var client = new TcpClient("127.0.0.1", 54321))
+                    {
+                        var stream = client.GetStream();
+                        byte[] data = Encoding.UTF8.GetBytes(message + "ppdrequest.data.transfer.over");
+                        stream.Write(data, 0, data.Length);
+                        var ms = new MemoryStream();
+                        stream.CopyTo(ms);
+                        return Encoding.UTF8.GetString(ms.ToArray());
+                    }
+                }
+                catch (SocketException) when (i < 50)
+                {
+                    Thread.Sleep(200);
+                }
+            }
+        }
+
+        [Fact]
+        public void GetReturnsThePageDecodedWithItsCharsetAndSendsTheCookie()
+        {
+            string html = Ask("<cmd>get</cmd><url>http://127.0.0.1:" + _webPort + "/page</url><charset>gb2312</charset><cookie>sid=42</cookie>");
+            Assert.Equal("<html>相册 sid=42</html>", html);
+        }
+
+        [Fact]
+        public void GetMovedUrlReturnsTheLocationOfARedirect()
+        {
+            string location = Ask("<cmd>get_moved_url</cmd><url>http://127.0.0.1:" + _webPort + "/moved</url><charset>utf-8</charset><cookie></cookie>");
+            Assert.Equal("http://127.0.0.1:" + _webPort + "/target", location);
+        }
+    }
+}

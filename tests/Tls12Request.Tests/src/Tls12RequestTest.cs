@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Tests.Common;
 using Xunit;
 
 namespace Tls12Request.Tests
@@ -20,10 +21,7 @@ namespace Tls12Request.Tests
 
         public Tls12RequestFixture()
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            _webPort = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
+            _webPort = TestEnv.FreePort();
             _web.Prefixes.Add("http://127.0.0.1:" + _webPort + "/");
             _web.Start();
             new Thread(Serve) { IsBackground = true }.Start();

@@ -51,8 +51,8 @@ namespace Obremex.Gather.BLL
             return dal.GetModels();
         }
         /// <summary>
-        /// Narrows the list by both business code type and range type; LoadCache passes empty
-        /// strings for these.
+        /// Narrows the list by both business code type and range type (an empty string matches only
+        /// empty values; LoadCache lists all of a rule's patterns through query).
         /// </summary>
         public static List<Model.RegexPattern> get_patterns(int ruleId, string BizCodeType, string RangeType)
         {

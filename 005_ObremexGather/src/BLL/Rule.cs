@@ -46,7 +46,7 @@ namespace Obremex.Gather.BLL
             rule.cacheGenerateTime = DateTime.Now;
             rule.cacheLoopPage = LoopPage.getModel(rule.ID);
             rule.cacheRequestHeader = RequestHeader.getModel(rule.ID);
-            rule.cacheListRegexPattern = RegexPattern.get_patterns(rule.ID, "", "");
+            rule.cacheListRegexPattern = RegexPattern.query(rule.ID);
             rule.cacheListBranchPage = BranchPage.getModels(rule.ID);
             rule.cacheListScript = Script.getModels(rule.ID);
 

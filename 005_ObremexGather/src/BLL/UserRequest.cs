@@ -303,9 +303,6 @@ namespace Obremex.Gather.BLL
                         if (!_daluser.UpdateScoreBalance(user_request.PostUserId, payment, ref con, ref tran))
                             throw new Exception("更新天喜币失败");
 
-                        if (user.ScoreBalance < payment)
-                            throw new Exception("天喜币不足");
-
                         CRM.Model.CRMScoreHistory history = new CRM.Model.CRMScoreHistory();
                         history.Amount = payment;
                         history.BizCode = "Return";

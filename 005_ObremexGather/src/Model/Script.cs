@@ -233,7 +233,7 @@ namespace Obremex.Gather.Model
                 {
                     List<string> list = new List<string>();
                     dynamic fn = scopePython.GetVariable(fn_name);
-                    List obj = new List();
+                    PythonList obj = new PythonList();
 
                     if (param == null)
                     {
@@ -284,11 +284,11 @@ namespace Obremex.Gather.Model
 
                     rtn = (dynamic)hash;
                 }
-                else if (type == typeof(List<FileEntity>))
+                else if (type == typeof(List<Obremex.Gather.FileEntity>))
                 {
-                    List<FileEntity> file_list = new List<FileEntity>();
+                    List<Obremex.Gather.FileEntity> file_list = new List<Obremex.Gather.FileEntity>();
                     dynamic fn = scopePython.GetVariable(fn_name);
-                    List obj = new List();
+                    PythonList obj = new PythonList();
                     dynamic code = null;
                     if (param == null)
                     {
@@ -303,7 +303,7 @@ namespace Obremex.Gather.Model
                     {
                         // A result that is not a Python list gives an empty file list instead of
                         // an error.
-                        obj = code as List;
+                        obj = code as PythonList;
                         if (obj != null)
                         {
                             foreach (string item in obj)
@@ -331,7 +331,7 @@ namespace Obremex.Gather.Model
                                 string fe_shortname = Obremex.CommonLib.Util.RegexHelper.MatchOnceSingleLine(item, "(?<=<fe_shortname>).*(?=</fe_shortname>)");
                                 var dt = DateTime.Now;
 
-                                FileEntity se = new FileEntity();
+                                Obremex.Gather.FileEntity se = new Obremex.Gather.FileEntity();
                                 se.Id = fe_id;
                                 se.Description = fe_description;
                                 se.ExtName = fe_extname;
@@ -355,7 +355,7 @@ namespace Obremex.Gather.Model
                 {
                     List<SetEntity> set_list = new List<SetEntity>();
                     dynamic fn = scopePython.GetVariable(fn_name);
-                    List obj = new List();
+                    PythonList obj = new PythonList();
                     dynamic code = null;
                     if (param == null)
                     {
@@ -368,7 +368,7 @@ namespace Obremex.Gather.Model
 
                     if (code != null)
                     {
-                        obj = code as List; 
+                        obj = code as PythonList; 
                         // A string result is treated as an error message from the script and is
                         // raised, so it ends up in the log and the caller gets null.
                         if (code.GetType() == "a".GetType())
@@ -493,7 +493,7 @@ namespace Obremex.Gather.Model
 
                 dynamic fn_main = scopePython.GetVariable("detach_hashs");
 
-                IronPython.Runtime.List results = new List();
+                IronPython.Runtime.PythonList results = new PythonList();
                 if (param == null)
                 {
                     results = fn_main(sub_fn_name, content);
@@ -547,7 +547,7 @@ namespace Obremex.Gather.Model
 
                 dynamic fn_main = scopePython.GetVariable("detach_values");
 
-                IronPython.Runtime.List results = new List();
+                IronPython.Runtime.PythonList results = new PythonList();
                 if (param == null)
                 {
                     results = fn_main(sub_fn_name, content);
@@ -573,9 +573,9 @@ namespace Obremex.Gather.Model
         /// Only name, description, extension, time and both URLs are filled in, with no unescaping.
         /// Id, refer, protocol and group stay unset, unlike the FileEntity path in pyGet.
         /// </summary>
-        public List<FileEntity> detach_files(string sub_fn_name, string content, object param = null)
+        public List<Obremex.Gather.FileEntity> detach_files(string sub_fn_name, string content, object param = null)
         {
-            List<FileEntity> list = new List<FileEntity>();
+            List<Obremex.Gather.FileEntity> list = new List<Obremex.Gather.FileEntity>();
             if (enginePython == null) return list;
             if (scopePython == null) return list;
 
@@ -587,7 +587,7 @@ namespace Obremex.Gather.Model
 
                 dynamic fn_main = scopePython.GetVariable("detach_files");
 
-                IronPython.Runtime.List results = new List();
+                IronPython.Runtime.PythonList results = new PythonList();
                 if (param == null)
                 {
                     results = fn_main(sub_fn_name, content);
@@ -611,7 +611,7 @@ namespace Obremex.Gather.Model
                     string fe_urlbak = Obremex.CommonLib.Util.RegexHelper.MatchOnceMultiLine(item, "(?<=<fe_urlbak>).*?(?=</fe_urlbak>)");
                     var dt = DateTime.Now;
 
-                    FileEntity se = new FileEntity();
+                    Obremex.Gather.FileEntity se = new Obremex.Gather.FileEntity();
                     se.Description = fe_description;
                     se.ExtName = fe_extname;
                     se.Name = fe_name;
@@ -646,7 +646,7 @@ namespace Obremex.Gather.Model
 
                 dynamic fn_main = scopePython.GetVariable("detach_sets");
 
-                IronPython.Runtime.List results = new List();
+                IronPython.Runtime.PythonList results = new PythonList();
                 if (param == null)
                 {
                     results = fn_main(sub_fn_name, content);

@@ -5,10 +5,10 @@ namespace Obremex.Gather.Model
 {
     /// <summary>
     /// Serializable so instances can be stored or passed by value, and all fields come from
-    /// UserFavDummy.
+    /// Dummy.UserFav.
     /// </summary>
     [Serializable]
-    public class UserFav : UserFavDummy
+    public class UserFav : Dummy.UserFav
     {
         /// <summary>
         /// Parameterless constructor kept so serializers and query helpers can create instances.

@@ -7,6 +7,8 @@ using System.ComponentModel;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 
+// Obremex.OEM.Model.Dummy.Product builds from its fuller copy in 003_Obremex/src/OEM/Model/Dummy/Product.cs.
+#if OEM_PRODUCT_COPY
 namespace Obremex.OEM.Model.Dummy
 {
     [Serializable]
@@ -25,6 +27,7 @@ namespace Obremex.OEM.Model.Dummy
         public string Remark { get; set;}
     }
 }
+#endif
 
 
 

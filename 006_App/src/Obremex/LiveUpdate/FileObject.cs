@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Obremex.LiveUpdate.IO;
+using Obremex.CommonLib.IO;
 
 namespace Obremex.LiveUpdate
 {
@@ -53,11 +53,12 @@ namespace Obremex.LiveUpdate
 
         private static string requireInsideStartupPath(string path)
         {
-            // Both sides get a trailing backslash, so a sibling such as "App2" does not count as
-            // inside "App". GetFullPath resolves ".." first. The path is returned as given, not in
-            // its full form.
-            string basePath = System.IO.Path.GetFullPath(Application.StartupPath).TrimEnd('\\') + "\\";
-            string fullPath = System.IO.Path.GetFullPath(path).TrimEnd('\\') + "\\";
+            // Both sides get a trailing separator, so a sibling such as "App2" does not count as
+            // inside "App". GetFullPath resolves ".." first (and gives '/' under Mono). The path is
+            // returned as given, not in its full form.
+            char separator = System.IO.Path.DirectorySeparatorChar;
+            string basePath = System.IO.Path.GetFullPath(Application.StartupPath).TrimEnd(separator) + separator;
+            string fullPath = System.IO.Path.GetFullPath(path).TrimEnd(separator) + separator;
 
             if (!fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
             {

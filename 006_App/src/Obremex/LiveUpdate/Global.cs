@@ -1,5 +1,5 @@
 using System;
-using App;
+using Obremex.CommonLib.App;
 
 namespace Obremex.LiveUpdate
 {

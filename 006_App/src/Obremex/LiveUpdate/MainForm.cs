@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Threading;
-using App;
+using Obremex.CommonLib.App;
 
 namespace Obremex.LiveUpdate
 {

@@ -143,7 +143,7 @@ namespace Renretec.Net.Web
             try
             {
                 System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(charset);
-                Uri u = new UriBuilder(url_str).Uri;
+                System.Uri u = new UriBuilder(url_str).Uri;
                 hreq = (HttpWebRequest)WebRequest.Create(u);
                 hreq.Method = "POST";
                 // The body is always encoded as UTF-8. The charset argument only decodes the
@@ -328,7 +328,7 @@ namespace Renretec.Net.Web
             try
             {
                 System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(charset);
-                Uri u = new UriBuilder(url_str).Uri;
+                System.Uri u = new UriBuilder(url_str).Uri;
                 hreq = (HttpWebRequest)WebRequest.Create(u);
                 // _method is used as is. A method with a body, such as POST, sends no content from
                 // this path.

@@ -135,6 +135,21 @@ namespace Obremex.CommonLib.IO
             return fileName + extName;
         }
 
+        /// <summary>
+        /// 去掉文件名中不允许的字符（\ / : * ? " &lt; &gt; | 和控制字符），并截到 maxLen 个字符
+        /// </summary>
+        public static string replaceKeyword(string name, int maxLen)
+        {
+            if (string.IsNullOrEmpty(name)) return "";
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in name)
+            {
+                if (!char.IsControl(c) && "\\/:*?\"<>|".IndexOf(c) < 0) sb.Append(c);
+            }
+            name = sb.ToString().Trim();
+            return name.Length > maxLen ? name.Substring(0, maxLen) : name;
+        }
+
         public static string changeExtName(string filepath, string newExtName)
         {
             string folder = getFolder(filepath);

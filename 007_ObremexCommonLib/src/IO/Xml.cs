@@ -21,6 +21,16 @@ namespace Obremex.CommonLib.IO
             return attribute;
         }
 
+        public static XmlAttribute SetAttributeName(XmlDocument document, XmlNode parentNode, string name, string value)
+        {
+            return SetAttributeValue(document, parentNode, name, value);
+        }
+
+        public static string GetAttributeValue(XmlDocument document, XmlNode parentNode, string name)
+        {
+            return GetAttributeValue(parentNode, name);
+        }
+
         public static string GetAttributeValue(XmlNode parentNode,string name) {
             XmlAttribute attribute = parentNode.Attributes[name];
             if (attribute == null)

@@ -106,7 +106,7 @@ namespace Obremex.CommonLib.Net
                 rep = req.GetResponse() as HttpWebResponse;
                 // Response cookies are added to the shared container again so later requests made
                 // through this instance send them.
-                mCC.Add(new Uri(url), rep.Cookies);
+                mCC.Add(new System.Uri(url), rep.Cookies);
 
                 Stream repStream = rep.GetResponseStream();
                 MemoryStream w = new MemoryStream();

@@ -156,6 +156,27 @@ namespace Obremex.CommonLib.Net
             return strData;
         }
 
+        public static string getStringDataFromUrl(string url, string refer, Cookie cookie, bool AllowAutoRedirect = true)
+        {
+            return getStringDataFromUrl(url, refer, ToCookieContainer(url, cookie), AllowAutoRedirect);
+        }
+
+        public static string getStringDataFromUrl(string url, string refer, Cookie cookie, Encoding encoding, int timeout = 20000, bool AllowAutoRedirect = true)
+        {
+            return getStringDataFromUrl(url, refer, ToCookieContainer(url, cookie), encoding, timeout, AllowAutoRedirect);
+        }
+
+        // 把PIWebRequest用的Cookie放进CookieContainer，随请求发出
+        private static CookieContainer ToCookieContainer(string url, Cookie cookie)
+        {
+            CookieContainer cc = new CookieContainer();
+            if (cookie != null && !string.IsNullOrEmpty(cookie.CookieString))
+            {
+                cc.SetCookies(new System.Uri(url), cookie.CookieString.TrimEnd(';').Replace("; ", ","));
+            }
+            return cc;
+        }
+
         public static string postToUrl(string url, string data, string refer, string origin, CookieContainer cc, int timeout = 30000)
         {
             return postToUrl(url, data, refer, origin, cc, Encoding.UTF8, timeout);
@@ -304,7 +325,7 @@ namespace Obremex.CommonLib.Net
         {            
             // Takes the first run of digits and dots that follows a '['. A failed request gives
             // "", so the result is "".
-            string s=getBlockContent(getStringDataFromUrl("http://iframe.ip138.com/ic.asp", "", null), @"(?<=\[)([\d|.]+)");
+            string s=getBlockContent(getStringDataFromUrl("http://iframe.ip138.com/ic.asp", "", (CookieContainer)null), @"(?<=\[)([\d|.]+)");
             return s;
         }
 

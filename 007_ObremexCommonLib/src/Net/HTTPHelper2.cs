@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 
 namespace Obremex.CommonLib.Net
 {
@@ -99,6 +101,50 @@ namespace Obremex.CommonLib.Net
 
 
 
+        [DllImport("wininet.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        private static extern bool InternetGetCookie(string url, string name, StringBuilder data, ref int size);
+
+        [DllImport("wininet.dll", SetLastError = true)]
+        private static extern bool InternetSetOption(IntPtr hInternet, int option, IntPtr buffer, int length);
+
+        /// <summary>
+        /// 清除浏览器（IE）的会话Cookie；没有 IE 的系统上什么也不做
+        /// </summary>
+        public static void ClearIECookie()
+        {
+            try
+            {
+                InternetSetOption(IntPtr.Zero, 42, IntPtr.Zero, 0); // INTERNET_OPTION_END_BROWSER_SESSION
+            }
+            catch (Exception ex)
+            {
+                App.Log.OutputException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 读取浏览器（IE）中某网址下的Cookie值；没有 IE 的系统上没有Cookie，返回""
+        /// </summary>
+        public static string GetIECookie(string url, string key)
+        {
+            try
+            {
+                int size = 4096;
+                StringBuilder data = new StringBuilder(size);
+                if (!InternetGetCookie(url, null, data, ref size))
+                {
+                    return "";
+                }
+                Cookie cookie = CreateInstance("", data.ToString());
+                return cookie == null ? "" : cookie.GetValue(key);
+            }
+            catch (Exception ex)
+            {
+                App.Log.OutputException(ex);
+            }
+            return "";
+        }
+
         /// <summary>
         /// 根据字符串建立Cookie对象
         /// </summary>
@@ -185,7 +231,8 @@ namespace Obremex.CommonLib.Net
         /// 支持多个域名返回多次set-cookie
         /// </summary>
         /// <param name="cookie_string"></param>
-        public void Parse4Response(string cookie_string)
+        /// <param name="default_domain">没有 Domain= 的行记在这个域名下</param>
+        public void Parse4Response(string cookie_string, string default_domain = "")
         {
             //Set-Cookie字段内分割
             if (cookies == null)
@@ -199,7 +246,7 @@ namespace Obremex.CommonLib.Net
             {
                 string attr = "";
                 string value = "";
-                string domain = "";
+                string domain = default_domain;
 
 
                 string[] infos = set_cookie.Split(";".ToCharArray());                
@@ -273,6 +320,14 @@ namespace Obremex.CommonLib.Net
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// 清空所有Cookie
+        /// </summary>
+        public void Clear()
+        {
+            cookies.Clear();
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using Obremex.CommonLib.App;
 using Obremex.CommonLib.IO;
+using Obremex.CommonLib.Util;
 using System.Net.Security;
 using System.Collections;
 
@@ -26,6 +27,8 @@ namespace Obremex.CommonLib.Net
             KeepAlive = true;
             ServicePointManager.DefaultConnectionLimit = 200;
             ProtocolVersion = HttpVersion.Version10;
+            ProxyType pt;
+            ProxyType = Enum.TryParse(Global.config.getValue("ProxyType"), out pt) ? pt : ProxyType.None;
         }
         
         public string AuthorizationData { get; set; } //授权数据
@@ -39,12 +42,27 @@ namespace Obremex.CommonLib.Net
         public string UserAgent { get; set; } //用户代理
         public Hashtable Headers { get; set; } //头标记
         public bool IsUserProxy { get; set; } //是否使用代理
+        public ProxyType ProxyType { get; set; } //代理类型：None 不用代理（IsUserProxy 时用系统代理），IE 系统代理，Custom 配置的代理
+        public bool IsUseFramework45Tls12 { get; set; } //https 请求允许 TLS 1.2
         public bool IsAllowAutoRedirect { get; set; } //自动重定向
         public FW2SecurityProtocol SecurityProtocol { get; set; }
         public CookieManager CookieManager { get; set; }
 
         public bool ForbiddenRetry { get; set; }
         public int ForbiddenRetryCount { get; set; }
+
+        //按 ProxyType 设置代理
+        private void SetProxy(HttpWebRequest request)
+        {
+            if (ProxyType == ProxyType.Custom)
+            {
+                request.Proxy = CustomProxy.CreateInstance();
+            }
+            else if (ProxyType == ProxyType.None && !IsUserProxy)
+            {
+                request.Proxy = null;
+            }
+        }
 
         //设置http请求头
         public void SetHeaderValue(string k, string v)
@@ -93,7 +111,7 @@ namespace Obremex.CommonLib.Net
         return "";
        }
         //自动处理
-        protected string getStringData(string url,Cookie cookie, Encoding encoding)
+        public string getStringData(string url,Cookie cookie, Encoding encoding)
         {
             string data = "";
             var responseData = RequestRawData(url, cookie);
@@ -140,6 +158,27 @@ namespace Obremex.CommonLib.Net
             return "";
         }
 
+        //isAutoProtocol：发送失败时是否换用其它安全协议重试
+        public string getStringData(string url, Cookie cookie, string encodingName, int retryCount, bool isAutoProtocol)
+        {
+            string cookie_response = "";
+            return getStringData(url, cookie, encodingName, retryCount, out cookie_response, isAutoProtocol);
+        }
+
+        public string getStringData(string url, Cookie cookie, string encodingName, int retryCount, out string cookie_response, bool isAutoProtocol)
+        {
+            string data = getStringData(url, cookie, encodingName, retryCount, out cookie_response);
+            if (string.IsNullOrEmpty(data) && isAutoProtocol)
+                data = getStringData(url, cookie, encodingName, retryCount);
+            return data;
+        }
+
+        public string getStringData(string url, Cookie cookie, string encodingName, RequestMethod method, bool isAutoProtocol)
+        {
+            if (method == RequestMethod.Post)
+                return PostData(url, "", cookie, encodingName);
+            return getStringData(url, cookie, encodingName, 2, isAutoProtocol);
+        }
        
         //下载到特定的文件
         public bool Download2File(string url, string filepath,int retryCount=2)
@@ -154,6 +193,12 @@ namespace Obremex.CommonLib.Net
         {
             var errCode = ErrorCode.None;
             return Download2File(url, filepath, cookie, out errCode, retryCount);
+        }
+
+        //下载大文件到特定的文件（整个响应先读入内存，与 Download2File 相同）
+        public bool Download2BigFile(string url, string filepath, Cookie cookie, int retryCount = 2)
+        {
+            return Download2File(url, filepath, cookie, retryCount);
         }
 
         //下载到特定的文件
@@ -231,10 +276,7 @@ namespace Obremex.CommonLib.Net
                 request.UserAgent = UserAgent;
                 request.Timeout = Timeout;
                 request.ServicePoint.Expect100Continue = false;
-                if (!IsUserProxy)
-                {
-                    request.Proxy = null;
-                }
+                SetProxy(request);
                 foreach (DictionaryEntry entry in Headers)
                 {
                     try
@@ -307,7 +349,7 @@ namespace Obremex.CommonLib.Net
 
         }
 
-        public string PostData(string url, string data, Cookie cookie, string encodingName= "utf-8",int retryCount = 2)
+        public string PostData(string url, string data, Cookie cookie = null, string encodingName= "utf-8",int retryCount = 2)
         {
             string cookie_response = "";
             for (var i = 1; i <= retryCount; i++)
@@ -391,10 +433,7 @@ namespace Obremex.CommonLib.Net
                 request.UserAgent = UserAgent;
                 request.Timeout = Timeout;
                 request.AllowAutoRedirect = IsAllowAutoRedirect;
-                if (!IsUserProxy)
-                {
-                    request.Proxy = null;
-                }
+                SetProxy(request);
                
                 foreach (DictionaryEntry entry in Headers)
                 {
@@ -502,6 +541,10 @@ namespace Obremex.CommonLib.Net
                             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                             break;
                     }
+                    if (IsUseFramework45Tls12 || SecurityProtocol == FW2SecurityProtocol.Tls12)
+                    {
+                        ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
+                    }
                     ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
                 }
                 else
@@ -519,10 +562,7 @@ namespace Obremex.CommonLib.Net
                 request.Timeout = Timeout;
                 request.AllowAutoRedirect = IsAllowAutoRedirect;
                 SetHeaderValue("Pragma", "no-cache");
-                if (!IsUserProxy)
-                {
-                    request.Proxy = null;
-                }
+                SetProxy(request);
                 foreach (DictionaryEntry entry in Headers)
                 {
                     var key = entry.Key.ToString();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 namespace Obremex.CommonLib.Util
@@ -116,6 +117,56 @@ namespace Obremex.CommonLib.Util
         public static MatchCollection MatchMultiLine(string content, string pattern)
         {
             return Match(content, pattern, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+        }
+
+        /// <summary>
+        /// 获取所有匹配串的文本,匹配方式为RegexOptions.IgnoreCase | RegexOptions.Singleline
+        /// </summary>
+        public static List<string> MatchStringSingleLine(string content, string pattern)
+        {
+            List<string> list = new List<string>();
+            MatchCollection ms = MatchSingleLine(content, pattern);
+            if (ms == null)
+            {
+                return list;
+            }
+            foreach (Match m in ms)
+            {
+                list.Add(m.Value);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 第一个匹配串转为整数,无匹配或不是整数时为0
+        /// </summary>
+        public static int MatchInt(string content, string pattern)
+        {
+            int v = 0;
+            int.TryParse(MatchOnce(content, pattern), out v);
+            return v;
+        }
+
+        /// <summary>
+        /// 替换所有匹配串,表达式错误时返回原内容
+        /// </summary>
+        public static string Replace(string content, string pattern, string replacement,
+            RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Singleline)
+        {
+            if (string.IsNullOrEmpty(content) || string.IsNullOrEmpty(pattern))
+            {
+                return content;
+            }
+            try
+            {
+                return Regex.Replace(content, pattern, replacement, options);
+            }
+            catch (Exception ex)
+            {
+                App.Log.OutputException(ex);
+                App.Log.OutputInfo(pattern);
+            }
+            return content;
         }
 
         /// <summary>

@@ -15,7 +15,15 @@ namespace Obremex.Framework.Model
          /// <summary>
         /// 按列表
         /// </summary>
-        List }
+        List,
+        /// <summary>
+        /// 不指定（按列表）
+        /// </summary>
+        None,
+        /// <summary>
+        /// 按级别升序（按列表）
+        /// </summary>
+        OrderByLevelASC }
     /// <summary>
     /// 数据模型：分类信息
     /// </summary>

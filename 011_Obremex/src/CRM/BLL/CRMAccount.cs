@@ -25,7 +25,7 @@ namespace Obremex.CRM.BLL
 			msg = "";
 			try
 			{
-				var loginName = User.GetLoginName(agentId);
+				var loginName = Framework.BLL.User.GetLoginName(agentId);
 				// The balance is read before the update and outside the transaction. It is used
 				// only to build the remark text.
 				var balance = GetBalance(loginName);
@@ -91,7 +91,7 @@ namespace Obremex.CRM.BLL
             msg = "";
             try
             {
-                var loginName = User.GetLoginName(agentId);
+                var loginName = Framework.BLL.User.GetLoginName(agentId);
                 var balance = GetBalance(loginName);
                 //插入用户交易记录表
                 Obremex.CRM.DAL.CRMAccount dalAccount = new DAL.CRMAccount();

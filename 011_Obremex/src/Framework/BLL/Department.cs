@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Obremex.Framework.Model.Const;
+using BizCode = Obremex.Framework.Model.Const.BizCode;
 
 namespace Obremex.Framework.BLL
 {

@@ -4,6 +4,18 @@ namespace Obremex.Framework.BLL
     {
         public Setting() { }
 
+        /// <summary>
+        /// 参数类型：Static 为不属于某个产品的全局参数（ProductID = 0）
+        /// </summary>
+        public enum SettingType { Static = 0 }
+
+        /// <summary>
+        /// 根据类型和key获取value
+        /// </summary>
+        public static string getValue(SettingType type, string key)
+        {
+            return getValue((int)type, key);
+        }
 
         /// <summary>
         /// 根据key获取value

@@ -11,14 +11,15 @@ namespace Obremex.CommonLib.App
     /// </summary>
     public static class Global
     {
-        private static Config _config = new Config();
-        private static Config _license = CreateLicenseStore();
+        private static Config _config = CreateStore("config.xml");
+        private static Config _license = CreateStore("license.xml");
         private static MessageQuque _logs = MessageQuque.Instance;
 
-        private static Config CreateLicenseStore()
+        // 程序目录下的 config.xml / license.xml，启动时读入
+        private static Config CreateStore(string filename)
         {
             Config c = new Config();
-            c.setFilename(Application.StartupPath + "\\license.xml");
+            c.setFilename(Application.StartupPath + "\\" + filename);
             c.loadConfig();
             return c;
         }

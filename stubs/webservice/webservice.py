@@ -18,6 +18,7 @@ Listens on 127.0.0.1:PORT only. What it serves comes from DATA_FOLDER:
                                    starts with the product code
 Sessions, feedback, tasks and business data live in memory while it runs.
 Every licence endpoint refuses: bind and Activate give no licence, getlicense lists none.
+Requests are logged to stderr when the environment variable WEBSERVICE_LOG is set.
 """
 import hashlib
 import json
@@ -325,7 +326,8 @@ class Handler(BaseHTTPRequestHandler):
         self.handle_any(unquote_plus(raw))
 
     def log_message(self, fmt, *args):
-        sys.stderr.write("webservice: %s\n" % (fmt % args))
+        if os.environ.get("WEBSERVICE_LOG"):
+            sys.stderr.write("webservice: %s\n" % (fmt % args))
 
 
 def main():

@@ -6,7 +6,6 @@ using System.Web;
 using System.Reflection;
 
 using Obremex.CommonLib.Util;
-using Obremex.CommonLib.Base;
 
 using Newtonsoft.Json;
 using Obremex.Framework.Model;

@@ -35,7 +35,8 @@ namespace Obremex.Framework.Cloud
 
         public CloudManager()
         {
-
+            //服务主机来自 config.xml 的 WebServiceHosts（逗号分隔）
+            initServer(new List<string>(Global.config.getValue("WebServiceHosts").Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)));
         }
 
         public void initServer(List<string> servers)

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Obremex.CommonLib.App;
-using Obremex.CommonLib.SystemInformation;
 
 namespace Obremex.Framework.Cloud
 {

@@ -177,7 +177,7 @@ namespace Obremex.Framework.Cloud
                     List<string> list = new List<string>();
 
                     dynamic func = scope.GetVariable(fn_name);
-                    IronPython.Runtime.List ret = run(func, p1, p2);
+                    IronPython.Runtime.PythonList ret = run(func, p1, p2);
                     foreach (string item in ret)
                     {
                         list.Add(item);
@@ -212,7 +212,7 @@ namespace Obremex.Framework.Cloud
                     List<Hashtable> list = new List<Hashtable>();
 
                     dynamic func = scope.GetVariable(fn_name);
-                    IronPython.Runtime.List rets = run(func, p1, p2);
+                    IronPython.Runtime.PythonList rets = run(func, p1, p2);
 
                     foreach (IronPython.Runtime.PythonDictionary ret in rets)
                     {

@@ -64,6 +64,9 @@ namespace Obremex.Framework.WebServiceCaller
         /// </summary>
         public bool Init()
         {
+            //服务主机来自 config.xml 的 WebServiceHosts（逗号分隔，如 host1,host2:8080）
+            listHost.AddRange(Global.config.getValue("WebServiceHosts").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+
             if (!CheckUsableLine())
                 return false;
 

@@ -246,6 +246,7 @@ namespace Obremex.Framework.UI.WinForm
             // above.
             bmPicture.MakeTransparent();
             Graphics gOffset = Graphics.FromImage(bmPicture);
+            gOffset.Clear(Color.Transparent); // Mono's MakeTransparent leaves the canvas opaque white
 
             gOffset.InterpolationMode = InterpolationMode.HighQualityBicubic;
             gOffset.SmoothingMode = SmoothingMode.HighQuality;
@@ -294,6 +295,7 @@ namespace Obremex.Framework.UI.WinForm
             bmPicture.MakeTransparent();
 
             Graphics gOffset = Graphics.FromImage(bmPicture);
+            gOffset.Clear(Color.Transparent); // Mono's MakeTransparent leaves the canvas opaque white
             gOffset.InterpolationMode = InterpolationMode.HighQualityBicubic;
             gOffset.SmoothingMode = SmoothingMode.HighQuality;
             gOffset.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;

@@ -2,7 +2,6 @@ using Obremex.CommonLib.App;
 using Obremex.CommonLib.App.Cryptography;
 using Obremex.Framework.Cloud;
 using Obremex.Framework.WebServiceCaller;
-using Obremex.Framework.WebServiceCaller.Cloud;
 using System;
 using System.Windows.Forms;
 

@@ -1,0 +1,2 @@
+def support_language_list():
+    return ["zh-CN", "en"]

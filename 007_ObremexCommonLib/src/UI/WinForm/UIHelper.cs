@@ -79,7 +79,8 @@ namespace Obremex.CommonLib.UI.WinForm
             }
 
             DirectoryInfo Dir = new DirectoryInfo(folder);
-            foreach (FileInfo file in Dir.GetFiles())
+            // 只列出符合扩展名（如 *.png）的文件
+            foreach (FileInfo file in Dir.GetFiles(String.IsNullOrEmpty(extName) ? "*" : extName))
             {
                 String name = Obremex.CommonLib.IO.Path.getFullFileName(file.Name);
                 list.Add(new Dictionary { Name = name, Value = name });

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using Obremex.Framework.Cloud;
+using Tests.Common;
 using Newtonsoft.Json.Linq;
 using Obremex.CommonLib.App;
 using Obremex.CommonLib.App.Cryptography;
@@ -13,8 +16,11 @@ namespace Framework.Tests
     [Collection("service")]
     public class UserCallsTests
     {
+        private readonly ServiceFixture _env;
+
         public UserCallsTests(ServiceFixture env)
         {
+            _env = env;
         }
 
         [Fact]
@@ -54,6 +60,27 @@ namespace Framework.Tests
 
             Assert.Equal("1", user.Logout(token2));
             Assert.Equal("1", user.Pump(token2));
+        }
+        [Fact]
+        public void TheFirstHostThatAnswersIsTaken()
+        {
+            string dead = "127.0.0.1:" + TestEnv.FreePort();
+            string saved = User.currentHost;
+            try
+            {
+                var user = new User();
+                user.listHost.AddRange(new[] { dead, _env.Service.Host });
+                Assert.True(user.CheckUsableLine());
+                Assert.Equal(_env.Service.Host, User.currentHost);
+            }
+            finally
+            {
+                User.currentHost = saved;
+            }
+
+            var cloud = new CloudManager();
+            cloud.initServer(new List<string> { dead, _env.Service.Host });
+            Assert.Equal("[]", cloud.WSGetData("PPDownloader", "GetLicensedRules", "SerialNumber=Video"));
         }
     }
 }

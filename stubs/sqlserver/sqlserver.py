@@ -6,6 +6,8 @@ created from the given schema files (T-SQL CREATE TABLE scripts) first.
 
     python3 stubs/sqlserver/sqlserver.py PORT DBFILE [SCHEMA.sql ...] [-v]
 
+-v (or the environment variable SQLSERVER_STANDIN_VERBOSE=1) prints each statement and its SQLite form.
+
 Each connection gets its own SQLite connection; transactions (begin / commit / rollback requests and
 BEGIN TRAN / COMMIT / ROLLBACK in batches) are SQLite transactions. SqlBulkCopy (insert bulk) is served."""
 import argparse
@@ -313,7 +315,7 @@ def main():
     p.add_argument('schema', nargs='*')
     p.add_argument('-v', action='store_true', help='print the statements to stderr')
     a = p.parse_args()
-    VERBOSE = a.v
+    VERBOSE = a.v or bool(os.environ.get('SQLSERVER_STANDIN_VERBOSE'))
     create(a.db, a.schema)
     server = Server(a.port, a.db)
     print('sqlserver stand-in on 127.0.0.1:%d, database %s' % (a.port, os.path.abspath(a.db)), flush=True)

@@ -135,7 +135,7 @@ def column_for(name, decl, identity=False):
         return Column(name, DATETIMN, 8)
     if base in ('varbinary', 'binary', 'image', 'blob'):
         return Column(name, VARBINARY, PLP_MAX)
-    if base in ('nvarchar', 'varchar', 'nchar', 'char') and args and args[0] != 'max' and int(args[0]) <= 4000:
+    if base in ('nvarchar', 'varchar', 'nchar', 'char') and args and 0 < int(args[0]) <= 4000:
         return Column(name, NVARCHAR, 2 * int(args[0]))
     return Column(name, NVARCHAR, PLP_MAX)  # ntext, text, nvarchar(max), uniqueidentifier, unknown
 

@@ -121,6 +121,9 @@ def translate(stmt, params, trancount):
             i = j
             out.append(' ')
             continue
+        elif kind == 'word' and ((up == 'KEY' and neighbour(i, -1)[1].upper() not in ('PRIMARY', 'FOREIGN'))
+                                 or (up in ('ORDER', 'GROUP') and neighbour(i, 1)[1].upper() != 'BY')):
+            raise SqlError(156, "Incorrect syntax near the keyword '%s'." % t)   # reserved words need [brackets]
         elif kind == 'word' and up == 'DELETE' and neighbour(i, 1)[1].upper() != 'FROM':
             out.append('DELETE FROM')
         elif kind == 'word' and up == 'LEN' and neighbour(i, 1)[1] == '(':
@@ -151,6 +154,7 @@ def create_table(stmt):
     sql = re.sub(r'\[([^\]]*)\]', r'"\1"', sql)
     sql = re.sub(r"\bN'", "'", sql)
     sql = re.sub(r'\b(NON)?CLUSTERED\b', '', sql, flags=re.I)
+    sql = re.sub(r'\(\s*max\s*\)', '(-1)', sql, flags=re.I)   # SQLite takes only numbers there; -1 reads back as max
     head, _, rest = sql.partition('(')
     body = rest[:rest.rindex(')')]
     cols, depth, cur = [], 0, ''

@@ -1,8 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Configuration;
 using System.Linq;
-using System.Xml.Linq;
+using System.Reflection;
 
 namespace Tests.Common
 {
@@ -44,24 +45,25 @@ namespace Tests.Common
         }
 
         /// <summary>
-        /// Points the named connection strings of the running program's .config file (e.g. "Default",
-        /// "Content") at this stand-in and makes ConfigurationManager read them again.
+        /// Points the named connection strings of the running program (e.g. "Default", "Content", as the
+        /// DAL reads them from ConfigurationManager) at this stand-in. The settings read from the .config
+        /// are read-only and Mono does not read the file again, so the list is opened by its flag.
         /// </summary>
         public void UseFor(params string[] names)
         {
-            string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
-            XDocument doc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("configuration"));
-            XElement list = doc.Root.Element("connectionStrings");
-            if (list == null)
-                doc.Root.Add(list = new XElement("connectionStrings"));
+            ConnectionStringSettingsCollection list = ConfigurationManager.ConnectionStrings;
+            foreach (string field in new[] { "readOnly", "_bReadOnly", "bReadOnly" })
+            {
+                FieldInfo f = typeof(ConfigurationElement).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
+                    ?? typeof(ConfigurationElementCollection).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (f != null)
+                    f.SetValue(list, false);
+            }
             foreach (string name in names)
             {
-                list.Elements("add").Where(e => (string)e.Attribute("name") == name).Remove();
-                list.Add(new XElement("add", new XAttribute("name", name), new XAttribute("connectionString", ConnectionString),
-                    new XAttribute("providerName", "System.Data.SqlClient")));
+                list.Remove(name);
+                list.Add(new ConnectionStringSettings(name, ConnectionString, "System.Data.SqlClient"));
             }
-            doc.Save(file);
-            System.Configuration.ConfigurationManager.RefreshSection("connectionStrings");
         }
 
         public void Dispose()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
+using Obremex.CommonLib.Sqlite;
 using Obremex.CommonLib.Util;
 using Obremex.Download.Model;
 

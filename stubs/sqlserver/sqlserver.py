@@ -237,9 +237,11 @@ class Session(socketserver.BaseRequestHandler):
         return self.rows(self.columns(tr, cur.description, rows), rows, t, token)
 
     def rows(self, cols, rows, t, token):
-        t.colmetadata(cols)
+        result = Tokens()   # made whole first, so that a value that fails to convert leaves no half result
+        result.colmetadata(cols)
         for row in rows:
-            t.row(cols, row)
+            result.row(cols, row)
+        t.buf += result.buf
         t.done(tds.DONE_MORE, tds.CMD_SELECT, len(rows), token)
 
     def columns(self, tr, description, rows):

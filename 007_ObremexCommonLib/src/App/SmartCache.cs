@@ -43,10 +43,10 @@ namespace Obremex.CommonLib.App
         }
         public void Enqueue(string key, T data,string groupFill = "new")
         {
-            if(IsInCache(key))
-                return;
             lock (_lock)
             {
+                if(IsInCache(key))
+                    return;
                 if (Limit > 0 && this._q.Count + 1 > Limit)
                 {
                     SmartCacheData<T> dtmp = (SmartCacheData<T>)this._q.Dequeue();

@@ -63,11 +63,11 @@ namespace Obremex.CommonLib.Model
 		public void Add(string key, T data, string groupFill = "new")
 		{
 			// Duplicate keys are silently ignored and the first item's data and group are kept;
-			// the check and insert are not atomic, so a racing duplicate makes _ht.Add throw.
-			if (IsIn(key))
-				return;
+			// the check is made under the same lock as the insert.
 			lock (_lock)
 			{
+				if (IsIn(key))
+					return;
 				SmartListData<T> item = new SmartListData<T>();
 				item.key = key;
 				item.data = data;

@@ -98,8 +98,6 @@ namespace Obremex.CommonLib.Model
 		/// <param name="value">值</param>
 		public Tree AddChild(string id, string name, object value)
 		{
-			// Check and insert take the lock separately, so two threads adding the same id can
-			// both pass here and the second Hashtable.Add throws.
 			if (IsIn(id))
 			{
 				return GetValue(id);
@@ -112,6 +110,11 @@ namespace Obremex.CommonLib.Model
 
 			lock (_lock)
 			{
+				// Checked again under the lock: another thread may have added the id meanwhile.
+				if (_ht.Contains(id))
+				{
+					return (Tree)_ht[id];
+				}
 				_ht.Add(id, node);
 				_children.Add(node);
 			}

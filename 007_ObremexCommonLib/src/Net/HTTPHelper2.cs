@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Obremex.CommonLib.Net
 {
@@ -240,8 +241,10 @@ namespace Obremex.CommonLib.Net
                 return;
             }
 
-            // One Set-Cookie per line. A trailing \r is removed by the Trim below.
-            string[] set_cookies = cookie_string.Split("\n".ToCharArray());
+            // One Set-Cookie per line, or several joined by commas (as HttpWebResponse.Headers gives
+            // them); a comma inside an Expires date is not followed by name=. A trailing \r is
+            // removed by the Trim below.
+            string[] set_cookies = Regex.Split(cookie_string, @"\n|,(?=\s*[^;,=\s]+=)");
             foreach (string set_cookie in set_cookies)
             {
                 string attr = "";
@@ -267,8 +270,12 @@ namespace Obremex.CommonLib.Net
                         continue;
                     }
                     
-                    // attr and value are overwritten for each pair, so only the last name=value on
-                    // a line is stored. For example, "a=1; b=2" stores only b=2.
+                    // The cookie's own name=value comes first; later pairs (Max-Age=, SameSite=) are
+                    // attributes and are skipped.
+                    if (!string.IsNullOrEmpty(attr))
+                    {
+                        continue;
+                    }
                     string[] kv = str.Split("=".ToCharArray());
                     if (kv.Length == 1)
                     {

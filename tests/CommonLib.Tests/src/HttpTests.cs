@@ -48,6 +48,11 @@ namespace CommonLib.Tests
                         resp.Headers.Add("Set-Cookie", "sid=abc123; Path=/");
                         body = Encoding.UTF8.GetBytes("ok");
                         break;
+                    case "/login2":
+                        resp.Headers.Add("Set-Cookie", "sid=abc123; Max-Age=3600; Path=/; HttpOnly");
+                        resp.Headers.Add("Set-Cookie", "lang=zh; expires=Wed, 09-Jun-2038 10:18:14 GMT; Path=/");
+                        body = Encoding.UTF8.GetBytes("ok");
+                        break;
                     case "/post":
                         body = Encoding.UTF8.GetBytes(req.HttpMethod + " " + new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd());
                         break;
@@ -109,6 +114,18 @@ namespace CommonLib.Tests
             Assert.Equal("<html>相册 sid=abc123;</html>", req.getStringData(_root + "/page", manager.GetCookie("127.0.0.1"), "gb2312"));
             manager.Clear();
             Assert.Equal("", manager.GetCookieValue("127.0.0.1", "sid"));
+        }
+
+        [Fact]
+        public void EveryCookieOfAResponseIsKeptWithItsOwnValue()
+        {
+            var req = new PIWebRequest();
+            string header;
+            req.getStringData(_root + "/login2", null, "utf-8", 2, out header, false);
+            var manager = new CookieManager();
+            manager.Parse4Response(header, "127.0.0.1");
+            Assert.Equal("abc123", manager.GetCookieValue("127.0.0.1", "sid"));
+            Assert.Equal("zh", manager.GetCookieValue("127.0.0.1", "lang"));
         }
 
         [Fact]

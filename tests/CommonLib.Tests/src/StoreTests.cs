@@ -120,6 +120,34 @@ namespace CommonLib.Tests
         }
 
         [Fact]
+        public void TheSameKeyAddedFromManyThreadsIsTakenOnce()
+        {
+            for (int round = 0; round < 200; round++)
+            {
+                var list = new SmartList<int>();
+                var cache = new SmartCache<int>();
+                var tree = new Tree();
+                var start = new Barrier(4);
+                var errors = new List<Exception>();
+                var threads = Enumerable.Range(0, 4).Select(i => new Thread(() =>
+                {
+                    start.SignalAndWait();
+                    try
+                    {
+                        list.Add("k", i);
+                        cache.Enqueue("k", i);
+                        tree.AddChild("k", "n", i);
+                    }
+                    catch (Exception ex) { lock (errors) errors.Add(ex); }
+                })).ToList();
+                threads.ForEach(t => t.Start());
+                threads.ForEach(t => t.Join());
+                Assert.Empty(errors);
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { list.Count, cache.Count, tree.ChildCount });
+            }
+        }
+
+        [Fact]
         public void TreeAddsFindsWalksAndDeletes()
         {
             var root = new Tree();

@@ -41,9 +41,11 @@ namespace Framework.Tests
         {
             string[] tabs = null, loaded = null;
             string caption = null, label = null;
+            System.Drawing.Size size = System.Drawing.Size.Empty;
             var driver = new FormDriver().On<XMLUIForm>(f =>
             {
                 caption = f.Text;
+                size = f.Size;
                 var pages = FormDriver.Field<TabControl>(f, "tabControl1").TabPages.Cast<TabPage>().ToList();
                 tabs = pages.Select(p => p.Text).ToArray();
                 var first = pages[0].Controls.Cast<Control>().ToList();
@@ -63,9 +65,11 @@ namespace Framework.Tests
                 date.Value = new DateTime(2025, 1, 2);
                 FormDriver.Click(f, "btnSave_Click");
             });
-            driver.Run(() => new XMLUIForm { ConfigNumber = "Yupoo", Caption = "又拍 - ", XmlPattern = Pattern });
+            driver.Run(() => new XMLUIForm { ConfigNumber = "Yupoo", Caption = "又拍 - ", XmlPattern = Pattern.Replace("\r", "").Replace("\n", "") });
 
             Assert.Equal("又拍 - 个性化设置", caption);
+            // the size is read from <form ..> on the pattern's line, as the settings patterns come in one line
+            Assert.Equal(new System.Drawing.Size(520, 320), size);
             Assert.Equal(new[] { "基本", "更多" }, tabs);
             Assert.Equal("相册名", label);
             Assert.Equal(new[] { "默认相册", "True", "缩略图", "jpg", "2024-05-01" }, loaded);

@@ -83,20 +83,24 @@ class Session(socketserver.BaseRequestHandler):
                 tds.send_message(self.request, bytes(t.buf), self.packet_size)
                 self.packet_size = size
                 continue
-            if mtype == tds.SQL_BATCH:
-                r = Reader(payload)
-                r.skip_all_headers()
-                self.run(payload[r.pos:].decode('utf-16-le'), {}, t, False)
-            elif mtype == tds.RPC:
-                self.rpc(payload, t)
-            elif mtype == tds.TRANS_MGR:
-                self.trans_mgr(payload, t)
-            elif mtype == tds.BULK_LOAD:
-                self.bulk_load(payload, t)
-            elif mtype == tds.ATTENTION:
-                t.done(tds.DONE_ATTN, 0, None)
-            else:
-                t.error(50000, 'packet type %d is not served by the stand-in' % mtype, 20)
+            try:
+                if mtype == tds.SQL_BATCH:
+                    r = Reader(payload)
+                    r.skip_all_headers()
+                    self.run(payload[r.pos:].decode('utf-16-le'), {}, t, False)
+                elif mtype == tds.RPC:
+                    self.rpc(payload, t)
+                elif mtype == tds.TRANS_MGR:
+                    self.trans_mgr(payload, t)
+                elif mtype == tds.BULK_LOAD:
+                    self.bulk_load(payload, t)
+                elif mtype == tds.ATTENTION:
+                    t.done(tds.DONE_ATTN, 0, None)
+                else:
+                    raise ValueError('packet type %d is not served by the stand-in' % mtype)
+            except Exception as e:   # a request the stand-in cannot read: an error, not a dropped connection
+                t = Tokens()
+                t.error(50000, '%s: %s' % (type(e).__name__, e))
                 t.done(tds.DONE_ERROR, 0, None)
             tds.send_message(self.request, bytes(t.buf), self.packet_size)
 
@@ -188,7 +192,7 @@ class Session(socketserver.BaseRequestHandler):
         for stmt in statements:
             try:
                 self.statement(stmt, params, t, 0xFF if rpc else 0xFD)
-            except (sqlite3.Error, tsql.SqlError, ValueError, OverflowError, IndexError) as e:
+            except Exception as e:
                 if VERBOSE:
                     print('ERROR %s' % e, file=sys.stderr, flush=True)
                 t.error(error_number(e), str(e))

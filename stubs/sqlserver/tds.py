@@ -174,6 +174,8 @@ DATE_FORMATS = ('%Y-%m-%d %H:%M:%S.%f', '%Y-%m-%d %H:%M:%S', '%Y-%m-%d %H:%M', '
 def parse_date(s):
     """A date in one of the forms SQL Server reads under us_english (ymd, mdy); None if it is no date."""
     s = s.strip()
+    if not s:
+        return EPOCH_1900  # SQL Server reads '' as 1900-01-01
     for f in DATE_FORMATS:
         try:
             return datetime.datetime.strptime(s, f)

@@ -276,10 +276,8 @@ class Session(socketserver.BaseRequestHandler):
 
 def normalize(v):
     """A text value that is a whole date in one of SQL Server's input forms is kept in the stored form."""
-    if isinstance(v, str) and re.match(r'^\d{1,4}[-/]\d{1,2}[-/]\d{1,4}\b', v):
-        d = tds.parse_date(v)
-        return tds.date_text(d) if d else v
-    return v
+    d = tds.date_of_text(v) if isinstance(v, str) else None
+    return tds.date_text(d) if d else v
 
 
 class Server(socketserver.ThreadingTCPServer):

@@ -3,6 +3,7 @@ packets, the prelogin and login answers, the tokens of a reply (column metadata,
 errors, transaction changes) and the typed values of RPC parameters and bulk-load rows."""
 import datetime
 import decimal
+import re
 import struct
 import uuid
 
@@ -169,6 +170,13 @@ def type_info(c):
 DATE_FORMATS = ('%Y-%m-%d %H:%M:%S.%f', '%Y-%m-%d %H:%M:%S', '%Y-%m-%d %H:%M', '%Y-%m-%d', '%Y-%m-%dT%H:%M:%S.%f',
                 '%Y-%m-%dT%H:%M:%S', '%Y/%m/%d %H:%M:%S', '%Y/%m/%d %H:%M', '%Y/%m/%d', '%m/%d/%Y %H:%M:%S',
                 '%m/%d/%Y %I:%M:%S %p', '%m/%d/%Y %H:%M', '%m/%d/%Y', '%Y%m%d')
+
+
+def date_of_text(s):
+    """The date a whole text stands for, when it has the form of one (a four-digit year first or last)."""
+    if re.match(r'^(\d{4}[-/]\d{1,2}[-/]\d{1,2}|\d{1,2}/\d{1,2}/\d{4})([ T]|$)', s):
+        return parse_date(s)
+    return None
 
 
 def parse_date(s):

@@ -78,7 +78,7 @@ def translate(stmt, params, trancount):
         up = t.upper()
         if kind == 'str':
             body = t[t.index("'") + 1:-1].replace("''", "'")
-            d = tds.parse_date(body) if re.match(r'^\d{1,4}[-/]\d{1,2}[-/]\d{1,4}\b', body) else None
+            d = tds.date_of_text(body)
             out.append("'" + (tds.date_text(d) if d else body).replace("'", "''") + "'")
         elif kind == 'br':
             out.append('"' + t[1:-1].replace('"', '""') + '"')

@@ -103,6 +103,30 @@ namespace CommonLib.Tests
         }
 
         [Fact]
+        public void PIWebRequestReachesSitesThroughTheProxySetting()
+        {
+            string folder = TestPaths.NewFolder();
+            Directory.CreateDirectory(Path.Combine(folder, "www.album.test"));
+            File.WriteAllText(Path.Combine(folder, "www.album.test", "index.html"), "<html>相册首页</html>");
+            using (var web = new WebStandIn(folder))
+            {
+                Obremex.CommonLib.App.Global.config.setValue("ProxyType", "Custom");
+                Obremex.CommonLib.App.Global.config.setValue("ProxyAddress", web.Proxy);
+                try
+                {
+                    var req = new PIWebRequest();
+                    Assert.Equal(ProxyType.Custom, req.ProxyType);
+                    Assert.Equal("<html>相册首页</html>", req.getStringData("http://www.album.test/index.html", null, "utf-8"));
+                }
+                finally
+                {
+                    Obremex.CommonLib.App.Global.config.setValue("ProxyType", "");
+                }
+                Assert.Equal("", new PIWebRequest().getStringData("http://www.album.test/index.html", null, "utf-8", 1));
+            }
+        }
+
+        [Fact]
         public void CookiesFromAResponseAreKeptPerDomainAndSentAgain()
         {
             var req = new PIWebRequest();

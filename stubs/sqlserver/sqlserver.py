@@ -45,13 +45,19 @@ def load_schema(db):
             SCHEMA[table.lower()] = [(c[1], c[2], c[5] == 1 and c[2].upper() == 'INTEGER') for c in cols]
 
 
-def error_number(e):
+def sql_error(e):
+    """(number, message) of SQL Server's error for an SQLite error; the stand-in's own errors carry theirs."""
     m = str(e)
-    for key, number in (('no such table', 208), ('no such column', 207), ('UNIQUE', 2627), ('NOT NULL', 515),
-                        ('syntax error', 102), ('locked', 1222), ('values for', 213)):
-        if key in m:
-            return number
-    return getattr(e, 'number', 50000)
+    for pattern, number, text in ((r'no such table: (\S+)', 208, "Invalid object name '%s'."),
+                                  (r'no such column: (\S+)', 207, "Invalid column name '%s'."),
+                                  (r'UNIQUE constraint failed: (\S+)', 2627, 'Violation of UNIQUE KEY constraint: %s.'),
+                                  (r'NOT NULL constraint failed: (\S+)', 515, "Cannot insert the value NULL into column '%s'."),
+                                  (r'(near .*): syntax error', 102, 'Incorrect syntax %s.'),
+                                  (r'(database is locked)', 1222, 'Lock request time out period exceeded (%s).')):
+        found = re.search(pattern, m)
+        if found:
+            return number, text % found.group(1)
+    return getattr(e, 'number', 50000), m
 
 
 class Session(socketserver.BaseRequestHandler):
@@ -140,7 +146,7 @@ class Session(socketserver.BaseRequestHandler):
                     self.begin_tran(t)
             t.done(0, 0, None)
         except (sqlite3.Error, tsql.SqlError) as e:
-            t.error(error_number(e), str(e))
+            t.error(*sql_error(e))
             t.done(tds.DONE_ERROR, 0, None)
 
     def begin_tran(self, t=None):
@@ -179,7 +185,7 @@ class Session(socketserver.BaseRequestHandler):
             self.db.executemany(sql, rows)
             t.done(0, tds.CMD_INSERT, len(rows))
         except sqlite3.Error as e:
-            t.error(error_number(e), str(e))
+            t.error(*sql_error(e))
             t.done(tds.DONE_ERROR, 0, None)
         self.bulk = None
 
@@ -195,7 +201,7 @@ class Session(socketserver.BaseRequestHandler):
             except Exception as e:
                 if VERBOSE:
                     print('ERROR %s' % e, file=sys.stderr, flush=True)
-                t.error(error_number(e), str(e))
+                t.error(*sql_error(e))
                 t.done(tds.DONE_ERROR | (tds.DONE_MORE if rpc else 0), 0, None, 0xFF if rpc else 0xFD)
                 break
         if rpc:

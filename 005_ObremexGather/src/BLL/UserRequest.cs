@@ -361,10 +361,13 @@ namespace Obremex.Gather.BLL
         {
             DAL.UserRequest _dal = new DAL.UserRequest();
             // The cached results are removed only after the cancel succeeds, and the result
-            // reports the cache delete.
+            // reports the cache deletes (the request's rows, found by RequestId).
             if (_dal.Cancel(id))
             {
-                return Dummy.ResultCache.Delete(id);
+                bool ret = true;
+                foreach (Model.ResultCache cache in ResultCache.getModels(id))
+                    ret = Dummy.ResultCache.Delete(cache.ID) && ret;
+                return ret;
             }
             else
                 return false;

@@ -5,7 +5,7 @@ tables with IDENTITY keys and case-insensitive text columns."""
 import re
 import tds
 
-TOKEN = re.compile(r"""(?P<str>[Nn]?'(?:[^']|'')*')|(?P<br>\[[^\]]*\])|(?P<cmt>--[^\n]*|/\*.*?\*/)
+TOKEN = re.compile(r"""(?P<str>[Nn]?'(?:[^']|'')*')|(?P<br>\[[^\]]*\]|"[^"]*")|(?P<cmt>--[^\n]*|/\*.*?\*/)
     |(?P<var>@@?\w+)|(?P<word>[A-Za-z_#][\w$#]*)|(?P<num>\d+(?:\.\d*)?)|(?P<ws>\s+)|(?P<op>.)""", re.S | re.X)
 STARTS = ('SELECT', 'INSERT', 'UPDATE', 'DELETE', 'CREATE', 'DROP', 'BEGIN', 'COMMIT', 'ROLLBACK')
 TEXT_TYPES = re.compile(r'^(\s*"?\w+"?\s+)(n?varchar|n?char|n?text|text|xml|uniqueidentifier)(\s*\([^)]*\))?', re.I)

@@ -1,0 +1,2 @@
+def check_input(url):
+    return url.startswith('http://album.example/')

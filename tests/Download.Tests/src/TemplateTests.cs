@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Obremex.CommonLib.App;
+using Obremex.Download.Core;
+using Obremex.Gather;
+using Tests.Common;
+using Xunit;
+
+namespace Download.Tests
+{
+    /// <summary>
+    /// The template's scripts (IronPython modules "{Number}.{scope}" from the company web service stand-in,
+    /// started on a copy of data/webservice), its licence check and the site it creates.
+    /// </summary>
+    public class TemplateTests : IDisposable
+    {
+        private readonly WebServiceStandIn _service;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "download-template-" + Guid.NewGuid().ToString("N"));
+
+        public TemplateTests()
+        {
+            _service = new WebServiceStandIn(Path.Combine(TestEnv.RepoRoot, "tests", "Download.Tests", "data", "webservice"));
+            Directory.CreateDirectory(_folder);
+            File.WriteAllText(Path.Combine(_folder, "config.xml"),
+                "<Configuration><Item Key=\"ProductCode\" Value=\"PPD\"/><Item Key=\"WebServiceHosts\" Value=\"" + _service.Host + "\"/></Configuration>");
+            Global.config.setFilename(Path.Combine(_folder, "config.xml"));
+            Global.config.loadConfig();
+            Global.license.setFilename(Path.Combine(_folder, "license.xml"));
+            Global.license.loadConfig();
+            Obremex.Framework.Cloud.CloudManager.Instance.initServer(new List<string> { _service.Host });
+        }
+
+        public void Dispose()
+        {
+            _service.Dispose();
+            try { Directory.Delete(_folder, true); } catch { }
+        }
+
+        public class TestSite : Site
+        {
+        }
+
+        [Fact]
+        public void ScriptFunctionsOfAScopeRunThroughIronPython()
+        {
+            Template template = new pyTemplate("测试相册", "Test.Album");
+            string page = "<h1>春天</h1><img src=\"a.jpg\"><img src=\"b.png\">";
+
+            Assert.Equal("春天", template.pyGet<string>("basic", "item_name", page));
+            Assert.Equal(new List<string> { "http://x/a.jpg", "http://x/b.png" }, template.pyGet<List<string>>("basic", "photos", page, "http://x/"));
+            List<FileEntity> files = template.pyGet<List<FileEntity>>("basic", "detach_items", page);
+            Assert.Equal(2, files.Count);
+            Assert.Equal("b.png", files[1].Url);
+            Assert.Equal("p2", files[1].Name);
+
+            Assert.True(template.pyMethodExist("sys", "check_input"));
+            Assert.True(template.pyGet<bool>("sys", "check_input", "http://album.example/1", null));
+            Assert.False(template.pyGet<bool>("sys", "check_input", "http://other.example/1", null));
+            // a function or a scope the service does not have
+            Assert.False(template.pyMethodExist("sys", "task_actions"));
+            Assert.False(template.pyMethodExist("vip", "photos"));
+            Assert.Null(template.pyGet<string>("vip", "photos", page));
+        }
+
+        [Fact]
+        public void WithoutALicenceNoTemplateIsLicensed()
+        {
+            Template template = new pyTemplate("测试相册", "Test.Album");
+            template.CheckLicense();
+            Assert.False(template.HasLicense());
+            Global.license.setValue("LicenseCode", "bm90IGEgbGljZW5jZQ==");
+            template.CheckLicense();
+            Assert.False(template.HasLicense());
+            Assert.False(new Template { Name = "<--以下为电商系列-->", Number = "Biz" }.HasLicense());
+        }
+
+        [Fact]
+        public void CreateSiteInstanceMakesTheNamedSiteClassBoundToTheTemplate()
+        {
+            Template template = new Template { Name = "测试", Number = "Test", SiteClassName = "TestSite" };
+            Site site = template.CreateSiteInstance();
+            Assert.IsType<TestSite>(site);
+            Assert.Same(template, site.CurrentTemplate);
+            Assert.NotSame(site, template.CreateSiteInstance());
+
+            template.SiteClassName = "NoSuchSite";
+            Assert.Equal(typeof(Site), template.CreateSiteInstance().GetType());
+        }
+    }
+}

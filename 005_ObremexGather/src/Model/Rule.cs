@@ -47,8 +47,9 @@ namespace Obremex.Gather.Model
                 // Restricts the script engine to its safe subset before any code is added.
                 this.MSScriptControl.UseSafeSubset = true;
                 this.MSScriptControl.Language = "JavaScript";
-                this.MSScriptControl.AddCode(script);
             }
+            // Added on every call, so run is the one of this pattern's script.
+            this.MSScriptControl.AddCode(script);
 
             // The script is expected to define a global function named run that takes one string.
             // A null return becomes an empty string.

@@ -26,7 +26,7 @@ namespace Gather.Tests
             var values = rule.detach_value(items[0]);
             Assert.Equal("RED SHOE", values.GetValue("title"));
             Assert.Equal("12.50", values.GetValue("price"));
-            Assert.Equal("//img.shop.test/101.jpg", values.GetValue("photo"));
+            Assert.Equal("http://img.shop.test/101.jpg", values.GetValue("photo"));
             Assert.Equal("photo", values.DownloadKey);
 
             Assert.Equal(2, rule.detach_data_groups(0, url, page, "", "", 2)["total"]);

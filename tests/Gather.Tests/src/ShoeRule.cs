@@ -24,7 +24,7 @@ namespace Gather.Tests
             Pattern(id, "total", "DataGroup", "StartContent", "count:(?<=共 )\\d+", 2);
             Pattern(id, "title", "DetachValue", "", "(?<=<b>).*?(?=</b>)", 3, p => p.JSCode = "function run(x) { return x.toUpperCase(); }");
             Pattern(id, "price", "DetachValue", "", "(?<=<span>).*?(?=</span>)", 4, p => p.Replace = "¥");
-            Pattern(id, "photo", "DetachValue", "", "(?<=src=\")[^\"]+", 5, p => p.IsNeedDownload = 1);
+            Pattern(id, "photo", "DetachValue", "", "(?<=src=\")[^\"]+", 5, p => { p.IsNeedDownload = 1; p.JSCode = "function run(x) { return 'http:' + x; }"; });
 
             Assert.True(LoopPage.Insert(new M.LoopPage { RuleId = id, LoopDelay = 500, UrlFormat = startUrl + "?page={0}" }));
             Assert.True(RequestHeader.Insert(new M.RequestHeader { RuleId = id, Value = "Referer: http://shop.test/", Cookie = "lang=zh", Domain = "shop.test" }));

@@ -299,15 +299,15 @@ namespace Obremex.Gather
         {
             if (string.IsNullOrEmpty(script)) return param;
 
-            // The script control is created, and its code added, the first time it is needed.
-            // After that it is reused for every later call on this entity.
+            // The script control is created the first time it is needed and reused for every later
+            // call on this entity; each call adds its script, so run is the one of this script.
             if (MSScriptControl == null)
             {
                 MSScriptControl = new MSScriptControl.ScriptControl();
                 MSScriptControl.UseSafeSubset = true;
                 MSScriptControl.Language = "JavaScript";
-                MSScriptControl.AddCode(script);
             }
+            MSScriptControl.AddCode(script);
 
             object[] parameters = new object[] { param };
             object value = MSScriptControl.Run("run", ref parameters);
@@ -623,8 +623,8 @@ namespace Obremex.Gather
                 MSScriptControl = new MSScriptControl.ScriptControl();
                 MSScriptControl.UseSafeSubset = true;
                 MSScriptControl.Language = "JavaScript";
-                MSScriptControl.AddCode(script);
             }
+            MSScriptControl.AddCode(script);
 
             object[] parameters = new object[] { param };
             object value = MSScriptControl.Run("run", ref parameters);

@@ -22,7 +22,7 @@ namespace Obremex.Framework.DAL
         public void filter4Key(string key)
         {
             // Matches the Key column exactly.
-            appendStringWhere4Equal("Key", key);
+            appendStringWhere4Equal("[Key]", key);
         }
 
         /// <summary>

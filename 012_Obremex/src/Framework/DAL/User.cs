@@ -427,8 +427,8 @@ Values(@LoginName,@NickName,@Password,@OrgID,@DepartmentID,@RegIP,@RegTime,@Last
         public void filter4RegTime(DateTime dtBegin, DateTime dtEnd)
         {
             // The start time is rounded down to the hour. For example, 09:45 begins at 09:00. The
-            // end time keeps its seconds and is inclusive.
-            string where = string.Format("RegTime >= '{0}' And RegTime <= '{1}'", dtBegin.ToString("yyyy-MM-dd HH:00:00"), dtEnd.ToString("yyyy-MM-dd HH:mm:ss"));
+            // end time keeps its milliseconds and is inclusive, so rows of the current second count.
+            string where = string.Format("RegTime >= '{0}' And RegTime <= '{1}'", dtBegin.ToString("yyyy-MM-dd HH:00:00"), dtEnd.ToString("yyyy-MM-dd HH:mm:ss.fff"));
             this.appendWhere(key: "", where: where);
         }
 

@@ -22,6 +22,7 @@ namespace Gather.Tests
             Assert.Equal(3, groups["total"]);
             var items = (List<string>)groups["items"];
             Assert.Equal(3, items.Count);
+            Assert.Equal(new[] { "red shoe" }, (List<string>)groups["first"]);
 
             var values = rule.detach_value(items[0]);
             Assert.Equal("RED SHOE", values.GetValue("title"));

@@ -1,6 +1,7 @@
 using System.Linq;
 using Obremex.Gather.BLL;
 using Xunit;
+using M = Obremex.Gather.Model;
 
 namespace Gather.Tests
 {
@@ -17,8 +18,8 @@ namespace Gather.Tests
             var rule = Rule.Match(url + "?page=2", true);
 
             Assert.Equal(number, rule.Number);
-            Assert.Equal(new[] { "verify", "items", "total", "title", "price", "photo" }, rule.cacheListRegexPattern.Select(p => p.Number));
-            Assert.Equal(new[] { "items", "total" }, rule.cacheListRegexPatternDataGroup.Select(p => p.Number));
+            Assert.Equal(new[] { "verify", "items", "total", "title", "price", "photo", "first" }, rule.cacheListRegexPattern.Select(p => p.Number));
+            Assert.Equal(new[] { "items", "total", "first" }, rule.cacheListRegexPatternDataGroup.Select(p => p.Number));
             Assert.Equal(new[] { "title", "price", "photo" }, rule.cacheListRegexPatternDetachValue.Select(p => p.Number));
             Assert.Equal(url + "?page={0}", rule.cacheLoopPage.UrlFormat);
             Assert.Equal("lang=zh", rule.getRequestHeaderFromCache().Cookie);
@@ -38,7 +39,7 @@ namespace Gather.Tests
         }
 
         [Fact]
-        public void RuleEditsAndListings()
+        public void RuleEditsListingsAndFavourites()
         {
             string url;
             string number = ShoeRule.Store(out url);
@@ -58,6 +59,10 @@ namespace Gather.Tests
             Assert.Contains(Rule.getOwner(0), r => r.Number == number);
             Assert.Single(Rule.getModels4CategoryNumbers(number + ",'x'"));
             Assert.Equal("items", RegexPattern.get_pattern(number, "DataGroup").Number);
+
+            Assert.True(UserFav.Insert(new M.UserFav { LoginName = "fan", BizCode = "Rule", Data1 = number }));
+            Assert.Equal(number, UserFav.getModel("fan", number).Data1);
+            Assert.Null(UserFav.getModel("fan", number + "x"));
         }
     }
 }

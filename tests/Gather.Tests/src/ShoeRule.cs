@@ -22,6 +22,7 @@ namespace Gather.Tests
             Pattern(id, "verify", "VerifyInput", "StartUrl", "^http://shop\\.test/" + number + "/", 0);
             Pattern(id, "items", "DataGroup", "StartContent", "<li class=\"item\">.*?</li>", 1, p => p.MatchMode = "SingleLine");
             Pattern(id, "total", "DataGroup", "StartContent", "count:(?<=共 )\\d+", 2);
+            Pattern(id, "first", "DataGroup", "items", "(?<=<b>).*?(?=</b>)", 6);
             Pattern(id, "title", "DetachValue", "", "(?<=<b>).*?(?=</b>)", 3, p => p.JSCode = "function run(x) { return x.toUpperCase(); }");
             Pattern(id, "price", "DetachValue", "", "(?<=<span>).*?(?=</span>)", 4, p => p.Replace = "¥");
             Pattern(id, "photo", "DetachValue", "", "(?<=src=\")[^\"]+", 5, p => { p.IsNeedDownload = 1; p.JSCode = "function run(x) { return 'http:' + x; }"; });

@@ -505,7 +505,7 @@ namespace Obremex.CRM.BLL
                     int days = (int)((license.ExpireDate - DateTime.Now).Days / (1 / percentage));
                     if (days > 0)
                     {
-                        dal.UpdateExpireDate(userId, productCode, license.ExpireDate.AddDays(days), string.IsNullOrEmpty(license.Remark) ? remark : license.Remark + " " + remark);
+                        dal.UpdateExpireDate(license.ID, license.ExpireDate.AddDays(days), string.IsNullOrEmpty(license.Remark) ? remark : license.Remark + " " + remark);
                     }
                 }
                 catch (Exception ex)
@@ -546,7 +546,7 @@ namespace Obremex.CRM.BLL
             {
                 try
                 {
-                    dal.UpdateExpireDate(userId, productCode, license.ExpireDate.AddDays(days), string.IsNullOrEmpty(license.Remark) ? remark : license.Remark + " " + remark);
+                    dal.UpdateExpireDate(license.ID, license.ExpireDate.AddDays(days), string.IsNullOrEmpty(license.Remark) ? remark : license.Remark + " " + remark);
                 }
                 catch (Exception ex)
                 {

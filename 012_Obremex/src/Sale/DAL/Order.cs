@@ -43,8 +43,8 @@ namespace Obremex.Sale.DAL
         public void filter4PriceSettingIds(string ids)
         {
             string safeIds = string.Join(",", (ids ?? "").Split(',').Select(s => s.Trim()).Where(s => { int n; return int.TryParse(s, out n); }));
-            // If no id survives, this yields "In ()", which SQL Server rejects.
-            string sql = string.Format("PriceSettingId In ({0})", safeIds);
+            // If no id survives, no order can match (an empty "In ()" is rejected by SQL Server).
+            string sql = safeIds.Length == 0 ? "1 = 0" : string.Format("PriceSettingId In ({0})", safeIds);
             this.appendWhere("", sql);
         }
         public void filter4OrderTime(DateTime? dtBegin, DateTime? dtEnd)

@@ -10,6 +10,7 @@ Listens on 127.0.0.1:PORT only. What it serves comes from DATA_FOLDER:
   rules/<Number>/*.json            one rule (the GatherRule row: Caption, Number, Type, ...) per file;
                                    GetUsableRules lists every category, GetLicensedRules the one
                                    whose Number is SerialNumber
+  patterns/<Number>.json           the RegexPattern list of a template (PPDownloader GetPatterns)
   modules/<moduleKey>.py|.cs       source of a script module (ModuleScript GetVersion/GetScriptCode)
   modules/<moduleKey>.json         its other ModuleScript fields (Version, MinAppVersion,
                                    IsLocalStore, Caption, CategoryNumber, Order), all optional
@@ -237,6 +238,10 @@ def ppdownloader(q, body):
                           ensure_ascii=False)
     if biz == "GetLicensedRules":
         return json.dumps(rules_of(q.get("serialnumber", "")), ensure_ascii=False)
+    if biz == "GetPatterns":
+        number = q.get("number", "")
+        return json.dumps(read_json(os.path.join(DATA, "patterns", number + ".json"), []) if safe(number) else [],
+                          ensure_ascii=False)
     return ""
 
 

@@ -29,6 +29,7 @@ namespace Download.Tests
             Global.license.setFilename(Path.Combine(_folder, "license.xml"));
             Global.license.loadConfig();
             Obremex.Framework.Cloud.CloudManager.Instance.initServer(new List<string> { _service.Host });
+            Obremex.Framework.WebServiceCaller.User.currentHost = _service.Host;
         }
 
         public void Dispose()
@@ -61,6 +62,28 @@ namespace Download.Tests
             Assert.False(template.pyMethodExist("sys", "task_actions"));
             Assert.False(template.pyMethodExist("vip", "photos"));
             Assert.Null(template.pyGet<string>("vip", "photos", page));
+        }
+
+        [Fact]
+        public void ServerPatternsPickPhotosNextPageAndCachedValues()
+        {
+            Template template = new Template { Name = "测试相册", Number = "Test.Album" };
+            string page = "<h1>夏天</h1><img src=\"1.jpg\" data-big=\"1b.jpg\"><img src=\"2.jpg\"><a class=\"next\" href=\"/a?page=3\">";
+
+            Assert.Equal(new List<string> { "1.jpg", "2.jpg" }, template.RequestPhotos4Match("ppdownloader.pattern", page));
+            Assert.Equal(new List<string> { "1b.jpg" }, template.RequestPhotos4Match("ppdownloader.pattern", page, "Test.Album.big"));
+            Assert.Empty(template.RequestPhotos4Match("ppdownloader.pattern", page, "Test.Album.none"));
+            Assert.Equal("/a?page=3", template.RequestPhotoNextPageUrl(page));
+
+            Newtonsoft.Json.Linq.JArray photos = template.RequestPhotos4Json("ppdownloader.pattern", "{\"data\":{\"photos\":[{\"url\":\"3.jpg\"}]}}", "Test.Album.json");
+            Assert.Equal("3.jpg", (string)photos[0]["url"]);
+            Assert.Null(template.RequestPhotos4Json("ppdownloader.pattern", "not json", "Test.Album.json"));
+
+            Site site = template.CreateSiteInstance();
+            Assert.Equal("(?<=<h1>).*?(?=</h1>)", site.GetCacheValue("GetTitle"));
+            Assert.Equal("", site.GetCacheValue("Category.SearchUrl"));
+            // a template the service has no patterns for
+            Assert.Empty(new Template { Number = "Other" }.RequestPhotos4Match("ppdownloader.pattern", page));
         }
 
         [Fact]

@@ -26,9 +26,9 @@ namespace Obremex.Sys.BLL
         {
             DAL.ExpandAttribute dao = new DAL.ExpandAttribute();
             dao.appendStringWhere4Equal("BizCode", bizCode);
-            // Both BizCode and Number must match, so the same Number may exist under other
+            // Both BizCode and Key must match, so the same Key may exist under other
             // business codes.
-            dao.appendStringWhere4Equal("Number", number);
+            dao.appendStringWhere4Equal("[Key]", number);
             return dao.GetModel();
         }
 

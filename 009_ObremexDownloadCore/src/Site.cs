@@ -36,6 +36,8 @@ namespace Obremex.Download.Core
             LastMessage = "";
             Tip = "";
             Folder = "";
+            // A site made alone has its own container, so its data packages have somewhere to go.
+            new SiteContainer().AddSite(this);
         }
 
         #region 属性

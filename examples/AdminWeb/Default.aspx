@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <h3>分类</h3>
-        <fw:CategoryTreeView ID="tvCategory" runat="server" Type="Common.Group" />
+        <fw:CategoryTreeView ID="tvCategory" runat="server" Type="Common.Group" OnSelectedNodeChanged="tvCategory_SelectedNodeChanged" />
         <h3>根分类</h3>
         <cl:TreeViewWithFolder ID="tvFolder" runat="server" />
         <h3>名称</h3>

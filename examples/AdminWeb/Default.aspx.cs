@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using Obremex.CommonLib.UI.WebForm;
 using Obremex.Framework.UI.WebForm;
@@ -49,6 +50,23 @@ namespace AdminWeb
             }
 
             gvCategory.DataSource = BLL.Category.query4BizCode(tvCategory.Type);
+            gvCategory.DataBind();
+        }
+
+        /// <summary>
+        /// 选中分类后列表只列出它及其下级；未分类下没有分类
+        /// </summary>
+        protected void tvCategory_SelectedNodeChanged(object sender, EventArgs e)
+        {
+            List<int> ids = new List<int>();
+            if (!tvCategory.isSelectUnclassified())
+            {
+                foreach (string id in tvCategory.getIDs().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    ids.Add(int.Parse(id));
+                }
+            }
+            gvCategory.DataSource = ids.Count > 0 ? BLL.Category.getModels4Ids(ids) : new List<Model.Category>();
             gvCategory.DataBind();
         }
     }

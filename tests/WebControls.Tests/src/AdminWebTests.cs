@@ -2,8 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Collections.Specialized;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Tests.Common;
 using Xunit;
@@ -13,18 +15,17 @@ using BLL = Obremex.Framework.BLL;
 namespace WebControls.Tests
 {
     /// <summary>
-    /// Job C8: the example site examples/AdminWeb (Default.aspx on BaseManagerPage, with CategoryTreeView,
-    /// TreeViewWithFolder, MultiStateText and a GridTemplate column) in the xsp4 stand-in, its categories in the
-    /// SQL Server stand-in, put there through BLL.Category.
+    /// The example site examples/AdminWeb deployed in a temporary folder and run by the xsp4 stand-in; its
+    /// categories (华东 01, 上海 01.01, 华南 02) in the SQL Server stand-in, put there through BLL.Category.
     /// </summary>
-    public sealed class AdminWebTests : IDisposable
+    public sealed class AdminSite : IDisposable
     {
         private readonly SqlServerStandIn _sql = SqlServerStandIn.Start();
         private readonly string _site = Path.Combine(Path.GetTempPath(), "adminweb-" + Guid.NewGuid().ToString("N"));
         private readonly int _port = TestEnv.FreePort();
         private readonly Process _xsp;
 
-        public AdminWebTests()
+        public AdminSite()
         {
             _sql.UseFor("Default", "Content");
             foreach (var c in new[] { new[] { "01", "华东" }, new[] { "01.01", "上海" }, new[] { "02", "华南" } })
@@ -51,13 +52,29 @@ namespace WebControls.Tests
                 Path.Combine(here, "Xsp4StandIn.exe"), _site, _port), _port);
         }
 
-        private string Get(string path)
+        public string Url(string path)
+        {
+            return "http://127.0.0.1:" + _port + "/" + path;
+        }
+
+        public string FolderImage
+        {
+            get { return Path.Combine(_site, "Images", "TreeView", "folder.png"); }
+        }
+
+        /// <summary>GET, or with form a postback of the page's hidden fields and form</summary>
+        public string Request(string path, NameValueCollection form = null)
         {
             using (var web = new WebClient { Encoding = Encoding.UTF8 })
             {
                 try
                 {
-                    return web.DownloadString("http://127.0.0.1:" + _port + "/" + path);
+                    if (form == null)
+                        return web.DownloadString(Url(path));
+                    foreach (Match m in Regex.Matches(Request(path), "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]+\" value=\"([^\"]*)\""))
+                        if (form[m.Groups[1].Value] == null)
+                            form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+                    return Encoding.UTF8.GetString(web.UploadValues(Url(path), form));
                 }
                 catch (WebException e) when (e.Response != null)
                 {
@@ -65,6 +82,33 @@ namespace WebControls.Tests
                         throw new Exception(path + ": " + e.Message + "\n" + reader.ReadToEnd());
                 }
             }
+        }
+
+        public void Dispose()
+        {
+            if (_xsp != null)
+                TestEnv.Stop(_xsp);
+            _sql.Dispose();
+            try { Directory.Delete(_site, true); } catch { }
+        }
+    }
+
+    /// <summary>
+    /// Job C8: Default.aspx (a BaseManagerPage reading Action and Id) with a CategoryTreeView, a TreeViewWithFolder,
+    /// a MultiStateText and a grid with a GridTemplate column.
+    /// </summary>
+    public class AdminWebTests : IClassFixture<AdminSite>
+    {
+        private readonly AdminSite _site;
+
+        public AdminWebTests(AdminSite site)
+        {
+            _site = site;
+        }
+
+        private string Get(string path)
+        {
+            return _site.Request(path);
         }
 
         [Fact]
@@ -79,8 +123,7 @@ namespace WebControls.Tests
             Assert.Matches("id=\"tvCategory_1_0_txt\"[^>]*title=\"ID:" + id + "；Number:01.01\"[^>]*>上海</a>", view);
             Assert.Matches("id=\"tvCategory_2_txt\"[^>]*>华南</a>", view);
             Assert.Contains("<img src=\"Images/TreeView/folder.png\"", view);
-            Assert.Equal(File.ReadAllBytes(Path.Combine(_site, "Images", "TreeView", "folder.png")),
-                new WebClient().DownloadData("http://127.0.0.1:" + _port + "/Images/TreeView/folder.png"));
+            Assert.Equal(File.ReadAllBytes(_site.FolderImage), new WebClient().DownloadData(_site.Url("Images/TreeView/folder.png")));
             // the folder tree lists the root categories only
             Assert.Matches("id=\"tvFolder_0_txt\"[^>]*>华东</a>", view);
             Assert.Matches("id=\"tvFolder_1_txt\"[^>]*>华南</a>", view);
@@ -99,12 +142,18 @@ namespace WebControls.Tests
             Assert.Equal(3, view.Split(new[] { "type=\"checkbox\"" }, StringSplitOptions.None).Length - 1);
         }
 
-        public void Dispose()
+        [Fact]
+        public void SelectingACategory_ListsItAndItsDescendants()
         {
-            if (_xsp != null)
-                TestEnv.Stop(_xsp);
-            _sql.Dispose();
-            try { Directory.Delete(_site, true); } catch { }
+            // a click on a node posts back 'sel|<node path>'; the grid then lists CategoryTreeView.getIDs()
+            string east = _site.Request("Default.aspx", new NameValueCollection { { "__EVENTTARGET", "tvCategory" }, { "__EVENTARGUMENT", "sel|1" } });
+            Assert.Contains("<td>01</td><td>华东</td>", east);
+            Assert.Contains("<td>01.01</td><td>上海</td>", east);
+            Assert.DoesNotContain("华南</td>", east);
+
+            string unclassified = _site.Request("Default.aspx", new NameValueCollection { { "__EVENTTARGET", "tvCategory" }, { "__EVENTARGUMENT", "sel|0" } });
+            Assert.Contains(">未分类</a>", unclassified);
+            Assert.DoesNotContain("type=\"checkbox\"", unclassified);
         }
     }
 }

@@ -99,6 +99,27 @@ namespace Download.Tests
         }
 
         [Fact]
+        public void LocalTemplatesAreListedByTheFlagsAndSettingsCountedFromThePattern()
+        {
+            List<string> all = Template.GetUsableTemplate(false, false).ConvertAll(t => t.Number);
+            Assert.Contains("Test.Local.Multi", all);
+            Assert.Contains("Test.Local.Single", all);
+            List<string> multi = Template.GetUsableTemplate(false, true).ConvertAll(t => t.Number);
+            Assert.Contains("Test.Local.Multi", multi);
+            Assert.DoesNotContain("Test.Local.Single", multi);
+            Assert.Empty(Template.GetUsableTemplate(true, false));
+
+            Template template = new pyTemplate("测试相册", "Test.Album");
+            template.SettingPattern = "<form width=\"300\" height=\"200\"></form><tab><name>下载</name><item><type>CheckBox</type><key>IsVideo</key></item><item><type>TextBox</type><key>Prefix</key></item></tab>";
+            template.CountParams();
+            Assert.Equal(2, template.ParamsCount);
+            Assert.Equal("设置", template.SettingShowName);
+            template.SettingPattern = "";
+            template.CountParams();
+            Assert.Equal("", template.SettingShowName);
+        }
+
+        [Fact]
         public void CreateSiteInstanceMakesTheNamedSiteClassBoundToTheTemplate()
         {
             Template template = new Template { Name = "测试", Number = "Test", SiteClassName = "TestSite" };
@@ -110,5 +131,15 @@ namespace Download.Tests
             template.SiteClassName = "NoSuchSite";
             Assert.Equal(typeof(Site), template.CreateSiteInstance().GetType());
         }
+    }
+
+    public class LocalMultiTemplate : Template
+    {
+        public LocalMultiTemplate() { Name = "本地多任务"; Number = "Test.Local.Multi"; EnabelMultiTask = true; }
+    }
+
+    public class LocalSingleTemplate : Template
+    {
+        public LocalSingleTemplate() { Name = "本地单任务"; Number = "Test.Local.Single"; }
     }
 }

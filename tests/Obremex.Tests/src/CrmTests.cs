@@ -65,6 +65,26 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E4_TXBConsume_BuysALicenceWithScore_OrNothing()
+        {
+            var u = Seed.NewUser("e4t@x");                                  // 10 on registration
+            Func<string, M.CRMLicense> order = n => new M.CRMLicense { UserId = u.ID, ProductCode = "E4T", OrderFrom = "TXB",
+                OrderNumber = n, EffectDate = DateTime.Now, ExpireDate = DateTime.Now.AddYears(1) };
+            string msg;
+            Assert.False(CRMLicense.TXBConsume(order("E4T-1"), 20m, out msg));
+            Assert.Equal("账户余额不足", msg);
+            Assert.Null(CRMLicense.getLicense("E4T-1"));                   // the licence insert rolled back too
+            Assert.Equal(10, Obremex.Framework.BLL.User.GetScoreBalance(u.ID));
+
+            Assert.True(CRMLicense.TXBConsume(order("E4T-2"), 4m, out msg));
+            Assert.Equal(6, Obremex.Framework.BLL.User.GetScoreBalance(u.ID));
+            Assert.Equal(u.ID, CRMLicense.getLicense("E4T-2").UserId);
+            M.CRMScoreHistory paid = CRMScoreHistory.getModels(u.ID, null, null, "Consume").Single();
+            Assert.Equal(-4m, paid.Amount);
+            Assert.Equal(CRMLicense.getLicense("E4T-2").ID, paid.BizId);
+        }
+
+        [Fact]
         public void E5_Pump_OneZeroMinusOne()
         {
             var s = new M.CRMOnline { LoginName = "e5@x", LoginTime = DateTime.Now, LastActiveTime = DateTime.Now.AddHours(-1),

@@ -684,7 +684,7 @@ namespace Obremex.CRM.BLL
                 // Consumption is stored as a negative amount.
                 scoreHistory.Amount = -amount;
                 scoreHistory.BizCode = "Consume";
-                scoreHistory.BizId = modelLicense.ID;
+                scoreHistory.BizId = intLicId;
                 scoreHistory.Remark = string.Format("消费扣除{0}个, 扣除前{1}个，扣除后{2}个", amount, balance, balance - amount);
                 scoreHistory.Time = DateTime.Now;
                 scoreHistory.UserId = modelLicense.UserId;

@@ -103,7 +103,10 @@ namespace Obremex.Tests
                 Assert.Equal(-1, CRMOnline.Pump(s.Token));
                 tran.Rollback();
             }
-            Assert.True(CRMOnline.Delete(s.Token));
+            s.LastActiveTime = DateTime.Now.AddDays(-3);
+            Assert.True(CRMOnline.BatchUpdate(new System.Collections.Generic.List<M.CRMOnline> { s }));
+            Assert.Equal(s.LastActiveTime.ToString("s"), CRMOnline.GetModel(s.Token).LastActiveTime.ToString("s"));
+            Assert.True(CRMOnline.ClearDeadConnection("E5", 24, 30));      // idle for three days
             Assert.Equal(1, CRMOnline.Pump(s.Token));
         }
 

@@ -60,6 +60,12 @@ namespace Obremex.Tests
             Assert.True(Obremex.CRM.BLL.CRMAccount.AgentRebate(u.ID, 7.5m, "O2", out msg));
             Assert.Equal(20m, Obremex.CRM.BLL.CRMAccount.GetBalance("e3c@x"));
             Assert.Equal(20m, Obremex.CRM.BLL.CRMMoneyHistory.GetRebate(u.ID));
+
+            foreach (decimal amount in new[] { 30m, 20m })
+                Assert.True(Obremex.CRM.BLL.CRMTradeOrder.Recharge(new Obremex.CRM.Model.CRMTradeOrder { LoginName = "e3c@x",
+                    BizTime = DateTime.Now, OpTime = DateTime.Now, BizAmount = amount, SettleAmount = amount, Status = "ok" }));
+            Assert.Equal(50m, User.GetAccountBalance(u.ID));
+            Assert.Equal(2, Obremex.CRM.BLL.CRMTradeOrder.getTradeOrderByLoginName("e3c@x").Count);
         }
     }
 }

@@ -546,7 +546,9 @@ namespace Obremex.Download.Core
             set.GenerateName(string.IsNullOrEmpty(name) ? CurrentTemplate.Name : RegexHelper.Replace(name, "<[^>]*>", "").Trim());
             set.Status = SetStatus.Analysing;
 
-            Hashtable groups = rule.detach_data_groups(int.MaxValue, set.Url, content, "", "");
+            // Patterns above VIP level 0 are for licensed templates only.
+            int vipLevel = CurrentTemplate.HasLicense() ? int.MaxValue : 0;
+            Hashtable groups = rule.detach_data_groups(vipLevel, set.Url, content, "", "");
             foreach (DictionaryEntry de in groups)
             {
                 List<string> blocks = de.Value as List<string>;

@@ -65,6 +65,27 @@ namespace Download.Tests
         }
 
         [Fact]
+        public void ScriptSetsAndFilesBecomeSetsAndItems()
+        {
+            Template template = new pyTemplate("测试相册", "Test.Album");
+            Site site = template.CreateSiteInstance();
+            site.Folder = _folder;
+            List<Set> sets = site.py_detach_sets("basic", "albums", "", null);
+            Assert.Equal(new List<string> { "相册1", "相册2", "相册3" }, sets.ConvertAll(x => x.Name));
+            Assert.Equal(3, sets[2].Index);
+            Assert.Equal(3, sets[0].PhotoCount);
+            Assert.Same(site, sets[0].Parent);
+
+            // without a token a set takes at most 11 files; a file with a group goes into that sub-folder
+            Global.Token = "";
+            site.py_detach_files(sets[0], "basic", "many_photos", "");
+            Assert.Equal(11, sets[0].Photos.Count);
+            Assert.Equal("desc", sets[0].Photos[0].GroupName);
+            Assert.EndsWith("相册1\\desc\\1.jpg", sets[0].Photos[0].Filepath);
+            Assert.EndsWith("相册1\\2.jpg", sets[0].Photos[1].Filepath);
+        }
+
+        [Fact]
         public void ServerPatternsPickPhotosNextPageAndCachedValues()
         {
             Template template = new Template { Name = "测试相册", Number = "Test.Album" };

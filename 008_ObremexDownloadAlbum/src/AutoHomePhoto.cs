@@ -17,7 +17,7 @@ namespace Obremex.Download.Album
         {
             // Return codes: 2 when the file already exists and is skipped, 1 after a successful
             // download, and 0 on failure with the status set to FAULT.
-            if (File.Exists(Filepath))
+            if (System.IO.File.Exists(Filepath))
             {
                 Status = DownloadStatus.COMPLETE;
                 return 2;

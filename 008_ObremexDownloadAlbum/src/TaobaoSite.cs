@@ -428,7 +428,7 @@ namespace Obremex.Download.Album
                 {
                     mainvideo_ext = ".mp4";
                 }
-                set.AddPhoto(Alibaba.Item.createPhoto(set, "1", 1, mainvideo_url, _("album.taobao.mainvideo.text", "主图视频"), mainvideo_ext));
+                set.AddPhoto(Core.Item.createPhoto(set, "1", 1, mainvideo_url, _("album.taobao.mainvideo.text", "主图视频"), mainvideo_ext));
             }
             if(options7 == "1")
             {
@@ -441,7 +441,7 @@ namespace Obremex.Download.Album
                     {
                         // The id and Index are taken before the increment and the label after it.
                         // The first image gets id "1", Index 1 and label suffix 2.
-                        set.AddPhoto(Alibaba.Item.createPhoto(set, index.ToString(), index++, purl, _("album.taobao.zhibao.text", "质保图") + index.ToString()));
+                        set.AddPhoto(Core.Item.createPhoto(set, index.ToString(), index++, purl, _("album.taobao.zhibao.text", "质保图") + index.ToString()));
                     }
                 }
             }            
@@ -707,7 +707,7 @@ namespace Obremex.Download.Album
                             continue;
                         }
                         ht.Add(url, "");
-                        Obremex.Download.Core.Item photo = Alibaba.Item.createPhoto(album, id, index, url, _("album.taobao.mainpage.text", "首页"));
+                        Obremex.Download.Core.Item photo = Core.Item.createPhoto(album, id, index, url, _("album.taobao.mainpage.text", "首页"));
                         if(autoJoin)
                         {
                             photo.AutoJoinGroup = "mainpage";
@@ -746,7 +746,7 @@ namespace Obremex.Download.Album
                                 }
                                 ht.Add(url, "");
                                 string id = index.ToString();
-                                album.AddPhoto(Alibaba.Item.createPhoto(album, id, index, url, _("album.taobao.custom.text", "自定义") + widgetIndex.ToString()));
+                                album.AddPhoto(Core.Item.createPhoto(album, id, index, url, _("album.taobao.custom.text", "自定义") + widgetIndex.ToString()));
                                 index++;
                             }
                             widgetIndex++;
@@ -815,7 +815,7 @@ namespace Obremex.Download.Album
                 }
                 string fname = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? pid : _("album.taobao.mainphoto.text", "主图");
                 string groupName = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? _("album.taobao.mainphoto.text", "主图") : "";                
-                album.AddPhoto(Alibaba.Item.createPhoto(album, pid, index, purl, fname, extname, "", null, "", groupName));
+                album.AddPhoto(Core.Item.createPhoto(album, pid, index, purl, fname, extname, "", null, "", groupName));
                 index++;
             }
         }
@@ -837,7 +837,7 @@ namespace Obremex.Download.Album
                 // an "SKU" folder.
                 string fname = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? name : global_prefix + index.ToString() + "_" + name;
                 string groupName = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? global_prefix : "";                
-                album.AddPhoto(Alibaba.Item.createPhoto(album, id, index, url, fname, "", "", null, "", groupName));
+                album.AddPhoto(Core.Item.createPhoto(album, id, index, url, fname, "", "", null, "", groupName));
                 index++;
             }
         }
@@ -881,7 +881,7 @@ namespace Obremex.Download.Album
                 string pid = index.ToString();
                 string fname = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? pid : _("album.taobao.descphoto.text", "描述");
                 string groupName = Global.config.getValue("Alibaba.Taobao.AppendFolder") == "1" ? _("album.taobao.descphoto.text", "描述") : "";
-                Obremex.Download.Core.Item photo_entity = Alibaba.Item.createPhoto(album, pid, index, purl, fname, "", "", null, "", groupName);
+                Obremex.Download.Core.Item photo_entity = Core.Item.createPhoto(album, pid, index, purl, fname, "", "", null, "", groupName);
                 if (isAutoGroup)
                 {
                     photo_entity.AutoJoinGroup = "desc";
@@ -903,7 +903,7 @@ namespace Obremex.Download.Album
                     // gets id "1" and Index 2.
                     string pid = index.ToString();
                     index++;
-                    album.AddPhoto(Alibaba.Item.createPhoto(album, pid, index, photo, _("album.taobao.descvideo.text", "描述视频")));                    
+                    album.AddPhoto(Core.Item.createPhoto(album, pid, index, photo, _("album.taobao.descvideo.text", "描述视频")));                    
                 }
             }
         }
@@ -939,7 +939,7 @@ namespace Obremex.Download.Album
                             purl = "https:" + purl;
                         }
                         string pid = index.ToString();
-                        album.AddPhoto(Alibaba.Item.createPhoto(album, pid, index, purl, _("album.taobao.desctopphoto.text", "描述顶图")));
+                        album.AddPhoto(Core.Item.createPhoto(album, pid, index, purl, _("album.taobao.desctopphoto.text", "描述顶图")));
                         index++;
                     }
                     string options5 = Global.config.getValue("Alibaba.Taobao.Download.Video");
@@ -953,7 +953,7 @@ namespace Obremex.Download.Album
                             video_index++;
                             // The label suffix and Index are taken after the increment, so the
                             // first video gets id "1" with suffix 2.
-                            album.AddPhoto(Alibaba.Item.createPhoto(album, pid, video_index, video, _("album.taobao.desctopvideo.text","描述顶图视频") + video_index.ToString()));
+                            album.AddPhoto(Core.Item.createPhoto(album, pid, video_index, video, _("album.taobao.desctopvideo.text","描述顶图视频") + video_index.ToString()));
                         }
                     }
                 }
@@ -976,7 +976,7 @@ namespace Obremex.Download.Album
                                 purl = "https:" + purl;
                             }
                             string pid = index.ToString();
-                            album.AddPhoto(Alibaba.Item.createPhoto(album, pid, index, purl, _("album.taobao.descbottomphoto.text", "描述底图")));
+                            album.AddPhoto(Core.Item.createPhoto(album, pid, index, purl, _("album.taobao.descbottomphoto.text", "描述底图")));
                             index++;
                         }
                     }                    
@@ -1131,7 +1131,7 @@ namespace Obremex.Download.Album
                 String pid = index.ToString();
                 string fname = get_mobile_name(pid, _("album.taobao.mainphoto.text", "主图"));
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.mainphoto.text", "主图"));
-                set.AddPhoto(Alibaba.Item.createPhoto(set, pid, index, purl, fname, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, pid, index, purl, fname, "", "", null, "", newName));
                 index++;
             }
             string main_video = this.CurrentTemplate.pyGet<string>("mobile", "main_video", content_1);
@@ -1144,7 +1144,7 @@ namespace Obremex.Download.Album
                 string vedioId = RegexHelper.MatchOnceMultiLine(main_video, @"\d+(?=.mp4)");
                 string fileName = get_mobile_name(vedioId, _("album.taobao.video.text","视频"));
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.video.text", "视频"));
-                set.AddPhoto(Alibaba.Item.createPhoto(set, vedioId, index, main_video, fileName,"","",null,"",newName));
+                set.AddPhoto(Core.Item.createPhoto(set, vedioId, index, main_video, fileName,"","",null,"",newName));
                 index++;
             }
             List<FileEntity> skus = this.CurrentTemplate.pyGet<List<FileEntity>>("mobile", "sku_photos", content_1);
@@ -1161,7 +1161,7 @@ namespace Obremex.Download.Album
                 }
                 skuName = get_mobile_name(skuName, "Sku"+skuName);
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), "Sku");
-                set.AddPhoto(Alibaba.Item.createPhoto(set, skuId, index, skuUrl, skuName, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, skuId, index, skuUrl, skuName, "", "", null, "", newName));
                 index++;
             }
             //desc_photos
@@ -1178,7 +1178,7 @@ namespace Obremex.Download.Album
                 string pid = index.ToString();
                 string fname = get_mobile_name(pid, _("album.taobao.descphoto.text", "描述图"));
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.descphoto.text", "描述图"));
-                set.AddPhoto(Alibaba.Item.createPhoto(set, pid, index, purl, fname, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, pid, index, purl, fname, "", "", null, "", newName));
                 index++;
             }
             //custom_photos
@@ -1190,7 +1190,7 @@ namespace Obremex.Download.Album
                 string pid = index.ToString();
                 string fname = get_mobile_name(pid, _("album.taobao.customphoto.text", "自定义"));
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.customphoto.text", "自定义"));
-                set.AddPhoto(Alibaba.Item.createPhoto(set, pid, index, custPhoto, fname, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, pid, index, custPhoto, fname, "", "", null, "", newName));
                 index++;
             }
             //dapei_photos
@@ -1202,7 +1202,7 @@ namespace Obremex.Download.Album
                 string pid = index.ToString();
                 string fname = get_mobile_name(pid, _("album.taobao.matchphoto.text", "搭配"));
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.matchphoto.text", "搭配"));
-                set.AddPhoto(Alibaba.Item.createPhoto(set, pid, index, dapeiPhoto, fname, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, pid, index, dapeiPhoto, fname, "", "", null, "", newName));
                 index++;
             }
             //神笔视频
@@ -1217,7 +1217,7 @@ namespace Obremex.Download.Album
                 string newName = get_mobile_folder(_("album.taobao.mobile.text", "手机端"), _("album.taobao.video.text", "视频"));
                 // index is not reset here, so this video's Index continues from the count of the
                 // matching photos above.
-                set.AddPhoto(Alibaba.Item.createPhoto(set, vedioId, index, shenbiVideoUrl, fileName, "", "", null, "", newName));
+                set.AddPhoto(Core.Item.createPhoto(set, vedioId, index, shenbiVideoUrl, fileName, "", "", null, "", newName));
                 index++;
             }
         }

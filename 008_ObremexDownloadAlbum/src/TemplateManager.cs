@@ -204,7 +204,7 @@ namespace Obremex.Download.Album
             // rules are turned into templates here; other rule types are skipped.
             if (OEMManager.Instance.isOEM)
             {
-                Rule[] rules = ProductEntity.Instance.Rules;
+                List<Rule> rules = ProductEntity.Instance.Rules;
                 foreach (Rule r in rules)
                 {
                     switch (r.Type)

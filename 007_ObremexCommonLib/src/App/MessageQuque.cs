@@ -15,7 +15,7 @@ namespace Obremex.CommonLib.App
 
         private DataQuque<string> _messages = new DataQuque<string>() { Limit = 1000 };
 
-        public void AddDebug(string msg, bool isOutput)
+        public void AddDebug(string msg, bool isOutput = false)
         {
             string line = string.Format("[{0:yyyy-MM-dd HH:mm:ss}] {1}", DateTime.Now, msg);
             if (!_messages.EnqueueData(line))

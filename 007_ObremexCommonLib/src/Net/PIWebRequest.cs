@@ -45,6 +45,7 @@ namespace Obremex.CommonLib.Net
         public ProxyType ProxyType { get; set; } //代理类型：None 不用代理（IsUserProxy 时用系统代理），IE 系统代理，Custom 配置的代理
         public bool IsUseFramework45Tls12 { get; set; } //https 请求允许 TLS 1.2
         public bool IsAllowAutoRedirect { get; set; } //自动重定向
+        public bool IsAutoExtName { get; set; } //下载时按响应自动取扩展名
         public FW2SecurityProtocol SecurityProtocol { get; set; }
         public CookieManager CookieManager { get; set; }
 

@@ -13,7 +13,7 @@ namespace Obremex.Download.Album.QQ
         /// </summary>
         public override int Download()
         {
-            if (File.Exists(this.Filepath))
+            if (System.IO.File.Exists(this.Filepath))
             {
                 this.Status = DownloadStatus.下载完毕;
                 return 2;

@@ -8,8 +8,8 @@ using System.Net.NetworkInformation;
 using System.Web;
 using Obremex.Download.Engine;
 using Obremex.Gather;
-using Obremex.ThirdPart.Json.Newtonsoft;
-using Obremex.ThirdPart.Json.Newtonsoft.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Obremex.Download.Album.Searcher
 {

@@ -27,7 +27,7 @@ namespace Obremex.Download.Album.Taobao
         public override int Download()
         {
             // An existing file counts as done and is not fetched again.
-            if (File.Exists(this.Filepath))
+            if (System.IO.File.Exists(this.Filepath))
             {
                 this.Status = DownloadStatus.Destion;
                 // Returns 2 for already present, 1 for downloaded, 0 for failed.

@@ -25,7 +25,7 @@ namespace Obremex.Download.Album.Twitter
 
         public override int Download()
         {
-            if (File.Exists(this.Filepath))
+            if (System.IO.File.Exists(this.Filepath))
             {
                 Status = DownloadStatus.DownloadedSucc;
                 return 2;

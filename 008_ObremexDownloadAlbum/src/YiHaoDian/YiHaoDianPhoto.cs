@@ -20,7 +20,7 @@ namespace Obremex.Download.Album.YiHaoDian
         public override int Download()
         {
             #region 下载
-            if (File.Exists(this.Filepath))
+            if (System.IO.File.Exists(this.Filepath))
             {
                 this.Status = DownloadStatus.Completed;
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Obremex.Download.Album.DZ;
 using Obremex.Download.Core;
 
-namespace Obremex.Download{
+namespace Obremex.Download.Album{
     public class DZTemplate : Template{
 
 

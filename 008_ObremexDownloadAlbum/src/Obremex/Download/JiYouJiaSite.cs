@@ -1,6 +1,7 @@
 using Obremex.CommonLib.App;
 using Obremex.CommonLib.Net.WebEngine;
 using Obremex.CommonLib.Util;
+using Obremex.Download.Album;
 using Obremex.Download.Album.Taobao;
 using Obremex.Download.Core;
 using Obremex.Download.Engine;

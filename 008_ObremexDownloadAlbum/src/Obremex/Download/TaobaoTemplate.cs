@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
+using Obremex.Download.Album;
 using Obremex.Download.Core;
 
 namespace Obremex.Download

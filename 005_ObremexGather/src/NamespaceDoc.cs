@@ -1,0 +1,27 @@
+// Namespaces that 008's album files import (using ...;) but take no type from. A using of a
+// namespace compiles only when that namespace holds a type the importing assembly can see, so each
+// holds one empty NamespaceDoc class (the usual holder of a namespace's documentation) and nothing else.
+
+namespace Gather
+{
+    /// <summary>Gather：只被引用（using），没有类型被使用</summary>
+    public static class NamespaceDoc { }
+}
+
+namespace Gather.Core
+{
+    /// <summary>Gather.Core：只被引用（using），没有类型被使用</summary>
+    public static class NamespaceDoc { }
+}
+
+namespace Gather.Model
+{
+    /// <summary>Gather.Model：只被引用（using），没有类型被使用</summary>
+    public static class NamespaceDoc { }
+}
+
+namespace Gather.Model.Entity.IList
+{
+    /// <summary>Gather.Model.Entity.IList：只被引用（using），没有类型被使用</summary>
+    public static class NamespaceDoc { }
+}

@@ -4,7 +4,8 @@
 An HTTP server on 127.0.0.1 that serves files from a folder by host and path: a request for
 http://HOST/PATH answers FOLDER/HOST/PATH. It takes proxy requests (absolute URI in the request
 line) and direct requests (host from the Host header, port dropped). An unknown file answers 404.
-A file named PATH?QUERY (the query as sent) answers that query before PATH does; POST answers as GET.
+A file named PATH?QUERY (the query as sent) answers that query before PATH does; a folder answers its
+index.html; POST answers as GET.
 
 https: a CONNECT HOST:PORT request is answered 200, then the tunnel is served as TLS with a
 certificate for HOST signed by a local test CA, and https://HOST/PATH answers FOLDER/HOST/PATH too.
@@ -90,6 +91,8 @@ class Handler(BaseHTTPRequestHandler):
     def file_for(self, host, path):
         root = os.path.realpath(self.folder)
         name = os.path.realpath(os.path.join(root, host.lower(), unquote(path).lstrip("/")))
+        if os.path.isdir(name):
+            name = os.path.join(name, "index.html")
         if not name.startswith(root + os.sep) or not os.path.isfile(name):
             return None
         return name

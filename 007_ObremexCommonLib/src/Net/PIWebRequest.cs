@@ -594,7 +594,7 @@ namespace Obremex.CommonLib.Net
                 response = (HttpWebResponse)request.GetResponse();
                 if (response != null)
                 {
-                    responseData.Cookie = response.Headers["Set-Cookie"];
+                    responseData.Cookie = response.Headers["Set-Cookie"] ?? "";
                 }
                 respStream = response.GetResponseStream();
                 if (response.ContentEncoding.ToLower().Contains("gzip"))

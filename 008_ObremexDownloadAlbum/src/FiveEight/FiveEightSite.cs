@@ -72,15 +72,15 @@ namespace Obremex.Download.Album.FiveEight
             string photoJs = RegexHelper.MatchOnceSingleLine(html, "class=\"pic-list-wrap.*?</ul>");
             if (string.IsNullOrEmpty(photoJs)) return;
             
-            //没有开通VIP只给10张图片 
-            if (set.Photos.Count > 10)
-            {
-                if (string.IsNullOrEmpty(Global.Token)) return;
-            }   
             List<string> list = CurrentTemplate.RequestPhotos4Match("ppdownloader.pattern", photoJs);
            
             for (int i = 0; i < list.Count; i++)
             {
+                //没有开通VIP只给10张图片 
+                if (set.Photos.Count > 10)
+                {
+                    if (string.IsNullOrEmpty(Global.Token)) return;
+                }   
                 string estr = list[i];
 
 

@@ -46,6 +46,7 @@ namespace Obremex.Download.Album.HouzzProject
                 // Sets Type to "item", which detach_tasks switches on. A non-matching URL leaves
                 // Attributes empty.
                 Attributes.Add("Type", "item");
+                Type = "item";
                 return true;
             }
 

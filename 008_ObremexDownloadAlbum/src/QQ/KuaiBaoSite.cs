@@ -80,12 +80,6 @@ namespace Obremex.Download.Album.QQ
                 // links.
                 json = json.Replace("\\\"", "\"");
                 json = json.Replace("\\\\/", "/");
-                // A set that already holds more than 10 photos stops here unless a user token is
-                // present.
-                if(set.Photos.Count > 10)
-                {
-                    if (string.IsNullOrEmpty(Global.Token)) return;
-                }
                 var list = CurrentTemplate.RequestPhotos4Match("ppdownloader.pattern",json);
 
 
@@ -93,6 +87,12 @@ namespace Obremex.Download.Album.QQ
                 var index = 1;
                 foreach (var item in list)
                 {
+                    // A set that already holds more than 10 photos stops here unless a user token is
+                    // present.
+                    if(set.Photos.Count > 10)
+                    {
+                        if (string.IsNullOrEmpty(Global.Token)) return;
+                    }
                     var src = item;
                     var desc = src;
 

@@ -111,7 +111,7 @@ namespace Obremex.Download.Album.Searcher
             // {0} and the filter as {1}.
             string firstUrl = string.Format(firstPageUrl, filterUrl);
             createPhotos(set, firstUrl);
-            string nextPageUrl = this.CurrentTemplate.pyGet<string>("vip", "next_page_url_format", set.Name);
+            string nextPageUrl = this.CurrentTemplate.pyGet<string>("vip", "next_page_url_format", set.Id);
             int? maxCount = this.GetAttributeIntValue("SpiderMaxCount");
             // Fallback when the attribute was never set, e.g. init was skipped.
             if (!maxCount.HasValue)

@@ -66,16 +66,16 @@ namespace Obremex.Download.Album.TouTiao
                 htmlCode = htmlCode.Replace("\\\\/", "/");
                 string title1 = RegexHelper.MatchOnceSingleLine(htmlCode, "(?<=title:\\s+').*?(?=')");
                 set.GenerateName(title1.Trim());
-                // Without a Global.Token, the method stops here once the set already holds more
-                // than 10 photos.
-                if (set.Photos.Count > 10 && string.IsNullOrEmpty(Global.Token))
-                    return;
                 List<string> stringList = this.CurrentTemplate.RequestPhotos4Match("ppdownloader.pattern", htmlCode, "");
                 // Numbering starts at 1, and each photo's index is taken from this counter: 1, 2,
                 // 3 and so on.
                 int num1 = 1;
                 foreach (string s in stringList)
                 {
+                    // Without a Global.Token, the method stops here once the set already holds more
+                    // than 10 photos.
+                    if (set.Photos.Count > 10 && string.IsNullOrEmpty(Global.Token))
+                        return;
                     string input = s;
                     string val1 = RegexHelper.MatchOnceMultiLine(input, "(?<=url\":\").*?(?=\")");
                     string name = RegexHelper.MatchOnceMultiLine(val1, "(?<=pgc-image/).*?(?=\\)");
@@ -95,12 +95,12 @@ namespace Obremex.Download.Album.TouTiao
                 string title2 = RegexHelper.MatchOnceSingleLine(htmlCode, "(?<=title:\\s+').*?(?=')");
                 set.GenerateName(title2.Trim());
                 htmlCode = HtmlHelper.converHtmlCode(htmlCode);
-                if (set.Photos.Count > 10 && string.IsNullOrEmpty(Global.Token))
-                    return;
                 List<string> stringList = this.CurrentTemplate.RequestPhotos4Match("ppdownloader.pattern", htmlCode, "");
                 int num2 = 1;
                 foreach (string s in stringList)
                 {
+                    if (set.Photos.Count > 10 && string.IsNullOrEmpty(Global.Token))
+                        return;
                     string input1 = s;
                     string input2 = input1;
                     string name = RegexHelper.MatchOnceMultiLine(input2, "(?<=large/).*?(?=\")");

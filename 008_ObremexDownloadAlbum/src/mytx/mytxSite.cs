@@ -28,7 +28,7 @@ namespace Obremex.Download.Album.mytx
         /// </summary>
         public override string check_input(string url)
         {
-            Match m = Regex.Match(url, @"http(s)?://(.*?).mytx.cn");
+            Match m = Regex.Match(url, @"http(s)?://(.*?).mytx.c(n|om)");
             if (!m.Success)
             {
                 return "必须输入mytx.com网址的产品地址";

@@ -6,6 +6,7 @@ using Obremex.Download.Engine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Uri = Obremex.CommonLib.Net.Uri;
 
 
 namespace Obremex.Download.Album

@@ -162,11 +162,11 @@ namespace Obremex.Download.Album.ClouldGather
             string download_SKU = CommonLib.App.Global.config.getValue("Cloud.Download.SKU");
             string download_Description = CommonLib.App.Global.config.getValue("Cloud.Download.Description");
             string keys = "";
-            // A group is requested when its setting is "0"; with all three, the keys are
-            // "主图SKU描述", concatenated with no separator.
-            keys += download_MainPhoto == "0" ? "主图" : "";
-            keys += download_SKU == "0" ? "SKU" : "";
-            keys += download_Description == "0" ? "描述" : "";
+            // A group is requested unless its setting is "0" (off, as for the other sites); with all
+            // three, the keys are "主图SKU描述", concatenated with no separator.
+            keys += download_MainPhoto != "0" ? "主图" : "";
+            keys += download_SKU != "0" ? "SKU" : "";
+            keys += download_Description != "0" ? "描述" : "";
             Hashtable ht = CurrentTemplate.WSCallDetachDataGroup(keys, "StartContent", htm);
             detach_from_hashtable(set, ht);
         }

@@ -52,7 +52,7 @@ namespace Obremex.Download.Album.Custom
         /// <summary>
         /// 分离URL所用JS脚本
         /// </summary>
-        public string DetachUrlJSScript { get; set; }
+        public override string DetachUrlJSScript { get; set; }
 
         /// <summary>
         /// 分离URL所用JS函数名称
@@ -459,8 +459,9 @@ namespace Obremex.Download.Album.Custom
                 return input;
             }
 
-            // The script control is created once per site and reused for every later value, so
-            // code is added only on the first call.
+            // The script control is created once per site, with the template's script, and reused
+            // for every later value; each call adds its own script, so functionName is the one of
+            // this script.
             if (this.MSScriptControl == null)
             {
                 ExpertTemplate template = this.CurrentTemplate as ExpertTemplate;
@@ -470,6 +471,7 @@ namespace Obremex.Download.Album.Custom
                 this.MSScriptControl.Language = "JavaScript";
                 this.MSScriptControl.AddCode(template.DetachUrlJSScript);
             }
+            this.MSScriptControl.AddCode(script);
 
             object[] jsParam = new object[] { input };
             object retValue = this.MSScriptControl.Run(functionName, ref jsParam);

@@ -13,7 +13,7 @@ using Model = Obremex.Download.Model;
 namespace AlbumDownload
 {
     /// <summary>
-    /// The host's part for the album plug-ins: mono AlbumDownload.exe &lt;url&gt; &lt;folder&gt;.
+    /// The host's part for the album plug-ins: mono AlbumDownload.exe &lt;url&gt; &lt;folder&gt; [template Number].
     /// config.xml beside the exe (Global.config) gives the company web service's hosts (WebServiceHosts)
     /// and the proxy (ProxyType, ProxyAddress); the local store is data.db beside the exe.
     /// </summary>
@@ -23,7 +23,7 @@ namespace AlbumDownload
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: mono AlbumDownload.exe <url> <folder>");
+                Console.WriteLine("usage: mono AlbumDownload.exe <url> <folder> [template Number]");
                 return 2;
             }
             string url = args[0];
@@ -44,11 +44,12 @@ namespace AlbumDownload
                 store.create_new_schema(dbPath);
             }
 
-            // the template catalogue; the first template whose site accepts the URL
+            // the template catalogue; the first template (or the one the user picked by its Number) whose site accepts the URL
             Site site = null;
             foreach (Template template in TemplateManager.GetUsableTemplate4PPDownloader("", false))
             {
                 if (template.GetType() == typeof(Template)) continue;  // header entries
+                if (args.Length > 2 && template.Number != args[2]) continue;
                 Site candidate = template.CreateSiteInstance();
                 if (candidate.check_input(url) == "ok")
                 {
@@ -76,6 +77,7 @@ namespace AlbumDownload
             int failed = 0;
             foreach (Set set in new List<Set>(site.SelectedSets))
             {
+                set.Parent = site;  // a chosen set belongs to the site, whose Folder it is saved under
                 site.detach_items(set);
                 Console.WriteLine("set: {0} ({1} files)", set.Name, set.Photos.Count);
                 foreach (Item item in set.Photos)

@@ -35,7 +35,7 @@ namespace Album.Tests
             Directory.CreateDirectory(app);
             string bin = Path.GetDirectoryName(typeof(ExampleTests).Assembly.Location);
             foreach (string f in Directory.GetFiles(bin))
-                if (f.EndsWith(".dll") || f.EndsWith("AlbumDownload.exe")) File.Copy(f, Path.Combine(app, Path.GetFileName(f)));
+                if (f.EndsWith(".dll") || f.EndsWith("AlbumDownload.exe") || f.EndsWith("AlbumDownload.exe.config")) File.Copy(f, Path.Combine(app, Path.GetFileName(f)));
             File.WriteAllText(Path.Combine(app, "config.xml"), "<Configuration>" +
                 "<Item Key=\"WebServiceHosts\" Value=\"" + _service.Host + "\"/>" +
                 "<Item Key=\"ProxyType\" Value=\"Custom\"/><Item Key=\"ProxyAddress\" Value=\"" + _web.Proxy + "\"/></Configuration>");

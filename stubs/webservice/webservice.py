@@ -10,7 +10,9 @@ Listens on 127.0.0.1:PORT only. What it serves comes from DATA_FOLDER:
   rules/<Number>/*.json            one rule (the GatherRule row: Caption, Number, Type, ...) per file;
                                    GetUsableRules lists every category, GetLicensedRules the one
                                    whose Number is SerialNumber
-  patterns/<Number>.json           the RegexPattern list of a template (PPDownloader GetPatterns)
+  patterns/<Number>.json           the RegexPattern list of a template (PPDownloader GetPatterns);
+                                   DetachDataGroup matches its DataGroup patterns whose Caption is
+                                   one of the asked Keys against the posted page
   modules/<moduleKey>.py|.cs       source of a script module (ModuleScript GetVersion/GetScriptCode)
   modules/<moduleKey>.json         its other ModuleScript fields (Version, MinAppVersion,
                                    IsLocalStore, Caption, CategoryNumber, Order), all optional
@@ -24,6 +26,7 @@ Requests are logged to stderr when the environment variable WEBSERVICE_LOG is se
 import hashlib
 import json
 import os
+import re
 import sys
 import threading
 import uuid
@@ -242,6 +245,16 @@ def ppdownloader(q, body):
         number = q.get("number", "")
         return json.dumps(read_json(os.path.join(DATA, "patterns", number + ".json"), []) if safe(number) else [],
                           ensure_ascii=False)
+    if biz == "DetachDataGroup":
+        # group title -> the blocks of the page its DataGroup patterns match
+        number, keys = q.get("number", ""), q.get("keys", "")
+        groups = {}
+        for p in read_json(os.path.join(DATA, "patterns", number + ".json"), []) if safe(number) else []:
+            caption = p.get("Caption") or ""
+            if p.get("BizType") == "DataGroup" and caption and caption in keys:
+                flags = re.I | (re.S if p.get("MatchMode") == "SingleLine" else re.M)
+                groups.setdefault(caption, []).extend(m.group(0) for m in re.finditer(p.get("Pattern", ""), body, flags))
+        return json.dumps(groups, ensure_ascii=False)
     return ""
 
 

@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using Obremex.Download.Album;
+using Obremex.Download.Album.ClouldGather;
+using Obremex.Download.Core;
+using Xunit;
+
+namespace Scripted.Tests
+{
+    /// <summary>
+    /// B3: templates whose site runs what the web service serves (the rules of its category "Shop"):
+    /// a Python module (pySite), C# compiled at run time (csharpSite), a gather rule (AISite), each
+    /// picked by the album example for the URL; and the cloud gather (CloudSite).
+    /// </summary>
+    public class ScriptSiteTests : IClassFixture<ScriptedEnv>
+    {
+        private readonly ScriptedEnv _env;
+
+        public ScriptSiteTests(ScriptedEnv env)
+        {
+            _env = env;
+        }
+
+        private string Example(string url, string folder)
+        {
+            int code;
+            string output = _env.RunExample(url, folder, out code);
+            Assert.True(code == 0, output);
+            return output;
+        }
+
+        [Fact]
+        public void PythonModuleFindsTheAlbumsAndPagesThroughTheirPhotos()
+        {
+            string folder = Path.Combine(_env.Folder, "py");
+            string output = Example("http://photo.pyalbum.example/user/7", folder);
+
+            Assert.Contains("template: 小林的相册 (Test.Py)", output);
+            Assert.Contains("set: 春天 (3 files)", output);
+            Assert.Equal("JPEG 1/c", File.ReadAllText(Path.Combine(folder, "小林", "春天", "3.jpg")));
+            Assert.Equal("JPEG 2/a", File.ReadAllText(Path.Combine(folder, "小林", "海边", "1.jpg")));
+        }
+
+        [Fact]
+        public void CSharpModuleIsCompiledAndItsSiteFillsTheSet()
+        {
+            string folder = Path.Combine(_env.Folder, "cs");
+            string output = Example("http://shop.csalbum.example/item/5.html", folder);
+
+            Assert.Contains("template: C#商店 (Test.CSharp)", output);
+            Assert.Equal("PNG side", File.ReadAllText(Path.Combine(folder, "陶瓷茶杯", "side.png")));
+            Assert.True(File.Exists(Path.Combine(folder, "陶瓷茶杯", "front.png")));
+        }
+
+        [Fact]
+        public void GatherRuleNamesTheSetAndTakesEachPictureBlock()
+        {
+            string folder = Path.Combine(_env.Folder, "ai");
+            string output = Example("http://gallery.aialbum.example/album/9.html", folder);
+
+            Assert.Contains("template: 规则相册 (Test.AI)", output);
+            Assert.Contains("set: 秋天的枫叶 (2 files)", output);
+            Assert.Equal("JPEG 9-2", File.ReadAllText(Path.Combine(folder, "秋天的枫叶", "山路.jpg")));
+            // a rule the service has no data groups for takes no input
+            Assert.NotEqual("ok", new AITemplate("空规则", "Test.None").CreateSiteInstance().check_input("http://gallery.aialbum.example/album/9.html"));
+        }
+
+        /// <summary>
+        /// The cloud gather takes any URL, so the example's first-accepting pick can't single it out:
+        /// its entry in the catalogue goes through the example's calls here.
+        /// </summary>
+        [Fact]
+        public void CloudGatherDownloadsTheGroupsTheServiceFindsExceptThoseSetOff()
+        {
+            string folder = Path.Combine(_env.Folder, "cloud");
+            const string url = "http://item.cloud.example/p/100.html";
+            Template template = TemplateManager.GetUsableTemplate4PPDownloader("", false).Find(t => t.Number == "Cloud");
+            Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "0");
+            try
+            {
+                Site site = template.CreateSiteInstance();
+                Assert.IsType<CloudSite>(site);
+                Assert.Equal("ok", site.check_input(url));
+                site.Folder = folder;
+                site.StartUrl = url;
+                Assert.True(site.init(url) && site.detach_tasks());
+                Set set = Assert.Single(site.SelectedSets);
+                site.detach_items(set);
+                foreach (Item item in set.Photos) Assert.Equal(1, item.Download());
+            }
+            finally
+            {
+                Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "");
+            }
+
+            string[] files = Array.ConvertAll(Directory.GetFiles(Path.Combine(folder, "云采集_羊毛围巾")), Path.GetFileName);
+            Array.Sort(files, StringComparer.Ordinal);
+            Assert.Equal(new[] { "主图m1.jpg", "主图m2.jpg", "描述d1.jpg" }, files);
+            Assert.Equal("JPEG m2", File.ReadAllText(Path.Combine(folder, "云采集_羊毛围巾", "主图m2.jpg")));
+        }
+    }
+}

@@ -35,13 +35,45 @@ namespace Sites.Tests
         [InlineData("https://detail.youzan.com/show/goods?alias=2fvx9k", "YouZan", "一号店_山野/复古帆布包/商品主图.jpg|一号店_山野/复古帆布包/商品描述.png")]
         // thumbnail, main photo, SKU photos and a description photo on the code's own host for relative paths
         [InlineData("http://www.mytx.com/product/detail.htm?productId=1001", "mytx", "真丝围巾/主图.jpg|真丝围巾/宝贝SKU_红色.jpg|真丝围巾/宝贝SKU_蓝色.jpg|真丝围巾/描述.jpg|真丝围巾/缩略图.jpg")]
+        // the login window confirms with no cookie; the shop's albums page by page (a time stamp each) until
+        // a page has none, each album's photos and video from the server scripts
+        [InlineData("https://www.szwego.com/static/index.html#/shop_detail/A201801011", "szwego", "小林鞋铺/夏款/1.jpg|小林鞋铺/夏款/2.jpg|小林鞋铺/春款/1.jpg|小林鞋铺/春款/2.jpg|小林鞋铺/春款/视频.mp4|小林鞋铺/秋款/1.jpg|小林鞋铺/秋款/2.jpg")]
+        // the first page's pins, then the next ones posted for with its bookmark
+        [InlineData("https://www.pinterest.com/search/pins/?q=lake", "Pinterest.Search.Pins", "Pinterest搜索_lake/lake/Frozen lake.jpg|Pinterest搜索_lake/lake/Lake at dawn.jpg|Pinterest搜索_lake/lake/Misty lake.jpg")]
+        // an album over two pages (the next-page pattern), its cover once
+        [InlineData("http://shoes.x.yupoo.com/albums/9001?uid=1", "PrireMex.Yupoo.GuanJia.X", "又拍图片管家_阿杰鞋业/9001/封面.jpg|又拍图片管家_阿杰鞋业/9001/白色运动鞋.jpg|又拍图片管家_阿杰鞋业/9001/红色运动鞋.jpg|又拍图片管家_阿杰鞋业/9001/黑色运动鞋.jpg")]
+        // the Wish template's site reads a Pinduoduo goods page (TLS 1.2): main, SKU and detail photos
+        [InlineData("https://mobile.yangkeduo.com/goods.html?goods_id=5566", "Wish", "纯棉T恤/SKU1_白色.jpg|纯棉T恤/SKU2_黑色.jpg|纯棉T恤/主图.jpg|纯棉T恤/描述图.jpg")]
+        // the product data comes from the responses a browser's scripts fetch; the built-in browser's
+        // stand-in hands over the page alone, so no file is found
+        [InlineData("https://www.aliexpress.com/item/1005001.html", "Alibaba.Aliexpress", "")]
         public void SiteDownloadsItsSetsAndFiles(string url, string number, string files)
         {
             AlbumRun.Result result = _run.Run(url, number);
             try
             {
                 Assert.True(result.ExitCode == 0, result.Output);
-                Assert.Equal(files.Split('|'), result.Files);
+                Assert.Equal(files.Split(new[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries), result.Files);
+            }
+            finally
+            {
+                result.Delete();
+            }
+        }
+
+        /// <summary>
+        /// Keywords, comma-separated, are one set each; a set's pages come from the server's URL formats
+        /// (page 1, then 2 up to QuanJingSearch.SpiderMaxCount), a page that is not there adds nothing.
+        /// </summary>
+        [Fact]
+        public void QuanJingSearchesEachKeywordPageByPage()
+        {
+            AlbumRun.Result result = _run.Run("sunset,moon", "Searcher.QuanJing", "<Item Key=\"QuanJingSearch.SpiderMaxCount\" Value=\"3\"/>");
+            try
+            {
+                Assert.True(result.ExitCode == 0, result.Output);
+                Assert.Equal(new[] { "全景图片搜索_sunset/山顶日落.jpg", "全景图片搜索_sunset/海边日落.jpg", "全景图片搜索_sunset/湖上日落.jpg" }, result.Files);
+                Assert.Contains("set: 全景图片搜索_moon (0 files)", result.Output);
             }
             finally
             {

@@ -270,6 +270,11 @@ namespace Obremex.Download.Album.Custom
                 Xml.SetAttributeName(document, template, "CharSet", this.CharSet);
 
                 Xml.SetAttributeName(document, template, "TitlePattern", this.TitlePattern);
+                // LoadFromXml reads these four back, so they are saved too.
+                Xml.SetAttributeName(document, template, "DetachUrlJSScript", this.DetachUrlJSScript);
+                Xml.SetAttributeName(document, template, "DetachUrlJSFunctionName", this.DetachUrlJSFunctionName);
+                Xml.SetAttributeName(document, template, "DetachPattern", this.DetachPattern);
+                Xml.SetAttributeName(document, template, "Replace", this.Replace);
                 Xml.SetAttributeName(document, template, "PageBegin", this.PageBegin);
                 Xml.SetAttributeName(document, template, "PageEnd", this.PageEnd);
                 Xml.SetAttributeName(document, template, "PageUrlFormat", this.PageUrlFormat);

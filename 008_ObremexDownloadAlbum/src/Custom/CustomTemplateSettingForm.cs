@@ -83,6 +83,16 @@ namespace Obremex.Download.Album.Custom
             variant.DetachUrlJSScript = tbJSScript.Text;
             variant.DetachUrlJSFunctionName = tbJSFunctionName.Text.Trim();
 
+            // SaveToXml writes every field, and a field never set (null) can't be written.
+            template.DetachUrlJSFunctionName = template.DetachUrlJSFunctionName ?? "";
+            template.DetachPattern = template.DetachPattern ?? "";
+            template.Replace = template.Replace ?? "";
+            template.PageBegin = template.PageBegin ?? "";
+            template.PageEnd = template.PageEnd ?? "";
+            template.PageUrlFormat = template.PageUrlFormat ?? "";
+            template.PageAbortFlag = template.PageAbortFlag ?? "";
+            template.PageDelay = template.PageDelay ?? "";
+
             string path = template.FilePath;
             if (string.IsNullOrEmpty(path))
             {

@@ -7,6 +7,15 @@ namespace Obremex.Download.Album.Custom
     public class PageVariant : Variant
     {
         /// <summary>
+        /// Every field starts empty, so a new variant can be saved as it is.
+        /// </summary>
+        public PageVariant()
+        {
+            Name = DetachFrom = RangePattern = ValuePattern = DetachUrlJSScript = DetachUrlJSFunctionName = ValueReplace = Description = "";
+            UrlPattern = AbortPattern = NextPageUrlFormat = "";
+        }
+
+        /// <summary>
         /// 网页地址的模式
         /// </summary>
         public string UrlPattern { get; set; }

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using Obremex.Download.Album;
-using Obremex.Download.Album.ClouldGather;
 using Obremex.Download.Core;
 using Xunit;
 
@@ -10,7 +8,7 @@ namespace Scripted.Tests
     /// <summary>
     /// B3: templates whose site runs what the web service serves (the rules of its category "Shop"):
     /// a Python module (pySite), C# compiled at run time (csharpSite), a gather rule (AISite), each
-    /// picked by the album example for the URL; and the cloud gather (CloudSite).
+    /// picked by the album example for the URL; and the cloud gather (CloudSite), picked by its Number.
     /// </summary>
     public class ScriptSiteTests : IClassFixture<ScriptedEnv>
     {
@@ -21,10 +19,10 @@ namespace Scripted.Tests
             _env = env;
         }
 
-        private string Example(string url, string folder)
+        private string Example(string url, string folder, string number = "")
         {
             int code;
-            string output = _env.RunExample(url, folder, out code);
+            string output = _env.RunExample(url, folder, number, out code);
             Assert.True(code == 0, output);
             return output;
         }
@@ -62,37 +60,30 @@ namespace Scripted.Tests
             Assert.Contains("set: 秋天的枫叶 (2 files)", output);
             Assert.Equal("JPEG 9-2", File.ReadAllText(Path.Combine(folder, "秋天的枫叶", "山路.jpg")));
             // a rule the service has no data groups for takes no input
-            Assert.NotEqual("ok", new AITemplate("空规则", "Test.None").CreateSiteInstance().check_input("http://gallery.aialbum.example/album/9.html"));
+            int code;
+            Assert.Contains("no template accepts", _env.RunExample("http://gallery.aialbum.example/album/9.html", folder, "Test.None", out code));
+            Assert.Equal(1, code);
         }
 
         /// <summary>
-        /// The cloud gather takes any URL, so the example's first-accepting pick can't single it out:
-        /// its entry in the catalogue goes through the example's calls here.
+        /// The cloud gather takes any URL, so the user picks it by its Number.
         /// </summary>
         [Fact]
         public void CloudGatherDownloadsTheGroupsTheServiceFindsExceptThoseSetOff()
         {
             string folder = Path.Combine(_env.Folder, "cloud");
-            const string url = "http://item.cloud.example/p/100.html";
-            Template template = TemplateManager.GetUsableTemplate4PPDownloader("", false).Find(t => t.Number == "Cloud");
-            Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "0");
+            Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "0", true);
+            string output;
             try
             {
-                Site site = template.CreateSiteInstance();
-                Assert.IsType<CloudSite>(site);
-                Assert.Equal("ok", site.check_input(url));
-                site.Folder = folder;
-                site.StartUrl = url;
-                Assert.True(site.init(url) && site.detach_tasks());
-                Set set = Assert.Single(site.SelectedSets);
-                site.detach_items(set);
-                foreach (Item item in set.Photos) Assert.Equal(1, item.Download());
+                output = Example("http://item.cloud.example/p/100.html", folder, "Cloud");
             }
             finally
             {
-                Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "");
+                Obremex.CommonLib.App.Global.config.setValue("Cloud.Download.SKU", "", true);
             }
 
+            Assert.Contains("template: 云采集 (Cloud)", output);
             string[] files = Array.ConvertAll(Directory.GetFiles(Path.Combine(folder, "云采集_羊毛围巾")), Path.GetFileName);
             Array.Sort(files, StringComparer.Ordinal);
             Assert.Equal(new[] { "主图m1.jpg", "主图m2.jpg", "描述d1.jpg" }, files);

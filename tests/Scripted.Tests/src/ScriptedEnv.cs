@@ -32,7 +32,7 @@ namespace Scripted.Tests
             Directory.CreateDirectory(App);
             string bin = Path.GetDirectoryName(typeof(ScriptedEnv).Assembly.Location);
             foreach (string f in Directory.GetFiles(bin))
-                if (f.EndsWith(".dll") || f.EndsWith("AlbumDownload.exe")) File.Copy(f, Path.Combine(App, Path.GetFileName(f)));
+                if (f.EndsWith(".dll") || f.EndsWith("AlbumDownload.exe") || f.EndsWith("AlbumDownload.exe.config")) File.Copy(f, Path.Combine(App, Path.GetFileName(f)));
             File.WriteAllText(ConfigFile, string.Format(
                 "<Configuration><Item Key=\"ProductCode\" Value=\"PPD\"/><Item Key=\"WebServiceHosts\" Value=\"{0}\"/>" +
                 "<Item Key=\"ProxyType\" Value=\"Custom\"/><Item Key=\"ProxyAddress\" Value=\"{1}\"/></Configuration>",
@@ -51,11 +51,11 @@ namespace Scripted.Tests
         public string ConfigFile { get { return Path.Combine(App, "config.xml"); } }
 
         /// <summary>
-        /// mono AlbumDownload.exe url folder, as a user runs it; its output, and its exit code in code
+        /// mono AlbumDownload.exe url folder [number], as a user runs it; its output, and its exit code in code
         /// </summary>
-        public string RunExample(string url, string folder, out int code)
+        public string RunExample(string url, string folder, string number, out int code)
         {
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(App, "AlbumDownload.exe") + "\" " + url + " \"" + folder + "\"")
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(App, "AlbumDownload.exe") + "\" " + url + " \"" + folder + "\" " + number)
             { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = Folder };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process p = Process.Start(psi))

@@ -22,7 +22,6 @@ namespace Obremex.Download
         /// </summary>
         public string Domain = "";
         public string Surffix = "";
-        public string Type = "";
         public string UrlPrefix = "";
         public string ShopPrefix = "";
         public string Protocol = "https://";

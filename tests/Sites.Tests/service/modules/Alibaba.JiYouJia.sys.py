@@ -1,0 +1,2 @@
+def task_actions(url):
+    return []

@@ -121,8 +121,8 @@ namespace Obremex.Download.Album.Custom
         {
             Label label = new Label();
             label.Text = caption;
+            label.AutoSize = true;
             label.Location = new System.Drawing.Point(12, top + 3);
-            label.Size = new System.Drawing.Size(90, 12);
             this.Controls.Add(label);
 
             TextBox tb = new TextBox();

@@ -33,11 +33,12 @@ namespace Obremex.Download.Album.szwego
             string filterBeforeTime = Global.config.getValue("szwego.FilterBeforeTime");
             if (string.IsNullOrEmpty(filterBeforeTime)) filterBeforeTime = "";
             // Fallback when the key is empty or unparsable: 2000-01-01 lets almost every album
-            // through. TryParse leaves DateTime.MinValue on failure, not this value.
+            // through. TryParse leaves DateTime.MinValue on failure, which the picker refuses, so
+            // the fallback is set again then.
             DateTime filterBeforeTime_d = new DateTime(2000,1,1);
             if (!string.IsNullOrEmpty(filterBeforeTime))
             {
-                DateTime.TryParse(filterBeforeTime, out filterBeforeTime_d);
+                if (!DateTime.TryParse(filterBeforeTime, out filterBeforeTime_d)) filterBeforeTime_d = new DateTime(2000,1,1);
             }
             dtpBeforeTime.Value = filterBeforeTime_d;
 

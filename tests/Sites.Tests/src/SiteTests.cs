@@ -36,6 +36,8 @@ namespace Sites.Tests
         [InlineData("https://detail.youzan.com/show/goods?alias=2fvx9k", "YouZan", "一号店_山野/复古帆布包/商品主图.jpg|一号店_山野/复古帆布包/商品描述.png")]
         // thumbnail, main photo, SKU photos and a description photo on the code's own host for relative paths
         [InlineData("http://www.mytx.com/product/detail.htm?productId=1001", "mytx", "真丝围巾/主图.jpg|真丝围巾/宝贝SKU_红色.jpg|真丝围巾/宝贝SKU_蓝色.jpg|真丝围巾/描述.jpg|真丝围巾/缩略图.jpg")]
+        // a category: its products over two pages (the next page on the code's own host for relative links)
+        [InlineData("http://www.mytx.com/category.htm?categoryId=5", "mytx", "阿里速卖通_丝绸坊/绿围巾/主图.jpg|阿里速卖通_丝绸坊/绿围巾/缩略图.jpg|阿里速卖通_丝绸坊/蓝围巾/主图.jpg|阿里速卖通_丝绸坊/蓝围巾/缩略图.jpg")]
         // the login window confirms with no cookie; the shop's albums page by page (a time stamp each) until
         // a page has none, each album's photos and video from the server scripts
         [InlineData("https://www.szwego.com/static/index.html#/shop_detail/A201801011", "szwego", "小林鞋铺/夏款/1.jpg|小林鞋铺/夏款/2.jpg|小林鞋铺/春款/1.jpg|小林鞋铺/春款/2.jpg|小林鞋铺/春款/视频.mp4|小林鞋铺/秋款/1.jpg|小林鞋铺/秋款/2.jpg")]

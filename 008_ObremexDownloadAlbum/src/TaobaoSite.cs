@@ -428,6 +428,7 @@ namespace Obremex.Download.Album
                 {
                     mainvideo_ext = ".mp4";
                 }
+                if (!string.IsNullOrEmpty(mainvideo_url))
                 set.AddPhoto(Core.Item.createPhoto(set, "1", 1, mainvideo_url, _("album.taobao.mainvideo.text", "主图视频"), mainvideo_ext));
             }
             if(options7 == "1")

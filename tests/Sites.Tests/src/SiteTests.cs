@@ -10,7 +10,7 @@ namespace Sites.Tests
     public class SiteTests : IClassFixture<AlbumRun>
     {
         private readonly AlbumRun _run;
-        private const string TaobaoOptions = "<Item Key=\"Alibaba.Taobao.AppendFolder\" Value=\"1\"/><Item Key=\"Alibaba.Taobao.Download.Mobile\" Value=\"0\"/><Item Key=\"Alibaba.Taobao.Download.Video\" Value=\"0\"/>";
+        private const string TaobaoOptions = "<Item Key=\"Alibaba.Taobao.AppendFolder\" Value=\"1\"/><Item Key=\"Alibaba.Taobao.Download.Mobile\" Value=\"0\"/>";
 
         public SiteTests(AlbumRun run)
         {
@@ -50,9 +50,10 @@ namespace Sites.Tests
         // the product data comes from the responses a browser's scripts fetch; the built-in browser's
         // stand-in hands over the page alone, so no file is found
         [InlineData("https://www.aliexpress.com/item/1005001.html", "Alibaba.Aliexpress", "")]
-        // an item: shop, title, main, SKU and description photos from the server scripts (gbk page), each
-        // group in its folder (AppendFolder); mobile and video downloads set off
-        [InlineData("https://item.taobao.com/item.htm?id=6001", "Alibaba.Taobao", "陶土之家/手工陶瓷杯/SKU/白色.jpg|陶土之家/手工陶瓷杯/SKU/青色.jpg|陶土之家/手工陶瓷杯/主图/1.jpg|陶土之家/手工陶瓷杯/主图/2.jpg|陶土之家/手工陶瓷杯/描述/1.jpg|陶土之家/手工陶瓷杯/描述/2.jpg", TaobaoOptions)]
+        // an item: shop, title, main, SKU and description photos and the main video from the server scripts
+        // (gbk page), each photo group in its folder (AppendFolder); mobile downloads set off; an item
+        // without a video has none
+        [InlineData("https://item.taobao.com/item.htm?id=6001", "Alibaba.Taobao", "陶土之家/手工陶瓷杯/SKU/白色.jpg|陶土之家/手工陶瓷杯/SKU/青色.jpg|陶土之家/手工陶瓷杯/主图/1.jpg|陶土之家/手工陶瓷杯/主图/2.jpg|陶土之家/手工陶瓷杯/主图视频.mp4|陶土之家/手工陶瓷杯/描述/1.jpg|陶土之家/手工陶瓷杯/描述/2.jpg", TaobaoOptions)]
         [InlineData("https://item.jiyoujia.com/item.htm?id=6002", "Alibaba.JiYouJia", "木作小院/实木小凳/主图/1.jpg", TaobaoOptions)]
         public void SiteDownloadsItsSetsAndFiles(string url, string number, string files, string config = "")
         {

@@ -12,3 +12,7 @@ def desc_photos(content):
 
 def fetch_url(content):
     return ''
+
+def main_video_url(content):
+    m = re.search(r'"videoUrl":"(.*?)"', content)
+    return m.group(1) if m else ''

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
 using Obremex.Framework.UI.WinForm;
 using Xunit;
 
@@ -99,6 +100,35 @@ namespace Framework.Tests
                 Assert.Equal(new Size(50, 50), img.Size);
                 Assert.True(Near(img.GetPixel(15, 15), Color.Red));
                 Assert.True(Near(img.GetPixel(48, 48), Color.Blue));
+            }
+        }
+
+        [Fact]
+        public void AddsTheTextWatermarkAsJPG()
+        {
+            string jpg = Path.Combine(_dir, "text.jpg");
+            using (var font = new Font("DejaVu Sans", 40))
+                ImageWater.Instance.AddTextWatermarkAsJPG(Make("white.png", 300, 200, Color.White), "Obremex", jpg, "Middle", font, 0);
+            using (var img = new Bitmap(jpg))
+                Assert.True(Count(img, new Rectangle(0, 100, 300, 60), Color.White) < 300 * 60 - 500);
+        }
+
+        [Fact]
+        public void TheDefaultLogoBesideTheProgramIsDrawn()
+        {
+            string folder = Path.Combine(Application.StartupPath, "Resource", "watermark");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.Copy(Make("Logo.png", 60, 40, Color.Red), Path.Combine(folder, "Logo.png"), true);
+                string marked = Path.Combine(_dir, "default-logo.png");
+                Assert.True(ImageWater.Instance.AddWatermark2File(Make("white.png", 200, 200, Color.White), marked, new WaterMarkEntity { enableText = false, pictureAlpha = 0 }));
+                using (var img = new Bitmap(marked))
+                    Assert.True(Count(img, new Rectangle(0, 0, 200, 200), Color.Red) > 1000);
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(Application.StartupPath, "Resource"), true);
             }
         }
 

@@ -681,6 +681,7 @@ namespace Obremex.Framework.UI.WinForm
             gPicture.SmoothingMode = SmoothingMode.HighQuality;
             gPicture.InterpolationMode = InterpolationMode.High;
             gPicture.DrawImage(inputImg, 0, 0, inputImg.Width, inputImg.Height);
+            AddWatermarkText(gPicture, inputImg.Width, inputImg.Height, new WaterMarkEntity { text = text, textPosition = position, font_family = font.FontFamily.Name, font_size = (int)font.Size, font_style = font.Style, textAngel = angle });
             gPicture.Dispose();
 
             return bmPicture;

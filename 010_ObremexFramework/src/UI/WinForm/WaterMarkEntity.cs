@@ -34,8 +34,9 @@ namespace Obremex.Framework.UI.WinForm
             {
                 // Only the ".\" prefix is rewritten to the startup folder, so a relative path
                 // works whatever the current directory is. Every ".\" occurrence in the string is
-                // replaced, not only a leading one.
-                string path = this.pictureFilepath.Replace(".\\", Application.StartupPath + "\\");
+                // replaced, not only a leading one. The backslashes then become the platform's
+                // separator, which Image.FromFile needs.
+                string path = this.pictureFilepath.Replace(".\\", Application.StartupPath + "\\").Replace('\\', Path.DirectorySeparatorChar);
                 // A missing file returns null and caches nothing, so the next call looks for the
                 // file again.
                 if (!File.Exists(path))

@@ -80,5 +80,21 @@ namespace Framework.Tests
             Assert.Equal("2025-01-02", Global.config.getValue("Yupoo.since"));
             Assert.Contains("Key=\"Yupoo.since\" Value=\"2025-01-02\"", _env.ConfigText);
         }
+
+        [Fact]
+        public void ShowsTheInlineTextOfAnMlkeyAndATabWithAnUnreadableDate()
+        {
+            Global.config.setValue("Yupoo.until", "不详", false);
+            string tab = null, date = null;
+            new FormDriver().On<XMLUIForm>(f =>
+            {
+                var page = FormDriver.Field<TabControl>(f, "tabControl1").TabPages.Cast<TabPage>().Single();
+                tab = page.Text;
+                date = page.Controls.OfType<DateTimePicker>().Single().Value.ToString("yyyy-MM-dd");
+                f.Close();
+            }).Run(() => new XMLUIForm { ConfigNumber = "Yupoo", XmlPattern = "<form><tab><name mlkey=\"until\">截止</name><item><type>DateTimePicker</type><rect>10,10,120,20</rect><key>until</key></item></tab></form>" });
+            Assert.Equal("截止", tab);
+            Assert.Equal("2000-01-01", date);
+        }
     }
 }

@@ -52,7 +52,7 @@ namespace Obremex.Framework.UI.WinForm
 
                 if (string.IsNullOrEmpty(txt))
                 {
-                    txt = CommonLib.Util.RegexHelper.MatchOnceMultiLine(MLblock, "(?<=\">).*?(?=<)");
+                    txt = CommonLib.Util.RegexHelper.MatchOnceMultiLine(MLblock, "(?<=\">).*");
                 }
             }
 
@@ -242,11 +242,12 @@ namespace Obremex.Framework.UI.WinForm
             string defaultText = CommonLib.Util.RegexHelper.MatchOnceMultiLine(xml, "(?<=<default>).*?(?=</default>)");
             string key = CommonLib.Util.RegexHelper.MatchOnceMultiLine(xml, "(?<=<key>).*?(?=</key>)");
             string configString = CommonLib.App.Global.config.getStringValue(ConfigNumber + "." + key, defaultText);
-            // When nothing is stored and there is no default, the picker shows 2000-01-01.
+            // When nothing is stored and there is no default, or the value does not parse, the
+            // picker shows 2000-01-01 (TryParse leaves DateTime.MinValue, which the picker refuses).
             DateTime defaultDate = new DateTime(2000,1,1);
             if(!string.IsNullOrEmpty(configString))
             {
-                DateTime.TryParse(configString, out defaultDate);
+                if (!DateTime.TryParse(configString, out defaultDate)) defaultDate = new DateTime(2000,1,1);
                 
             }
 

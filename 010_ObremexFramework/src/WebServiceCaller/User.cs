@@ -536,6 +536,7 @@ namespace Obremex.Framework.WebServiceCaller
                 return "";
 
             title = HttpUtility.UrlEncode(title);
+            desc = HttpUtility.UrlEncode(desc);
             string url = string.Format("http://{0}/webservice/Task/SubmitTask.ashx?token={1}&type={2}&title={3}&desc={4}", currentHost, token, type, title, desc);
 
             webRequest.IsAllowAutoRedirect = true;

@@ -38,10 +38,11 @@ namespace Framework.Tests
             Assert.Equal("1", user.CheckFeedback(token, "下载失败"));
             Assert.Equal("0", user.CheckFeedback(token, "建议"));
 
-            Assert.Equal("1", user.SubmitTask(token, "Gather", "采集 相册", "page-1"));
-            Assert.Equal("0", user.SubmitTask(token, "Gather", "采集 相册", "page-1"));
+            Assert.Equal("1", user.SubmitTask(token, "Gather", "采集 相册", "a b&c=d"));
+            Assert.Equal("0", user.SubmitTask(token, "Gather", "采集 相册", "a b&c=d"));
             var task = JObject.Parse(user.QueryTask(token, "Gather", "0"));
             Assert.Equal("采集 相册", (string)task["Title"]);
+            Assert.Equal("a b&c=d", (string)task["Description"]);
 
             Assert.Equal(12.5, (double)JObject.Parse(user.QueryBizCore(token, "Price", "Query", "sku-1"))["price"]);
             Assert.Equal("", user.QueryBizCore(token, "Price", "", "sku-1"));

@@ -29,6 +29,7 @@ namespace Tls12Request
                             socket.SendTimeout = 10000;
                             Console.WriteLine("Client connected");
                             string strResult = "";
+                            Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
                             do
                             {
                                 byte[] bytes = new byte[1024];
@@ -37,7 +38,8 @@ namespace Tls12Request
                                 {
                                     break;
                                 }
-                                string str = System.Text.Encoding.UTF8.GetString(bytes, 0, length);
+                                char[] chars = new char[1024];
+                                string str = new string(chars, 0, decoder.GetChars(bytes, 0, length, chars, 0));
                                 strResult += str;
                             } while (!strResult.EndsWith("ppdrequest.data.transfer.over"));
 
@@ -56,7 +58,7 @@ namespace Tls12Request
                             string html = "";
                             if (cmd != null && cmd == "get_moved_url")
                             {
-                                req._spt = System.Net.SecurityProtocolType.Tls11;
+                                req._spt = System.Net.SecurityProtocolType.Tls12;
                                 html = req.RequestMovedUrl(url, cookie);
                             }
                             else

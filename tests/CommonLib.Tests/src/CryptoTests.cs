@@ -28,6 +28,14 @@ namespace CommonLib.Tests
         }
 
         [Fact]
+        public void AesTakesTheGivenCharset()
+        {
+            // the GB2312 bytes of the text, checked against openssl
+            Assert.Equal("99DAB15ADE678BFAA57BDF46741C9692", AES.Encode("相册下载", "obremex", "gb2312"));
+            Assert.Equal("相册下载", AES.Decode("99DAB15ADE678BFAA57BDF46741C9692", "obremex", "gb2312"));
+        }
+
+        [Fact]
         public void LicenceChecksRefuseAMadeUpCode()
         {
             string madeUp = Convert.ToBase64String(Encoding.UTF8.GetBytes("PPD~&~" + Global.MachineCode + "~&~All~&~2099-12-31"));

@@ -9,7 +9,7 @@ namespace Obremex.CommonLib.App.Cryptography
     {
         public static string Encode(string text, string key, string charset = "utf-8")
         {
-            return AESFunc(true, text, key, "utf-8");
+            return AESFunc(true, text, key, charset);
         }
 
         ///<summary>
@@ -17,7 +17,7 @@ namespace Obremex.CommonLib.App.Cryptography
         ///</summary>
         public static string Decode(string text, string key, string charset = "utf-8")
         {
-            return AESFunc(false, text, key, "utf-8");
+            return AESFunc(false, text, key, charset);
         }
 
         public static string AESFunc(bool isEncode, string text, string key, string charset = "utf-8")

@@ -95,13 +95,13 @@ namespace Renretec.Net.Web
                     case "user-agent":
                         _ua = value;
                         break;
-                    case "acceppt":
+                    case "accept":
                         _accept = value;
                         break;
                     case "referer":
                         _refer = value;
                         break;
-                    case "contenttype":
+                    case "content-type":
                         _content_type = value;
                         break;
                     default:

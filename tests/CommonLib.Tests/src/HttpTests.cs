@@ -11,7 +11,7 @@ namespace CommonLib.Tests
 {
     /// <summary>
     /// A local web server: /page (gb2312 text, echoes the Cookie header), /post (echoes the body),
-    /// /file (bytes), /login (sets two cookies), /moved (302 to /page).
+    /// /headers (echoes Content-Type and Accept), /file (bytes), /login (sets two cookies), /moved (302 to /page).
     /// </summary>
     public class WebServerFixture : IDisposable
     {
@@ -56,6 +56,9 @@ namespace CommonLib.Tests
                     case "/post":
                         body = Encoding.UTF8.GetBytes(req.HttpMethod + " " + new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd());
                         break;
+                    case "/headers":
+                        body = Encoding.UTF8.GetBytes(req.ContentType + " " + req.Headers["Accept"]);
+                        break;
                     case "/file":
                         body = FileBytes;
                         break;
@@ -75,7 +78,7 @@ namespace CommonLib.Tests
     }
 
     /// <summary>
-    /// Job D3: PIWebRequest, Download, WebRequestHelper and CookieManager against the local server.
+    /// Job D3: PIWebRequest, Download, WebRequestHelper, CookieManager and 001's DMHttpRequest against the local server.
     /// </summary>
     public class HttpTests : IClassFixture<WebServerFixture>
     {
@@ -124,6 +127,15 @@ namespace CommonLib.Tests
                 }
                 Assert.Equal("", new PIWebRequest().getStringData("http://www.album.test/index.html", null, "utf-8", 1));
             }
+        }
+
+        [Fact]
+        public void DMHttpRequestSendsTheCallersContentTypeAndAccept()
+        {
+            var req = new Renretec.Net.Web.DMHttpRequest();
+            req.SetHeaderValue("Content-Type", "application/json");
+            req.SetHeaderValue("Accept", "text/plain");
+            Assert.Equal("application/json text/plain", req.postData(_root + "/headers", "{}", "utf-8"));
         }
 
         [Fact]

@@ -195,8 +195,12 @@ namespace Obremex.CommonLib.App
 
         public void Stop()
         {
-            // Only this flag is cleared. The workers' own EnableRun is left as it is.
             this.EnableRun = false;
+
+            foreach (SingleThreadManager m in this.queueThread)
+            {
+                m.EnableRun = false;
+            }
         }
 
         public void AddMessage(string msg)

@@ -143,7 +143,7 @@ namespace Obremex.CommonLib.App
         {
             lock (_lock)
             {
-                if (limit == -1 || Count < Limit - 1)
+                if (limit == -1 || Count < Limit)
                 {
                     base.Enqueue(data);
                     return true;

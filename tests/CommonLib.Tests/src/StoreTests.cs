@@ -87,6 +87,27 @@ namespace CommonLib.Tests
         }
 
         [Fact]
+        public void StopEndsTheWorkers()
+        {
+            bool end = false;
+            var multi = new MultiThreadManager { SleepTimeout = 1 };
+            multi.AddThread(caller => !end, this, 2);
+            multi.Start();
+            multi.Stop();
+            bool stopped = SpinWait.SpinUntil(() => !multi.IsRunning(), 5000);
+            end = true;
+            Assert.True(stopped);
+        }
+
+        [Fact]
+        public void DataQuqueHoldsItsLimit()
+        {
+            var queue = new DataQuque<int> { Limit = 4 };
+            Assert.True(queue.EnqueueData(1) && queue.EnqueueData(2) && queue.EnqueueData(3) && queue.EnqueueData(4));
+            Assert.False(queue.EnqueueData(5));
+        }
+
+        [Fact]
         public void CachesKeepKeysOnceAndHandOutByGroup()
         {
             var cache = new SmartCache<string> { Limit = 2 };

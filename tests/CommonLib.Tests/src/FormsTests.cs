@@ -138,5 +138,23 @@ namespace CommonLib.Tests
             Assert.Null(Language.get_value("English", "album"));
             Assert.Equal(new[] { "简体中文", "English" }, Language.get_categorys());
         }
+
+        [Fact]
+        public void MultiLanguageFormDeletesTheKeyOfTheSelectedRow()
+        {
+            Assert.True(new Controller().create_new_schema(Path.Combine(TestPaths.NewFolder(), "data.db")));
+            Language.set_value("简体中文", "exit", "退出");
+            OnForm(new MultiLanguageForm(), f =>
+            {
+                var ok = new System.Windows.Forms.Timer { Interval = 100 };
+                ok.Tick += (s, e) => { for (int i = 0; i < Application.OpenForms.Count; i++) if (Application.OpenForms[i].GetType().Name == "MessageBoxForm") Application.OpenForms[i].DialogResult = DialogResult.OK; };
+                ok.Start();
+                var grid = Field<DataGridView>(f, "dgvLanguage");
+                grid.CurrentCell = grid[1, 0];
+                Call(f, "tsmiDelete_Click", EventArgs.Empty);
+                ok.Stop();
+            });
+            Assert.Null(Language.get_value("简体中文", "exit"));
+        }
     }
 }

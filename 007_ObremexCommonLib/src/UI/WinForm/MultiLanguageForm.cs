@@ -226,8 +226,8 @@ namespace Obremex.CommonLib.UI.WinForm
         }
 
         /// <summary>
-        /// Deletes the key of the first selected cell from every language and removes its row from
-        /// the grid only when the database delete reports success.
+        /// Deletes the key of the first selected cell's row from every language and removes the row
+        /// from the grid only when the database delete reports success.
         /// </summary>
         private void delete()
         {
@@ -237,7 +237,7 @@ namespace Obremex.CommonLib.UI.WinForm
                 return;
             }
 
-            if(Sqlite.BAL.MultiLanguage.delete_by_key(dgvLanguage.SelectedCells[0].Value.ToString()))
+            if(Sqlite.BAL.MultiLanguage.delete_by_key(dgvLanguage.Rows[dgvLanguage.SelectedCells[0].RowIndex].Cells["colKey"].Value.ToString()))
             {
                 dgvLanguage.Rows.Remove(dgvLanguage.Rows[dgvLanguage.SelectedCells[0].RowIndex]);
                 

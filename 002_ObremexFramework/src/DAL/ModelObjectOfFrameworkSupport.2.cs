@@ -239,8 +239,8 @@ Where ID=@Id", this._from);
                 model.UrlWebSite = model.getData<string>(dr, "UrlWebSite");
                 model.UrlBuy = model.getData<string>(dr, "UrlBuy");
                 model.UserId = model.getData<int>(dr, "UserId");
-                // A value the database stores as DateTime.MinValue cannot be held by SQL Server's
-                // datetime type, so an unset expiry should be replaced before it is saved.
+                // A NULL column gives DateTime.MinValue, which SQL Server's datetime type cannot
+                // hold, so DALObject saves an unset expiry as NULL.
                 model.ExpiredDate = model.getData<DateTime>(dr, "ExpiredDate");
                 model.Custom1 = model.getData<string>(dr, "Custom1");
                 model.Custom2 = model.getData<string>(dr, "Custom2");

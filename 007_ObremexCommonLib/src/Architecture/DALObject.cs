@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.Data.SqlTypes;
 using System.Text;
 using System.Text.RegularExpressions;
 using Obremex.CommonLib.App;
@@ -238,7 +239,7 @@ namespace Obremex.CommonLib.Architecture
             if (ps == null) return;
             foreach (SqlParameter p in ps)
             {
-                if (p.Value == null) p.Value = DBNull.Value;
+                if (p.Value == null || (p.Value is DateTime && (DateTime)p.Value < SqlDateTime.MinValue.Value)) p.Value = DBNull.Value;
                 cmd.Parameters.Add(p);
             }
         }

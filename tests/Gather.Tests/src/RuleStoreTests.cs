@@ -39,6 +39,13 @@ namespace Gather.Tests
         }
 
         [Fact]
+        public void RuleReadBackSavesAgain()
+        {
+            string url;
+            Assert.True(Rule.Save(Rule.GetModel(ShoeRule.Store(out url))));    // LastVerifyTime NULL
+        }
+
+        [Fact]
         public void RuleEditsListingsAndFavourites()
         {
             string url;

@@ -43,6 +43,15 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E1_UpdateUserInfo_WithUnsetDates()
+        {
+            M.User u = Seed.NewUser("e1-info@x");                     // JoinDate, LeaveDate NULL
+            u.Mobile = "13800000000";
+            Assert.True(User.UpdateUserInfo(u));
+            Assert.Equal("13800000000", User.getModelByLoginName("e1-info@x").Mobile);
+        }
+
+        [Fact]
         public void E2_HasRight_ThroughRolesAndRights()
         {
             M.User boss = Seed.NewUser("e2-boss@x"), clerk = Seed.NewUser("e2-clerk@x");

@@ -39,8 +39,8 @@ namespace Obremex.Gather.DAL.Dummy
             model.RequestUrl = model.getData<string>(dr, "RequestUrl");
             model.RecordCount = model.getData<int>(dr, "RecordCount");
             model.DownloadUrl = model.getData<string>(dr, "DownloadUrl");
-            // FinishedTime is a non-nullable DateTime. What a NULL column becomes here depends on
-            // getData.
+            // FinishedTime is a non-nullable DateTime: a NULL column gives DateTime.MinValue, which
+            // DALObject writes back as NULL.
             model.FinishedTime = model.getData<DateTime>(dr, "FinishedTime");
             return model;
         }

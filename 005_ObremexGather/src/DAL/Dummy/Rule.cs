@@ -61,8 +61,8 @@ namespace Obremex.Gather.DAL.Dummy
             model.AuthorId = model.getData<int>(dr, "AuthorId");
             model.IsPrivate = model.getData<int>(dr, "IsPrivate");
             model.IsInShop = model.getData<int>(dr, "IsInShop");
-            // Both time fields are non-nullable DateTime. If the columns are SQL datetime, a
-            // default DateTime value falls outside the accepted range when it is written back.
+            // Both time fields are non-nullable DateTime: a NULL column gives DateTime.MinValue,
+            // which DALObject writes back as NULL.
             model.LastUpdateTime = model.getData<DateTime>(dr, "LastUpdateTime");
             model.LastVerifyTime = model.getData<DateTime>(dr, "LastVerifyTime");
             model.Remark = model.getData<string>(dr, "Remark");

@@ -30,8 +30,8 @@ namespace Obremex.Gather.Model.Dummy
             TestUrl = "";
             Usage = "";
             Status = "";
-            // MinValue marks "never"; it lies outside the SQL datetime range, so it must be
-            // replaced before being written to such a column.
+            // MinValue marks "never"; it lies outside the SQL datetime range, so DALObject writes
+            // it as NULL.
             LastUpdateTime = DateTime.MinValue;
             LastVerifyTime = DateTime.MinValue;
             Remark = "";

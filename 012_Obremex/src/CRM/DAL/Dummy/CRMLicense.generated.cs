@@ -131,8 +131,8 @@ namespace Obremex.CRM.DAL.Dummy
             plist.Add(new SqlParameter("@ModuleName", model.ModuleName));
             plist.Add(new SqlParameter("@ModuleNumber", model.ModuleNumber));
             plist.Add(new SqlParameter("@PeriodCount", model.PeriodCount));
-            // Dates are passed as DateTime; an unset DateTime.MinValue is below the range SQL
-            // Server's datetime type accepts.
+            // Dates are passed as DateTime; an unset DateTime.MinValue, below the range SQL
+            // Server's datetime type accepts, is sent as NULL by DALObject.
             plist.Add(new SqlParameter("@EffectDate", model.EffectDate));
             plist.Add(new SqlParameter("@ExpireDate", model.ExpireDate));
             plist.Add(new SqlParameter("@OnlineCount", model.OnlineCount));

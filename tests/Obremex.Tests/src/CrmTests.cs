@@ -48,6 +48,25 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E4_LicenceList_TakesMaxCount()
+        {
+            var u = Seed.NewUser("e4l@x");
+            Licence(u.ID, 1, "E4L", 10);
+            Licence(u.ID, 1, "E4L", 20);
+            Assert.Single(CRMLicense.getLicense("test", null, null, 1));
+        }
+
+        [Fact]
+        public void E4_SoftDogs_ByOrderNumber()
+        {
+            foreach (string n in new[] { "E4D-1", "E4D-2" })
+                Assert.True(CRMSoftDog.Insert(new M.CRMSoftDog { ProductCode = "E4D", HardwareId = "HW", MachineCode = "MC", OrderNumber = n,
+                    PostTime = DateTime.Now.AddDays(n == "E4D-1" ? -1 : 0) }));
+            Assert.Equal(new[] { "E4D-1" }, CRMSoftDog.getModels(10, "E4D", "HW", "MC", "E4D-1").Select(d => d.OrderNumber));
+            Assert.Equal("E4D-1", CRMSoftDog.getModel(10, "E4D", "HW", "MC", "E4D-1").OrderNumber);
+        }
+
+        [Fact]
         public void E4_BindLicense_RefusesWhileNoKeyExists()
         {
             var u = Seed.NewUser("e4b@x");

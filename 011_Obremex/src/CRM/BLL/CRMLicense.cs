@@ -395,6 +395,7 @@ namespace Obremex.CRM.BLL
             dal.filter4OrderFrom(orderFrom);
             dal.filter4BeginDateArea(dtBegin, dtEnd);
             dal.setOrder("EffectDate DESC");
+            dal.setTopCount(maxCount);
 
             return dal.GetModels();
         }

@@ -25,8 +25,8 @@ namespace Obremex.CRM.BLL
 
 
         /// <summary>
-        /// Only enabled dongles are returned, matched on the product code pattern, hardware id and
-        /// machine code, and capped at top rows.
+        /// Only enabled dongles are returned, matched on the product code pattern, hardware id,
+        /// machine code and the order number when one is given, and capped at top rows.
         /// </summary>
         public static List<Model.CRMSoftDog> getModels(int top, string productCode, string softDogId, string machineCode, string orderNumber)
         {
@@ -35,6 +35,8 @@ namespace Obremex.CRM.BLL
             dal.filter4LikeProductCode(productCode);
             dal.filter4HardwareId(softDogId);
             dal.filter4MachineCode(machineCode);
+            if (!string.IsNullOrEmpty(orderNumber))
+                dal.filter4OrderNumber(orderNumber, false);
             dal.filter4Enable(true);
 
             return dal.GetModels();
@@ -50,6 +52,8 @@ namespace Obremex.CRM.BLL
             dal.filter4LikeProductCode(productCode);
             dal.filter4HardwareId(softDogId);
             dal.filter4MachineCode(machineCode);
+            if (!string.IsNullOrEmpty(orderNumber))
+                dal.filter4OrderNumber(orderNumber, false);
             dal.filter4Enable(true);
 
             return dal.GetModel();

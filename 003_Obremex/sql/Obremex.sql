@@ -41,6 +41,7 @@ CREATE TABLE CRMLicense (
     UserId int NOT NULL DEFAULT 0,
     AgentUserId int NOT NULL DEFAULT 0,
     ProductId int NOT NULL DEFAULT 0,
+    CategoryId int NOT NULL DEFAULT 0,
     ProductCode nvarchar(50) NULL,
     ProductName nvarchar(100) NULL,
     SerialNumber nvarchar(50) NULL,

@@ -57,6 +57,13 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E4_AdminSearch_WithCategory()
+        {
+            M.CRMLicense a = Licence(Seed.NewUser("e4c@x").ID, 1, "E4C", 10);
+            Assert.Equal(a.ID, CRMLicense.getLicense("", null, null, 0, a.OrderNumber, null).Single().ID);
+        }
+
+        [Fact]
         public void E4_SoftDogs_ByOrderNumber()
         {
             foreach (string n in new[] { "E4D-1", "E4D-2" })

@@ -39,7 +39,6 @@ namespace Obremex.Tests
             Assert.True(Setting.setValue(8, "E8.Key", "b"));
             Assert.Equal("b", Setting.getValue(8, "E8.Key"));
             Assert.Equal("", Setting.getValue(9, "E8.Key"));
-            Assert.False(Setting.setValue(8, "E8.None", "x"));              // an update only
 
             Assert.True(ExpandSetting.Insert(new M.ExpandSetting { AttributeKey = "E8.Color", BizID = 3, Value = "red" }));
             Assert.True(ExpandSetting.hasRecord("E8.Color", 3));
@@ -54,6 +53,13 @@ namespace Obremex.Tests
             Assert.True(Orgnazition.Insert(new M.Orgnazition { Name = "E8 机构", DomainName = "e8.example", HomePage = "http://e8" }));
             Assert.Equal("E8 机构", Orgnazition.getOwnerName("e8.example"));
             Assert.Equal("", Orgnazition.getOwnerHomePage("nobody.example"));
+        }
+
+        [Fact]
+        public void E8_SetValue_CreatesAMissingSetting()
+        {
+            Assert.True(Setting.setValue(8, "E8.New", "x"));
+            Assert.Equal("x", Setting.getValue(8, "E8.New"));
         }
 
         [Fact]

@@ -47,9 +47,9 @@ namespace Obremex.Framework.BLL
         /// </summary>
         public static bool setValue(int productId, string key, string value)
         {
-            // Inserts the setting when it is absent and updates it otherwise, as the DAL setValue
-            // does.
-            return new DAL.Setting().setValue(productId, key, value);
+            // The DAL setValue only updates; when no row was updated the setting is inserted.
+            return new DAL.Setting().setValue(productId, key, value)
+                || Insert(new Model.Setting { ProductID = productId, Key = key, Value = value });
         }
 
 

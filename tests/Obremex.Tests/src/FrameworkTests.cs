@@ -63,6 +63,14 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E8_HasRecord_OfALeaf()
+        {
+            Assert.True(Category.Insert(new M.Category { BizCode = "E8.Leaf", Number = "01", Name = "n" }));
+            Assert.True(Category.hasRecord("E8.Leaf", "01"));
+            Assert.False(Category.hasRecord("E8.Leaf", "02"));
+        }
+
+        [Fact]
         public void E9_Tasks_DeDuplicated()
         {
             DateTime t = DateTime.Now;

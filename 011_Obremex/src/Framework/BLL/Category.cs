@@ -274,7 +274,7 @@ namespace Obremex.Framework.BLL
         {
             DAL.Category dal = new DAL.Category();
             dal.filter4BizCode(bizCode);
-            dal.filter4Number(number);
+            dal.appendStringWhere4Equal("Number", number);
 
             return dal.HasRecord();
         }
@@ -357,7 +357,7 @@ namespace Obremex.Framework.BLL
         /// <returns></returns>
         public static bool hasChild(string bizCode, string number)
         {
-            // The filters used here are the same as in hasRecord: BizCode and Number.
+            // filter4Number matches the descendants of number only; hasRecord matches number itself.
             DAL.Category dal = new DAL.Category();
             dal.filter4BizCode(bizCode);
             dal.filter4Number(number);

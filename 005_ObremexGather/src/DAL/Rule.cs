@@ -177,8 +177,8 @@ Update {0} Set Keyword=@Keyword,Summary=@Summary,MainPhotoUrl=@MainPhotoUrl,Desc
                 else ids = ids + cat.ID.ToString() + ",";
             }
             if (ids.Length > 0) ids = ids.Substring(0, ids.Length - 1);
-            // If no number matched, no condition is added, so every category is returned.
-            if (string.IsNullOrEmpty(ids)) return;
+            // If no number matched, -9999 (as in filterEqualCategoryNumber) gives no rows.
+            if (string.IsNullOrEmpty(ids)) ids = "-9999";
             base.appendWhere("", string.Format("CategoryId in ({0})", ids));
         }
         /// <summary>

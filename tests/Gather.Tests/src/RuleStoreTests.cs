@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Obremex.Gather.BLL;
 using Xunit;
@@ -43,6 +44,14 @@ namespace Gather.Tests
         {
             string url;
             Assert.True(Rule.Save(Rule.GetModel(ShoeRule.Store(out url))));    // LastVerifyTime NULL
+        }
+
+        [Fact]
+        public void UnknownCategoryNumberListsNoRule()
+        {
+            string url;
+            ShoeRule.Store(out url);
+            Assert.Empty(Rule.getModels(new List<string> { "unknown" }));
         }
 
         [Fact]

@@ -36,6 +36,7 @@ namespace Obremex.Gather.BLL
                     FileUrlBak = fe.UrlBak,
                     FileTime = dtFileTime,
                     FileExtName = fe.ExtName,
+                    FileDescription = fe.Description,
                     PostTime = DateTime.Now,
                     Status = "New",
                     UserRequestId = urId

@@ -34,5 +34,15 @@ namespace Gather.Tests
             Assert.All(mine, r => Assert.Equal("New", r.Status));
             Assert.Single(rows, r => r.UserRequestId == second);
         }
+
+        [Fact]
+        public void BatchInsertKeepsTheDescription()
+        {
+            int id = new Random().Next(300000, 400000);
+            var files = Gathered("d");
+            files[0].Description = "正面";
+            Assert.True(Files.batchInsert(id, files));
+            Assert.Equal("正面", Obremex.Gather.BLL.Dummy.FileEntity.GetAll().Single(r => r.UserRequestId == id).FileDescription);
+        }
     }
 }

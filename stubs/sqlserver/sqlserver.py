@@ -128,7 +128,7 @@ class Session(socketserver.BaseRequestHandler):
             t.error(2812, "Could not find stored procedure '%s'." % proc)
             t.done(tds.DONE_ERROR, 0, None, 0xFE)
             return
-        params = {name[1:].lower(): normalize(v) for name, v in args[2:]}
+        params = {name[1:].lower(): v for name, v in args[2:]}
         self.run(args[0][1], params, t, True)
 
     def trans_mgr(self, payload, t):
@@ -176,7 +176,8 @@ class Session(socketserver.BaseRequestHandler):
                     infos.append(r.type_info())
                     names.append(r.bvarchar())
             elif token == 0xD1:
-                rows.append([normalize(r.value(info)) for info in infos])
+                values = [r.value(info) for info in infos]
+                rows.append([v if self.keeps_text([self.bulk.lower()], n) else normalize(v) for n, v in zip(names, values)])
             else:
                 break
         try:
@@ -234,10 +235,10 @@ class Session(socketserver.BaseRequestHandler):
             self.db.execute(tsql.create_table(stmt))
             load_schema(self.db)
             return done(0, None)
-        tr = tsql.translate(stmt, params, 1 if self.tran else 0)
+        tr = tsql.translate(stmt, params, 1 if self.tran else 0, self.keeps_text)
         if VERBOSE:
             print('  -> %s' % tr.sql, file=sys.stderr, flush=True)
-        cur = self.db.execute(tr.sql, params)
+        cur = self.db.execute(tr.sql, {k: v if k in tr.kept else normalize(v) for k, v in params.items()})
         if w[:2] in (['DROP', 'TABLE'], ['ALTER', 'TABLE']):
             load_schema(self.db)
         if cur.description is None:
@@ -279,9 +280,16 @@ class Session(socketserver.BaseRequestHandler):
                     return decl, identity
         return None
 
+    @staticmethod
+    def keeps_text(tables, name):
+        """Text for a column declared with another type than a date (nvarchar, ...) stays as sent."""
+        decl = Session.declared(tables, name) if name else None
+        return decl is not None and 'date' not in decl[0].lower()
+
 
 def normalize(v):
-    """A text value that is a whole date in one of SQL Server's input forms is kept in the stored form."""
+    """A text value that is a whole date in one of SQL Server's input forms is kept in the stored form (the
+    values for date columns, or for no known column)."""
     d = tds.date_of_text(v) if isinstance(v, str) else None
     return tds.date_text(d) if d else v
 

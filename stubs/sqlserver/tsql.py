@@ -1,7 +1,7 @@
 """Stands for SQL Server's T-SQL on SQLite: splits a batch into statements and rewrites each one as SQLite
 runs it (`Top n`, `[brackets]`, `N'..'`, `@@identity`, `Delete X Where`, `+` joining strings, date literals
-in the forms SQL Server reads, parameter names in any case), and turns CREATE TABLE scripts into SQLite
-tables with IDENTITY keys and case-insensitive text columns."""
+in the forms SQL Server reads but for text columns, parameter names in any case), and turns CREATE TABLE
+scripts into SQLite tables with IDENTITY keys and case-insensitive text columns."""
 import re
 import tds
 
@@ -50,15 +50,48 @@ def text(stmt):
 
 
 class Translation:
-    """One statement rewritten for SQLite; tables names the tables it reads from (for the column types)."""
-    def __init__(self, sql, tables, first_word):
-        self.sql, self.tables, self.first_word = sql, tables, first_word
+    """One statement rewritten for SQLite; tables names the tables it reads from (for the column types), kept
+    the parameters that go to a column of another type than a date (their text stays as sent)."""
+    def __init__(self, sql, tables, first_word, kept):
+        self.sql, self.tables, self.first_word, self.kept = sql, tables, first_word, kept
 
 
-def translate(stmt, params, trancount):
-    """stmt: tokens of one statement; params: lower-cased parameter names -> values."""
+def bound_columns(toks):
+    """Token index -> the column a value (a parameter or a quoted text) is stored in or compared with: `col = v`,
+    `col >= v`, `col Like v`, `col In (v, ..)`, and by its place in `Insert Into t (cols) Values (..)`."""
+    sig = [i for i, (k, _) in enumerate(toks) if k != 'ws']
+    up = [toks[i][1].upper() for i in sig]
+    name = lambda n: toks[sig[n]][1].strip('[]"') if n >= 0 and toks[sig[n]][0] in ('word', 'br') else None
+    out, column, inserted, in_list, values, depth, item = {}, None, [], 0, 0, 0, 0
+    for n, i in enumerate(sig):
+        u, prev = up[n], up[n - 1] if n else ''
+        if u == '(':
+            depth += 1
+            in_list = depth if prev == 'IN' else in_list
+            values, item = (depth, 0) if prev == 'VALUES' else (values, item)
+        elif u == ')':
+            in_list, values = 0 if in_list == depth else in_list, 0 if values == depth else values
+            depth -= 1
+        elif u == ',' and values == depth:
+            item += 1
+        elif u in ('=', '<', '>', '!', 'LIKE', 'IN') and prev not in ('=', '<', '>', '!'):
+            column = name(n - 1 - (prev == 'NOT'))
+        elif u == 'VALUES' and prev == ')':
+            start = max(m for m in range(n) if up[m] == '(')
+            inserted = [name(m) for m in range(start + 1, n - 1, 2)]
+        elif toks[i][0] in ('str', 'var') and (prev in ('=', '<', '>', '!', 'LIKE') or in_list):
+            out[i] = column
+        elif toks[i][0] in ('str', 'var') and values and item < len(inserted):
+            out[i] = inserted[item]
+    return out
+
+
+def translate(stmt, params, trancount, keeps_text=lambda tables, column: False):
+    """stmt: tokens of one statement; params: lower-cased parameter names -> values; keeps_text(tables, column):
+    whether text for that column stays as sent (a column declared with another type than a date)."""
     toks = [t for t in stmt]
-    out, tables, limits, depth = [], [], [], 0
+    out, tables, limits, depth, kept = [], [], [], 0, set()
+    bound = bound_columns(toks)
     sig = [i for i, (k, _) in enumerate(toks) if k != 'ws']
     first = toks[sig[0]][1].upper() if sig else ''
 
@@ -78,7 +111,7 @@ def translate(stmt, params, trancount):
         up = t.upper()
         if kind == 'str':
             body = t[t.index("'") + 1:-1].replace("''", "'")
-            d = tds.date_of_text(body)
+            d = None if keeps_text(tables, bound.get(i)) else tds.date_of_text(body)
             out.append("'" + (tds.date_text(d) if d else body).replace("'", "''") + "'")
         elif kind == 'br':
             out.append('"' + t[1:-1].replace('"', '""') + '"')
@@ -94,6 +127,8 @@ def translate(stmt, params, trancount):
             else:
                 if t[1:].lower() not in params:
                     raise SqlError(137, 'Must declare the scalar variable "%s".' % t)
+                if keeps_text(tables, bound.get(i)):
+                    kept.add(t[1:].lower())
                 out.append('@' + t[1:].lower())
         elif kind == 'op' and t == '+' and (is_string(neighbour(i, -1)) or is_string(neighbour(i, 1))):
             out.append('||')
@@ -137,7 +172,7 @@ def translate(stmt, params, trancount):
         i += 1
     while limits:
         out.append(' LIMIT %d' % limits.pop()[1])
-    return Translation(''.join(out), tables, first)
+    return Translation(''.join(out), tables, first, kept)
 
 
 class SqlError(Exception):

@@ -55,6 +55,15 @@ namespace Gather.Tests
         }
 
         [Fact]
+        public void PatternDefaultValueStaysAsStored()
+        {
+            string url;
+            int id = Rule.GetModel(ShoeRule.Store(out url)).ID;
+            Assert.True(RegexPattern.Insert(new M.RegexPattern { RuleId = id, Number = "since", BizType = "DetachValue", Pattern = "x", DefaultValue = "1970/01/01" }));
+            Assert.Equal("1970/01/01", RegexPattern.get_pattern_by_number(id, "since").DefaultValue);
+        }
+
+        [Fact]
         public void RuleEditsListingsAndFavourites()
         {
             string url;

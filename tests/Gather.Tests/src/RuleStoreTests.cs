@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Obremex.Gather.BLL;
 using Xunit;
@@ -36,6 +37,30 @@ namespace Gather.Tests
 
             Assert.Empty(Rule.Match(url, false).cacheListRegexPattern);
             Assert.Null(Rule.Match("http://elsewhere.test/list/shoes"));
+        }
+
+        [Fact]
+        public void RuleReadBackSavesAgain()
+        {
+            string url;
+            Assert.True(Rule.Save(Rule.GetModel(ShoeRule.Store(out url))));    // LastVerifyTime NULL
+        }
+
+        [Fact]
+        public void UnknownCategoryNumberListsNoRule()
+        {
+            string url;
+            ShoeRule.Store(out url);
+            Assert.Empty(Rule.getModels(new List<string> { "unknown" }));
+        }
+
+        [Fact]
+        public void PatternDefaultValueStaysAsStored()
+        {
+            string url;
+            int id = Rule.GetModel(ShoeRule.Store(out url)).ID;
+            Assert.True(RegexPattern.Insert(new M.RegexPattern { RuleId = id, Number = "since", BizType = "DetachValue", Pattern = "x", DefaultValue = "1970/01/01" }));
+            Assert.Equal("1970/01/01", RegexPattern.get_pattern_by_number(id, "since").DefaultValue);
         }
 
         [Fact]

@@ -48,6 +48,32 @@ namespace Obremex.Tests
         }
 
         [Fact]
+        public void E4_LicenceList_TakesMaxCount()
+        {
+            var u = Seed.NewUser("e4l@x");
+            Licence(u.ID, 1, "E4L", 10);
+            Licence(u.ID, 1, "E4L", 20);
+            Assert.Single(CRMLicense.getLicense("test", null, null, 1));
+        }
+
+        [Fact]
+        public void E4_AdminSearch_WithCategory()
+        {
+            M.CRMLicense a = Licence(Seed.NewUser("e4c@x").ID, 1, "E4C", 10);
+            Assert.Equal(a.ID, CRMLicense.getLicense("", null, null, 0, a.OrderNumber, null).Single().ID);
+        }
+
+        [Fact]
+        public void E4_SoftDogs_ByOrderNumber()
+        {
+            foreach (string n in new[] { "E4D-1", "E4D-2" })
+                Assert.True(CRMSoftDog.Insert(new M.CRMSoftDog { ProductCode = "E4D", HardwareId = "HW", MachineCode = "MC", OrderNumber = n,
+                    PostTime = DateTime.Now.AddDays(n == "E4D-1" ? -1 : 0) }));
+            Assert.Equal(new[] { "E4D-1" }, CRMSoftDog.getModels(10, "E4D", "HW", "MC", "E4D-1").Select(d => d.OrderNumber));
+            Assert.Equal("E4D-1", CRMSoftDog.getModel(10, "E4D", "HW", "MC", "E4D-1").OrderNumber);
+        }
+
+        [Fact]
         public void E4_BindLicense_RefusesWhileNoKeyExists()
         {
             var u = Seed.NewUser("e4b@x");

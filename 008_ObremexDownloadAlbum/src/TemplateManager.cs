@@ -281,9 +281,10 @@ namespace Obremex.Download.Album
                 {
                     // Non-rebranded trial users get the Advance and Custom sets with license
                     // checking turned off, so none of those entries are grouped as licensed. The
-                    // Market set still follows isCheckLicense.
+                    // Market set still follows isCheckLicense. The Custom set's templates listed
+                    // already (the local ones under Group) stay where they first stand.
                     list.AddRange(GetUsableTemplate4Advance(false, false));
-                    list.AddRange(GetUsableTemplate4Custom(false, false));
+                    list = Merge(list, GetUsableTemplate4Custom(false, false));
                     list.AddRange(GetUsableTemplate4Market(isCheckLicense, false));
                 }  //else
             }  //if

@@ -71,5 +71,16 @@ namespace Album.Tests
             Template a = new Template { Number = "A" }, b = new Template { Number = "B" }, b2 = new Template { Number = "B" }, c = new Template { Number = "C" };
             Assert.Equal(new[] { a, b, c, c }, TemplateManager.Merge(new List<Template> { a, b }, new List<Template> { b2, c, c }));
         }
+
+        [Fact]
+        public void TrialCatalogueListsEachTemplateOnceWhereItFirstStands()
+        {
+            List<Template> list = TemplateManager.GetUsableTemplate4PPDownloader("", false);
+            List<string> entries = list.Select(t => t.GetType().FullName + " " + t.Number).ToList();  // Taobao and JiYouJia have two classes each
+            Assert.Equal(entries.Distinct(), entries);
+            List<string> numbers = list.Select(t => t.Number).ToList();
+            int tieba = numbers.IndexOf("Baidu.Tieba");
+            Assert.True(numbers.IndexOf("Group") < tieba && tieba < numbers.IndexOf("Search"));
+        }
     }
 }

@@ -64,7 +64,8 @@ namespace Obremex.Download.Core
         private string _filepath = null;
 
         /// <summary>
-        /// 本地文件路径：图集文件夹 \ [GroupName \] 名称 + 扩展名，除非另行指定
+        /// 本地文件路径：图集文件夹 \ [GroupName \] 名称 + 扩展名，除非另行指定；
+        /// 图集中前面另一地址的文件已用同一文件夹中的这个名称时，名称后加 Index
         /// </summary>
         public string Filepath
         {
@@ -76,12 +77,26 @@ namespace Obremex.Download.Core
                 {
                     folder += "\\" + GroupName;
                 }
-                string name = Site.CheckName(Name);
-                if (string.IsNullOrEmpty(name)) name = Site.CheckName(Id);
-                if (string.IsNullOrEmpty(name)) name = Index.ToString();
+                string name = fileName();
+                int index = Parent != null ? Parent.Photos.IndexOf(this) : -1;
+                if (index > 0 && Parent.Photos.FindIndex(0, index, p => p.Url != Url && string.Equals(p.GroupName + "\\" + p.fileName() + p.ExtName, GroupName + "\\" + name + ExtName, StringComparison.OrdinalIgnoreCase)) >= 0)
+                {
+                    name += Index;
+                }
                 return folder + "\\" + name + ExtName;
             }
             set { _filepath = value; }
+        }
+
+        /// <summary>
+        /// 文件名（不含扩展名）：名称，没有时 Id，再没有时 Index
+        /// </summary>
+        private string fileName()
+        {
+            string name = Site.CheckName(Name);
+            if (string.IsNullOrEmpty(name)) name = Site.CheckName(Id);
+            if (string.IsNullOrEmpty(name)) name = Index.ToString();
+            return name;
         }
 
         /// <summary>

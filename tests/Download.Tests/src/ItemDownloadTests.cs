@@ -81,5 +81,20 @@ namespace Download.Tests
             set.GenerateLocalAlbumFolderPhotoCount(site);
             Assert.Equal(1, set.LocalPhotoCount);
         }
+
+        [Fact]
+        public void ItemsOfASetThatShareANameEachGetTheirOwnFile()
+        {
+            Site site = new Template { Number = "Test" }.CreateSiteInstance();
+            site.Folder = _folder;
+            Set set = new Set { Parent = site, Name = "s" };
+            string url = "http://127.0.0.1:" + _port + "/photos/a.jpg";
+            foreach (string name in new[] { "主图", "主图", "描述" }) set.AddPhoto(Item.createPhoto(set, "", set.Photos.Count + 1, url + "?" + set.Photos.Count, name));
+            set.AddPhoto(Item.createPhoto(set, "", 4, url + "?3", "主图", "", "", null, "", "sku"));
+
+            Assert.Equal(new[] { 1, 1, 1, 1 }, set.Photos.ConvertAll(p => p.Download()));
+            Assert.Equal(new[] { "主图.jpg", "主图2.jpg", "描述.jpg", Path.Combine("sku", "主图.jpg") }, set.Photos.ConvertAll(p => p.Filepath.Substring(_folder.Length + 3).Replace('\\', Path.DirectorySeparatorChar)));
+            Assert.Equal(2, set.Photos[1].Download());
+        }
     }
 }

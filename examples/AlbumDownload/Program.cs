@@ -19,6 +19,13 @@ namespace AlbumDownload
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// What the host that loads the plug-ins references besides them (System, System.Core, Newtonsoft.Json):
+        /// a server C# module is compiled against the exe's references (CSharpManager), and the compiler
+        /// writes a reference into the exe only for an assembly whose types the exe names.
+        /// </summary>
+        private static readonly Type[] HostReferences = { typeof(System.Text.RegularExpressions.Regex), typeof(System.Linq.Enumerable), typeof(Newtonsoft.Json.JsonConvert) };
+
         public static int Main(string[] args)
         {
             if (args.Length < 2)

@@ -51,6 +51,16 @@ namespace Scripted.Tests
         }
 
         [Fact]
+        public void CSharpModuleCompilesWithTheHostsReferences()
+        {
+            string folder = Path.Combine(_env.Folder, "cshost");
+            string output = Example("http://shop.csalbum.example/item/5.html", folder, "Test.CSharpHost");
+
+            Assert.Contains("set: 陶瓷茶杯 (2 files)", output);
+            Assert.Equal("PNG side", File.ReadAllText(Path.Combine(folder, "陶瓷茶杯", "2.png")));
+        }
+
+        [Fact]
         public void GatherRuleNamesTheSetAndTakesEachPictureBlock()
         {
             string folder = Path.Combine(_env.Folder, "ai");

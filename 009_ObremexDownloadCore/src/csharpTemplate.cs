@@ -4,7 +4,7 @@ namespace Obremex.Download.Core
 {
     /// <summary>
     /// C# 模板：站点类是服务器下发的 C# 模块（模块编码 = 模板编号），运行时编译，
-    /// 其 createInstance() 生成站点；模块不可用时为基础 csharpSite
+    /// 其 createInstance() 生成站点；模块不可用时的站点不接受任何输入
     /// </summary>
     public class csharpTemplate : Template
     {
@@ -24,10 +24,21 @@ namespace Obremex.Download.Core
             Site site = CSharpManager.Instance.Run(Number, "createInstance") as Site;
             if (site == null)
             {
-                return base.CreateSiteInstance();
+                site = new UnavailableSite();
             }
             site.CurrentTemplate = this;
             return site;
+        }
+
+        /// <summary>
+        /// 模块不可用（取不到、编译不过或没有 createInstance）时的站点
+        /// </summary>
+        private class UnavailableSite : csharpSite
+        {
+            public override string check_input(string url)
+            {
+                return "模块不可用";
+            }
         }
     }
 }

@@ -61,6 +61,13 @@ namespace Scripted.Tests
         }
 
         [Fact]
+        public void CSharpTemplateWithoutItsModuleAcceptsNoInput()
+        {
+            Site site = new csharpTemplate("无模块", "Test.NoModule").CreateSiteInstance();
+            Assert.NotEqual("ok", site.check_input("http://shop.csalbum.example/item/5.html"));
+        }
+
+        [Fact]
         public void GatherRuleNamesTheSetAndTakesEachPictureBlock()
         {
             string folder = Path.Combine(_env.Folder, "ai");

@@ -20,11 +20,19 @@ namespace Obremex.Download.Album.Custom
         public virtual string DetachUrlJSScript { get; set; }
 
         /// <summary>
-        /// Each call makes a new site bound to this template.
+        /// Each call makes a new CustomSite without a template of its own (EasyTemplate).
         /// </summary>
         public override Site CreateSiteInstance()
         {
-            return new CustomSite(this);
+            return new CustomSite();
+        }
+
+        /// <summary>
+        /// 新建模板：配置窗口编辑一个新的自定义模板，保存到 Rules\
+        /// </summary>
+        public override System.Windows.Forms.DialogResult CallSetting()
+        {
+            return new CustomTemplateSettingForm().ShowDialog();
         }
     }
 }

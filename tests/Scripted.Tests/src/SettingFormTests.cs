@@ -158,5 +158,28 @@ namespace Scripted.Tests
             });
             Assert.Equal("2000-01-01", shown);
         }
+
+        /// <summary>
+        /// The catalogue's entry for a new template: its form edits a new template, and run it takes
+        /// every picture of the page (EasyTemplate).
+        /// </summary>
+        [Fact]
+        public void NewTemplateEntryOpensTheFormForANewTemplateAndRunsAsTheEasyTemplate()
+        {
+            Template entry = TemplateManager.GetUsableTemplate4PPDownloader("", false).Find(t => t.Number == "UserDefine.Expert");
+            string shown = null;
+            Show(() => entry.CallSetting(), f =>
+            {
+                shown = Field<TextBox>(f, "tbName").Text;
+                f.Close();
+            });
+            Assert.Equal("<新建-模板>", shown);
+
+            int code;
+            string folder = Path.Combine(_env.Folder, "expert");
+            string output = _env.RunExample("http://gallery.aialbum.example/album/9.html", folder, "UserDefine.Expert", out code);
+            Assert.True(code == 0, output);
+            Assert.Equal("JPEG 9-2", File.ReadAllText(Path.Combine(folder, "简易模板_画廊", "9-2.jpg")));
+        }
     }
 }

@@ -81,11 +81,12 @@ namespace AlbumDownload
                 return 1;
             }
             site.SelectedSets.AddRange(site.PreviewSets);
-            int failed = 0;
+            int failed = 0, found = 0;
             foreach (Set set in new List<Set>(site.SelectedSets))
             {
                 set.Parent = site;  // a chosen set belongs to the site, whose Folder it is saved under
                 site.detach_items(set);
+                found += set.Photos.Count;
                 Console.WriteLine("set: {0} ({1} files)", set.Name, set.Photos.Count);
                 foreach (Item item in set.Photos)
                 {
@@ -93,6 +94,11 @@ namespace AlbumDownload
                     if (result == 0) failed++;
                     Console.WriteLine("  {0} {1}", result == 2 ? "there" : result == 1 ? "saved" : "failed", item.Filepath);
                 }
+            }
+            if (found == 0)
+            {
+                Console.WriteLine("nothing found: {0}", Global.Tip);
+                return 1;
             }
             BLL.SaveHistory.add_save_history(new Model.SaveHistory { Folder = folder, Time = DateTime.Now });
             return failed == 0 ? 0 : 1;

@@ -27,11 +27,15 @@ namespace Album.Tests
             try { Directory.Delete(_root, true); } catch { }
         }
 
-        [Fact]
-        public void DownloadsAnAlbumIntoTheFolderAndRecordsTheHistory()
+        private string App { get { return Path.Combine(_root, "app"); } }
+
+        /// <summary>
+        /// The example with the parts it loads and its config.xml beside it, run on url into folder:
+        /// its output, and its exit code in code
+        /// </summary>
+        private string Run(string url, string folder, out int code)
         {
-            // the example with the parts it loads, and its config.xml beside it
-            string app = Path.Combine(_root, "app");
+            string app = App;
             Directory.CreateDirectory(app);
             string bin = Path.GetDirectoryName(typeof(ExampleTests).Assembly.Location);
             foreach (string f in Directory.GetFiles(bin))
@@ -39,29 +43,47 @@ namespace Album.Tests
             File.WriteAllText(Path.Combine(app, "config.xml"), "<Configuration>" +
                 "<Item Key=\"WebServiceHosts\" Value=\"" + _service.Host + "\"/>" +
                 "<Item Key=\"ProxyType\" Value=\"Custom\"/><Item Key=\"ProxyAddress\" Value=\"" + _web.Proxy + "\"/></Configuration>");
-            string folder = Path.Combine(_root, "out");
-            const string url = "http://photos.example/album/7.html";
 
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(app, "AlbumDownload.exe") + "\" " + url + " \"" + folder + "\"")
             { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = _root };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            string output;
             using (Process p = Process.Start(psi))
             {
-                output = p.StandardOutput.ReadToEnd();
+                string output = p.StandardOutput.ReadToEnd();
                 Assert.True(p.WaitForExit(120000));
-                Assert.True(p.ExitCode == 0, output);
+                code = p.ExitCode;
+                return output;
             }
+        }
+
+        [Fact]
+        public void DownloadsAnAlbumIntoTheFolderAndRecordsTheHistory()
+        {
+            string folder = Path.Combine(_root, "out");
+            const string url = "http://photos.example/album/7.html";
+            int code;
+            string output = Run(url, folder, out code);
+            Assert.True(code == 0, output);
 
             Assert.Contains("template: 示例相册 (Demo.Album)", output);
             Assert.Equal(File.ReadAllBytes(Path.Combine(Data, "web", "photos.example", "img", "2.jpg")), File.ReadAllBytes(Path.Combine(folder, "秋天", "湖.jpg")));
             Assert.True(File.Exists(Path.Combine(folder, "秋天", "枫叶.jpg")));
 
-            SqlLiteHelper.Instance.FilePath = Path.Combine(app, "data.db");
+            SqlLiteHelper.Instance.FilePath = Path.Combine(App, "data.db");
             var request = Assert.Single(BLL.RequestHistory.get_request_history("Demo.Album", 10));
             Assert.Equal(url, request.Url);
             Assert.Equal("示例相册", request.SiteName);
             Assert.Equal(folder, Assert.Single(BLL.SaveHistory.get_save_history(10)).Folder);
+        }
+
+        [Fact]
+        public void APageThatGivesNoFileExitsWithOneAndRecordsNoFolder()
+        {
+            int code;
+            string output = Run("http://photos.example/album/8.html", Path.Combine(_root, "none"), out code);
+            Assert.True(code == 1, output);
+            SqlLiteHelper.Instance.FilePath = Path.Combine(App, "data.db");
+            Assert.Empty(BLL.SaveHistory.get_save_history(10));
         }
     }
 }

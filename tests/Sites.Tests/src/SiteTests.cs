@@ -60,7 +60,7 @@ namespace Sites.Tests
             AlbumRun.Result result = _run.Run(url, number, config);
             try
             {
-                Assert.True(result.ExitCode == 0, result.Output);
+                Assert.True(result.ExitCode == (files == "" ? 1 : 0), result.Output);  // 1: nothing found
                 Assert.Equal(files.Split(new[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries), result.Files);
             }
             finally

@@ -97,8 +97,8 @@ namespace Obremex.Gather.DAL.Dummy
             sqlParamList.Add(new SqlParameter("@RequestId", model.RequestId));
             sqlParamList.Add(new SqlParameter("@RequestUrl", model.RequestUrl));
             sqlParamList.Add(new SqlParameter("@RecordCount", model.RecordCount));
-            // A null string leaves this parameter without a value. ADO.NET sends a database NULL
-            // only when given DBNull.Value.
+            // A null string still reaches the database as NULL: DALObject turns a null value into
+            // DBNull.Value before the command runs.
             sqlParamList.Add(new SqlParameter("@DownloadUrl", model.DownloadUrl));
             sqlParamList.Add(new SqlParameter("@FinishedTime", model.FinishedTime));
             return sqlParamList.ToArray();

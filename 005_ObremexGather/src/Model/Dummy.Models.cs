@@ -72,11 +72,11 @@ namespace Obremex.Gather.Model
         public List<string> Match(string content)
         {
             List<string> retList = new List<string>();
-            // The default is added, and matching with the empty pattern still runs below. With an
-            // empty pattern the list can therefore also hold an empty match.
+            // A pattern with no regex but a default value returns only the default without matching.
             if (string.IsNullOrEmpty(this.Pattern) && !string.IsNullOrEmpty(this.DefaultValue))
             {
                 retList.Add(this.DefaultValue);
+                return retList;
             }
             try
             {

@@ -32,6 +32,7 @@ namespace Gather.Tests
 
             Assert.Equal(2, rule.detach_data_groups(0, url, page, "", "", 2)["total"]);
             Assert.False(rule.detach_data_groups(0, url, page, "", "items").ContainsKey("items"));
+            Assert.Equal(new[] { "shoes" }, new M.RegexPattern { DefaultValue = "shoes" }.Match(page));   // no pattern: the default alone
         }
 
         [Fact]

@@ -102,7 +102,7 @@ namespace Obremex.CommonLib.IO
             // extension.
             if (dotLast <= 0) return filepath;
             string ext = filepath.Substring(dotLast, filepath.Length - dotLast);
-            if (ext.Contains("/"))
+            if (ext.Contains("/") || ext.Contains("\\"))
             {
                 return "";
             }
@@ -118,6 +118,8 @@ namespace Obremex.CommonLib.IO
             {
                 lastIndex = -1;
             }
+            // A dot in a folder name is no extension: "C:\\a.b\\file" gives "file".
+            if (dotLast < lastIndex) return filepath.Substring(lastIndex + 1);
             // The dot comes right after the last backslash or at the start, e.g. "C:\\dir\\.cfg",
             // so the name is empty.
             if ((dotLast - lastIndex - 1)<=0)
@@ -132,6 +134,7 @@ namespace Obremex.CommonLib.IO
         {
             string fileName = getFileName(filepath);
             string extName = getExtName(filepath);
+            if (extName == filepath || extName == "") return filepath.Substring(filepath.LastIndexOf('\\') + 1);
             return fileName + extName;
         }
 
@@ -154,6 +157,7 @@ namespace Obremex.CommonLib.IO
         {
             string folder = getFolder(filepath);
             string fileName = getFileName(filepath);
+            if (fileName == filepath) fileName = getFullFileName(filepath);
             // If getFolder returned the input unchanged, the full path is repeated before the
             // backslash.
             return string.Format("{0}\\{1}{2}", folder, fileName, newExtName);

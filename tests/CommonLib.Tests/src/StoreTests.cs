@@ -207,5 +207,15 @@ namespace CommonLib.Tests
             Assert.Equal(new Rectangle(1, 2, 30, 40), Xml.ReadRectangleNode(n, "Rect"));
             Assert.Equal(7, Xml.ReadIntAttributeValue(n, "Missing", 7));
         }
+
+        [Fact]
+        public void PathPartsOfAFileWithoutExtension()
+        {
+            Assert.Equal("", Obremex.CommonLib.IO.Path.getExtName(@"C:\a.b\file"));
+            Assert.Equal("", Obremex.CommonLib.IO.Path.getExtName("http://img.album.test/photo"));
+            Assert.Equal("file", Obremex.CommonLib.IO.Path.getFullFileName(@"C:\dir\file"));
+            Assert.Equal(@"C:\dir\file.jpg", Obremex.CommonLib.IO.Path.changeExtName(@"C:\dir\file", ".jpg"));
+            Assert.Equal(@"C:\a.b\file.jpg", Obremex.CommonLib.IO.Path.changeExtName(@"C:\a.b\file", ".jpg"));
+        }
     }
 }

@@ -140,13 +140,13 @@ namespace Obremex.CommonLib.Net
 
         public static string getStringDataFromUrl(string url, string refer, CookieContainer cc, bool AllowAutoRedirect = true)
         {
-            return getStringDataFromUrl(url, refer, cc, Encoding.UTF8);
+            return getStringDataFromUrl(url, refer, cc, Encoding.UTF8, AllowAutoRedirect: AllowAutoRedirect);
         }
 
         public static string getStringDataFromUrl(string url, string refer, CookieContainer cc,Encoding encoding, int timeout = 20000, bool AllowAutoRedirect = true)
         {
             string strData = "";
-            byte[] data = getByteDataFromUrl(url, refer, cc, timeout);
+            byte[] data = getByteDataFromUrl(url, refer, cc, timeout, AllowAutoRedirect);
             // Failure gives "", never null.
             if (data == null)
             {

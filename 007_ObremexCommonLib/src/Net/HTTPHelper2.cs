@@ -299,10 +299,10 @@ namespace Obremex.CommonLib.Net
                 }
 
                 // A comma-joined header can leave the previous cookie's "httponly," flag in front
-                // of the name. The lowercase prefix is cut so that the key is the cookie name.
+                // of the name. The prefix is cut in any letter case so that the key is the cookie name.
                 if (attr.ToLower().StartsWith("httponly,"))
                 {
-                    attr = attr.Replace("httponly,", "");
+                    attr = attr.Substring("httponly,".Length);
                 }
 
                 // 向Cookie容器添加或修改Cookie数据

@@ -136,6 +136,8 @@ namespace Obremex.CommonLib.Net
                 {
                     SecurityProtocol = p;
                     responseData = RequestRawData(url, cookie);
+                    if (responseData.RawData != null)
+                        break;
                 }
             }
             if (responseData.RawData== null)
@@ -193,7 +195,7 @@ namespace Obremex.CommonLib.Net
         public bool Download2File(string url, string filepath,Cookie cookie,int retryCount= 2, bool isAppend = false, int failedLength = 0)
         {
             var errCode = ErrorCode.None;
-            return Download2File(url, filepath, cookie, out errCode, retryCount);
+            return Download2File(url, filepath, cookie, out errCode, retryCount, isAppend, failedLength);
         }
 
         //下载大文件到特定的文件（整个响应先读入内存，与 Download2File 相同）
@@ -244,7 +246,7 @@ namespace Obremex.CommonLib.Net
            
                  if (url.StartsWith("https", StringComparison.OrdinalIgnoreCase))
                  {
-                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
                      System.Net.ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(CheckValidationResult);
                     request = WebRequest.Create(url) as HttpWebRequest;
                     request.AllowAutoRedirect = true;
@@ -539,7 +541,7 @@ namespace Obremex.CommonLib.Net
                             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
                             break;
                         case FW2SecurityProtocol.None:
-                            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+                            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls;
                             break;
                     }
                     if (IsUseFramework45Tls12 || SecurityProtocol == FW2SecurityProtocol.Tls12)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -99,6 +100,9 @@ namespace CommonLib.Tests
             string file = Path.Combine(TestPaths.NewFolder(), "f.png");
             Assert.True(req.Download2File(_root + "/file", file, 2));
             Assert.Equal(WebServerFixture.FileBytes, File.ReadAllBytes(file));
+            Assert.True(req.Download2File(_root + "/file", file, null, 2, true));
+            Assert.Equal(WebServerFixture.FileBytes.Concat(WebServerFixture.FileBytes), File.ReadAllBytes(file));
+            Assert.False(req.Download2File(_root + "/file", file, null, 2, false, WebServerFixture.FileBytes.Length));
 
             Assert.Equal(_root + "/page", req.GetMovedUrl(_root + "/moved"));
             req.IsAllowAutoRedirect = true;

@@ -214,10 +214,18 @@ namespace Obremex.CommonLib.Util
             string matched = MatchOnce(content, pattern, options);
             if (!string.IsNullOrEmpty(matched))
             {
-                // Replace removes every occurrence of the matched text, not only the first. For
-                // example, "x1x1" with pattern "x1" becomes "". An empty pattern matches the whole
-                // content, which leaves content as "".
-                content = content.Replace(matched, "");
+                // Only the first match is removed, taken at its own position. For example, "x1x1"
+                // with pattern "x1" becomes "x1". An empty pattern matches the whole content, which
+                // leaves content as "".
+                if (string.IsNullOrEmpty(pattern))
+                {
+                    content = "";
+                }
+                else
+                {
+                    Match m = Regex.Match(content, pattern, options);
+                    content = content.Remove(m.Index + m.Value.IndexOf(matched, StringComparison.Ordinal), matched.Length);
+                }
             }
             return matched;
         }

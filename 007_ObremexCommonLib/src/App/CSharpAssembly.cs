@@ -163,21 +163,25 @@ namespace Obremex.CommonLib.App {
   /// <param name="parameters"></param>
   /// <returns></returns>
   public object RunMethod(string namespaceName,string className,string methodName,object[] parameters) {
-   // Despite the summary, this always creates an instance, so static methods are reached only
-   // through that instance.
+   // Static methods are invoked without an instance; other methods get a new instance of the class.
    if (cr == null) {
     return null;
    }
 
-   //创建程序集实例 
-   object instance = CreateInstance(namespaceName,className);
-   if (instance == null) {
+   Type type = cr.CompiledAssembly.GetType(namespaceName + "." + className);
+   if (type == null) {
     return null;
    }
 
-   //通过实例获得方法
-   MethodInfo methodInfo = instance.GetType().GetMethod(methodName);
+   //通过类型获得方法
+   MethodInfo methodInfo = type.GetMethod(methodName);
    if (methodInfo == null) {
+    return null;
+   }
+
+   //创建程序集实例 
+   object instance = methodInfo.IsStatic ? null : CreateInstance(namespaceName,className);
+   if (!methodInfo.IsStatic && instance == null) {
     return null;
    }
 
@@ -196,15 +200,13 @@ namespace Obremex.CommonLib.App {
     return false;
    }
 
-   //创建程序集实例 
-   object instance = CreateInstance(namespaceName,className);
-   // Checking existence builds a full instance, so the class constructor runs on every call.
-   if (instance == null) {
+   Type type = cr.CompiledAssembly.GetType(namespaceName + "." + className);
+   if (type == null) {
     return false;
    }
 
-   //通过实例获得方法
-   MethodInfo methodInfo = instance.GetType().GetMethod(methodName);
+   //通过类型获得方法
+   MethodInfo methodInfo = type.GetMethod(methodName);
    if (methodInfo == null) {
     return false;
    }

@@ -18,6 +18,10 @@ namespace Demo
     {
         public string Hello(string name) { return ""你好 "" + name + "" "" + new System.Xml.XmlDocument().GetType().Name; }
     }
+    public static class Tools
+    {
+        public static int Twice(int x) { return 2 * x; }
+    }
 }";
 
         [Fact]
@@ -32,6 +36,8 @@ namespace Demo
                 Assert.True(csa.MethodIsExist("Demo", "Greeter", "Hello"));
                 Assert.False(csa.MethodIsExist("Demo", "Greeter", "Bye"));
                 Assert.Equal("你好 相册 XmlDocument", csa.RunMethod("Demo", "Greeter", "Hello", new object[] { "相册" }));
+                Assert.True(csa.MethodIsExist("Demo", "Tools", "Twice"));
+                Assert.Equal(6, csa.RunMethod("Demo", "Tools", "Twice", new object[] { 3 }));
                 object greeter = csa.CreateInstance("Demo", "Greeter");
                 Assert.Equal("你好 x XmlDocument", csa.RunMethod(greeter, "Hello", new object[] { "x" }));
             }

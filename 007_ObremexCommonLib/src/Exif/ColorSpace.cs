@@ -3,6 +3,6 @@ namespace Obremex.CommonLib.Exif
     public enum ColorSpace : ushort
     {
         sRGB = 1,
-        Uncalibrated = 0xfff
+        Uncalibrated = 0xffff
     }
 }

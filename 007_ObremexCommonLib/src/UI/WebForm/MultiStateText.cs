@@ -15,6 +15,7 @@ namespace Obremex.CommonLib.UI.WebForm
 
         public MultiStateText()
         {
+            this.lblText.Visible = false;
         }
 
         /// <summary>

@@ -85,11 +85,15 @@ namespace Obremex.Download.Album
             cookie_domains.Add("taiwan.tmall.com");
             cookie_domains.Add("jiyoujia.com");
 
-            // This changes the charset on the template object, not on this site alone. Later
-            // requests through the same template also decode as utf-8.
+            // This changes the charset on the template object, not on this site alone, so other
+            // addresses set it back to gbk.
             if (url.Contains("world.taobao.com"))
             {
                 CurrentTemplate.CharSet = "utf-8";
+            }
+            else
+            {
+                CurrentTemplate.CharSet = "gbk";
             }
             StartUrl = url;
             Domain = Obremex.CommonLib.Net.Uri.getDomain(url);
@@ -529,15 +533,15 @@ namespace Obremex.Download.Album
                                 string retContent = webRequest.getStringData(nextUrl2, cc, CurrentTemplate.CharSet, 2);
                                 if (!string.IsNullOrEmpty(retContent))
                                 {
-                                    // This tests the previous page's content, not retContent. The
-                                    // login prompt shows only when the page just parsed held the
-                                    // "sm" marker.
-                                    if (content.Contains(@"""sm"""))
+                                    // The login prompt shows when the page just fetched holds the
+                                    // "sm" marker, and the page is then fetched again.
+                                    if (retContent.Contains(@"""sm"""))
                                     {
                                         if (!DoLogin(Surffix, "_tb_token_", "正常情况无需要登录淘宝账号，直接点“确认已获得权限”按钮后开始下载", true, "", url))
                                         {
                                             return;
                                         }
+                                        retContent = webRequest.getStringData(nextUrl2, cc, CurrentTemplate.CharSet, 2);
                                     }
                                     _detach_items(nextUrl2, retContent, newCurPage3Int);
                                 }
@@ -674,7 +678,7 @@ namespace Obremex.Download.Album
                 string skuKey = Obremex.CommonLib.Util.RegexHelper.MatchOnceSingleLine(skuItem, @"(?<=""spec_key"":""颜色分类"",""spec_value"":"").*?(?="")");
                 // Only SKUs next to each other with the same 颜色分类 value are merged. The same color
                 // appearing again after a different one is queued once more.
-                if(skuKey == preKey)
+                if(!string.IsNullOrEmpty(skuKey) && skuKey == preKey)
                 {
                     continue;
                 }

@@ -98,7 +98,7 @@ namespace Obremex.Download.Album
                 if (url.Contains("/description/"))
                 {
                     string temp = cpde.GetString(data);
-                    if (temp.Contains("\"date\":\")"))
+                    if (temp.Contains("\"date\":\""))
                     {
                         desc_content = cpde.GetString(data);
                     }
@@ -291,7 +291,7 @@ namespace Obremex.Download.Album
                        
                         // SKU entries without an image path are skipped and do not use up an index
                         // number.
-                        string src = RegexHelper.MatchOnceMultiLine(x, "(?<=skuPropertyImagePath\":\").*?\\.((jpg|jpeg|png|gif))");
+                        string src = RegexHelper.MatchOnceMultiLine(x, "(?<=skuPropertyImagePath\":\").*?\\.((jpg|jpeg|png|gif|webp))");
                         if (string.IsNullOrEmpty(src))
                         {
                             continue;

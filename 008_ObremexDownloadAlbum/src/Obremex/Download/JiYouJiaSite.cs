@@ -495,11 +495,15 @@ namespace Obremex.Download
                         string newContent = webRequest.getStringData(nextPageUrl, cc, CurrentTemplate.CharSet, 2, true);
                         if (!string.IsNullOrEmpty(newContent))
                         {
-                            // This checks the previous page's content for "sm", not the newly
-                            // fetched page.
-                            if (content.Contains("\"sm\"") && !DoLogin(Surffix, "_tb_token_", "正常情况无需要登录淘宝账号，直接点“确认已获得权限”按钮后开始下载", true, "", url))
+                            // This checks the newly fetched page for "sm". After login the page
+                            // is fetched again.
+                            if (newContent.Contains("\"sm\""))
                             {
-                                return;
+                                if (!DoLogin(Surffix, "_tb_token_", "正常情况无需要登录淘宝账号，直接点“确认已获得权限”按钮后开始下载", true, "", url))
+                                {
+                                    return;
+                                }
+                                newContent = webRequest.getStringData(nextPageUrl, cc, CurrentTemplate.CharSet, 2, true);
                             }
                             _detach_items(nextPageUrl, newContent, nNextPage);
                         }

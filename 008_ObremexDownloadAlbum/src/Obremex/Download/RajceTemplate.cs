@@ -23,8 +23,8 @@ namespace Obremex.Download{
             HelpUrl = "";
             SettingShowName = "";
             EnabelMultiTask = true;
-            TemplateClassName = "TuChongTemplate";
-            SiteClassName = "TuChongSite";
+            TemplateClassName = "RajceTemplate";
+            SiteClassName = "RajceSite";
         }
 
         /// <summary>

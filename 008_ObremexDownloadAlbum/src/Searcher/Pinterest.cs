@@ -106,11 +106,14 @@ namespace Obremex.Download.Album.Searcher
             url = url.Replace("pinterest.ca", "pinterest.com");
 
             //搜索网址中的http://Pinterest.com转为http://www.Pinterest.com
-            string domain = RegexHelper.MatchOnceMultiLine(url, @"(?<=http(s)?:)//\w+\.pinterest.com(?=/)");
+            string domain = RegexHelper.MatchOnceMultiLine(url, @"(?<=http(s)?:)//(\w+\.)?pinterest.com(?=/)");
 
-            // Any subdomain such as v.pinterest.com becomes www, the host the cookies, login and
-            // API calls are tied to.
-            url = url.Replace(domain, "//www.pinterest.com");
+            // The bare domain or any subdomain such as v.pinterest.com becomes www, the host the
+            // cookies, login and API calls are tied to.
+            if (!String.IsNullOrEmpty(domain))
+            {
+                url = url.Replace(domain, "//www.pinterest.com");
+            }
 
             cookie_domains.Clear();
             cookie_domains.Add("pinterest.com");

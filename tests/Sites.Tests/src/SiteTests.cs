@@ -43,6 +43,8 @@ namespace Sites.Tests
         [InlineData("https://www.szwego.com/static/index.html#/shop_detail/A201801011", "szwego", "小林鞋铺/夏款/1.jpg|小林鞋铺/夏款/2.jpg|小林鞋铺/春款/1.jpg|小林鞋铺/春款/2.jpg|小林鞋铺/春款/视频.mp4|小林鞋铺/秋款/1.jpg|小林鞋铺/秋款/2.jpg")]
         // the first page's pins, then the next ones posted for with its bookmark
         [InlineData("https://www.pinterest.com/search/pins/?q=lake", "Pinterest.Search.Pins", "Pinterest搜索_lake/lake/Frozen lake.jpg|Pinterest搜索_lake/lake/Lake at dawn.jpg|Pinterest搜索_lake/lake/Misty lake.jpg")]
+        // the same search on the bare domain, which becomes www
+        [InlineData("https://pinterest.com/search/pins/?q=lake", "Pinterest.Search.Pins", "Pinterest搜索_lake/lake/Frozen lake.jpg|Pinterest搜索_lake/lake/Lake at dawn.jpg|Pinterest搜索_lake/lake/Misty lake.jpg")]
         // an album over two pages (the next-page pattern), its cover once
         [InlineData("http://shoes.x.yupoo.com/albums/9001?uid=1", "PrireMex.Yupoo.GuanJia.X", "又拍图片管家_阿杰鞋业/9001/封面.jpg|又拍图片管家_阿杰鞋业/9001/白色运动鞋.jpg|又拍图片管家_阿杰鞋业/9001/红色运动鞋.jpg|又拍图片管家_阿杰鞋业/9001/黑色运动鞋.jpg")]
         // the Wish template's site reads a Pinduoduo goods page (TLS 1.2): main, SKU and detail photos

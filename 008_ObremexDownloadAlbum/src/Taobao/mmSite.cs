@@ -139,10 +139,10 @@ namespace Obremex.Download.Album.Taobao
             }
             this.Name = "淘女郎_" + userName;
 
-            // Only "Single" and "Sets" are handled, while init sets "Album" for album_photo.htm,
-            // so that case adds no sets here.
+            // "Album", which init sets for album_photo.htm, is handled the same way as "Single".
             switch (this.Type)
             {
+                case "Album":
                 case "Single":
                     this.getAlbum(url);
                     // Single albums go straight to SelectedSets, skipping the preview list.

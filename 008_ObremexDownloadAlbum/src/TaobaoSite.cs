@@ -534,8 +534,8 @@ namespace Obremex.Download.Album
             }
             rowcells.Add(new Cell() { value = market_price });
             rowcells.Add(new Cell() { value = price });
-            // The link column holds StartUrl.
-            rowcells.Add(new Cell() { value = this.StartUrl });
+            // The link column holds the item's url.
+            rowcells.Add(new Cell() { value = set.Url });
             rowcells.Add(new Cell() { value = brand });
             List<string> lstSkus = this.CurrentTemplate.pyGet<List<string>>("data", "attributes", pageContent);
             foreach(string pair in lstSkus)

@@ -78,7 +78,7 @@ namespace Obremex.Download.Album.TouTiao
                         return;
                     string input = s;
                     string val1 = RegexHelper.MatchOnceMultiLine(input, "(?<=url\":\").*?(?=\")");
-                    string name = RegexHelper.MatchOnceMultiLine(val1, "(?<=pgc-image/).*?(?=\\)");
+                    string name = RegexHelper.MatchOnceMultiLine(val1, "(?<=pgc-image/).*?(?=\\\\)");
                     string index = num1.ToString();
                     string extension = "";
                     set.AddPhoto(Item.createPhoto(set, name, num1, val1, index, extension));

@@ -410,7 +410,7 @@ namespace Obremex.Download.Album.mytx
             foreach (Match m in mc)
             {
                 string ll = m.Value;
-                string url = RegexHelper.MatchOnceMultiLine(ll, "(?<=href=\").*(?=\")");
+                string url = RegexHelper.MatchOnceMultiLine(ll, "(?<=href=\").*?(?=\")");
                 string id = index.ToString();
                 if (string.IsNullOrEmpty(url))
                 {

@@ -130,10 +130,10 @@ namespace Obremex.Download.Album
                     switch (result_key)
                     {
                         case "sitename":
-                            Name = result.Trim();
+                            if (result != null) Name = result.Trim();
                             break;
                         case "setname":
-                            if (set != null) set.GenerateName(result.Trim());
+                            if (set != null && result != null) set.GenerateName(result.Trim());
                             break;
                         default:
                             if (!string.IsNullOrEmpty(result_key))
@@ -260,67 +260,69 @@ namespace Obremex.Download.Album
         }
 
         /// <summary>
-        /// Runs all item actions, then calls itself again; it ends only on a failed check, a failed
+        /// Runs all item actions, then starts again; it ends only on a failed check, a failed
         /// request, or a stop from the gather manager. Each round waits here while paused.
         /// </summary>
         private bool do_loop(string script, Set set = null)
         {
-            if (!Obremex.Download.Engine.GatherManager.Instance.EnableRun) return true;
-            Obremex.Download.Engine.GatherManager.Instance.RunPause();
-            System.Text.RegularExpressions.MatchCollection loop = RegexHelper.Match(script, "<item>.*?</item>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
-            foreach (System.Text.RegularExpressions.Match m in loop)
+            while (true)
             {
-                string action_script = m.Value;
-                string action = matchonce(action_script, "action");
-                switch (action)
+                if (!Obremex.Download.Engine.GatherManager.Instance.EnableRun) return true;
+                Obremex.Download.Engine.GatherManager.Instance.RunPause();
+                System.Text.RegularExpressions.MatchCollection loop = RegexHelper.Match(script, "<item>.*?</item>", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+                foreach (System.Text.RegularExpressions.Match m in loop)
                 {
-                    case "sleep":
-                        string delay1 = matchonce(action_script, "delay");
-                        Delay(DelayType.PAGERESULT_DELAY, int.Parse(delay1));
-                        break;
-                    case "increment":
-                        string key = matchonce(action_script, "name");
-                        // The start value is stored only the first time, and the step is added at
-                        // once, so start 1 and step 1 give 2 on the first round.
-                        if (!htResult.Contains(key))
-                        {
-                            //生成一个初始值
-                            string init_value = matchonce(action_script, "start");
-                            htResult[key] = init_value;
-                        }
-                        string step = matchonce(action_script, "step");
-                        int step_num = int.Parse(step);
-                        // The stored value must parse as an integer or int.Parse throws.
-                        htResult[key] = (int.Parse(htResult[key].ToString()) + step_num).ToString();
-                        break;
-                    case "script":
-                        object o = do_script(action_script, set);
-                        break;
-                    case "request":
-                        if (!do_request(action_script, set)) return false;
-                        break;
-                    case "check":
-                        string exist = matchonce(action_script, "exist");
-                        string v = "";
-                        if (htResult.Contains(exist))
-                        {
-                            v = htResult[exist].ToString();
-                        }
-                        if (string.IsNullOrEmpty(v))
-                        {
-                            //如果不存在，停止loop
-                            Global.logs.AddDebug("终止：" + action_script);
-                            return true;
-                        }
-                        break;
-                    case "copy":
-                        string mykey = matchonce(action_script, "in");
-                        string newKey = matchonce(action_script, "out");
-                        htResult[newKey] = htResult[mykey];
-                        break;
+                    string action_script = m.Value;
+                    string action = matchonce(action_script, "action");
+                    switch (action)
+                    {
+                        case "sleep":
+                            string delay1 = matchonce(action_script, "delay");
+                            Delay(DelayType.PAGERESULT_DELAY, int.Parse(delay1));
+                            break;
+                        case "increment":
+                            string key = matchonce(action_script, "name");
+                            // The start value is stored only the first time, and the step is added at
+                            // once, so start 1 and step 1 give 2 on the first round.
+                            if (!htResult.Contains(key))
+                            {
+                                //生成一个初始值
+                                string init_value = matchonce(action_script, "start");
+                                htResult[key] = init_value;
+                            }
+                            string step = matchonce(action_script, "step");
+                            int step_num = int.Parse(step);
+                            // The stored value must parse as an integer or int.Parse throws.
+                            htResult[key] = (int.Parse(htResult[key].ToString()) + step_num).ToString();
+                            break;
+                        case "script":
+                            object o = do_script(action_script, set);
+                            break;
+                        case "request":
+                            if (!do_request(action_script, set)) return false;
+                            break;
+                        case "check":
+                            string exist = matchonce(action_script, "exist");
+                            string v = "";
+                            if (htResult.Contains(exist))
+                            {
+                                v = htResult[exist].ToString();
+                            }
+                            if (string.IsNullOrEmpty(v))
+                            {
+                                //如果不存在，停止loop
+                                Global.logs.AddDebug("终止：" + action_script);
+                                return true;
+                            }
+                            break;
+                        case "copy":
+                            string mykey = matchonce(action_script, "in");
+                            string newKey = matchonce(action_script, "out");
+                            htResult[newKey] = htResult[mykey];
+                            break;
+                    }
                 }
             }
-            return do_loop(script, set);
         }
 
 

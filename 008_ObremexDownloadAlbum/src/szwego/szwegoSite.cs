@@ -186,9 +186,10 @@ namespace Obremex.Download.Album.szwego
             // An empty page ends the recursion; otherwise each page adds one stack frame, so a
             // very long shop means deep recursion.
             if (albumLinks.Count == 0) return;
+            // If the last album on a page had no time_stamp, timeForNext is empty and the walk
+            // ends here.
+            if (string.IsNullOrEmpty(timeForNext)) return;
             Delay(Obremex.Download.Core.DelayType.MILLISECOND, -1);
-            // If the last album on a page had no time_stamp, timeForNext is empty and the first
-            // page is fetched again.
             detach_albums(timeForNext);
         }
         public override bool detach_tasks()

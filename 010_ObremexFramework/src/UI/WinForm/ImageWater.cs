@@ -447,7 +447,15 @@ namespace Obremex.Framework.UI.WinForm
             System.Drawing.Image img = System.Drawing.Image.FromStream(inputStream);
             if (img.Width == width && img.Height == height)
             {
-                CompressAsJPG(inputStream, saveFilePath, 100);
+                try
+                {
+                    CompressAsJPG(new System.Drawing.Bitmap(img), saveFilePath, 100);
+                }
+                finally
+                {
+                    img.Dispose();
+                }
+                return;
             }
 
             int toWidth = 0, toHeight = 0, x = 0, y = 0;

@@ -17,7 +17,7 @@ namespace Obremex.Framework
                 FileName = "explorer.exe",
                 WorkingDirectory = Environment.GetFolderPath(Environment.SpecialFolder.System),
                 UseShellExecute = true,
-                Verb = "runas",
+                Verb = "open",
                 Arguments = string.Format("\"{0}\"", url)
             });
         }

@@ -132,8 +132,12 @@ namespace Obremex.Tests
             s.LastActiveTime = DateTime.Now.AddDays(-3);
             Assert.True(CRMOnline.BatchUpdate(new System.Collections.Generic.List<M.CRMOnline> { s }));
             Assert.Equal(s.LastActiveTime.ToString("s"), CRMOnline.GetModel(s.Token).LastActiveTime.ToString("s"));
+            var other = new M.CRMOnline { LoginName = "e5@x", LoginTime = DateTime.Now, LastActiveTime = s.LastActiveTime,
+                Token = Guid.NewGuid().ToString(), ProductCode = "E5-other" };
+            Assert.True(CRMOnline.Insert(other));
             Assert.True(CRMOnline.ClearDeadConnection("E5", 24, 30));      // idle for three days
             Assert.Equal(1, CRMOnline.Pump(s.Token));
+            Assert.Equal(0, CRMOnline.Pump(other.Token));                  // another product's session stays
         }
 
         [Fact]

@@ -65,9 +65,10 @@ namespace Obremex.CRM.DAL
         {
             // A session is removed if it has been idle longer than activeHour hours or logged in
             // longer than loginDay days; activeHour = 2 removes sessions idle since two hours ago.
-            string sql = string.Format("Delete {0} Where (LastActiveTime < @LastActiveTime Or LoginTime < @LoginTime)", _from);
+            string sql = string.Format("Delete {0} Where ProductCode=@ProductCode And (LastActiveTime < @LastActiveTime Or LoginTime < @LoginTime)", _from);
             SqlParameter[] parms =
             {
+                new SqlParameter("@ProductCode", productCode),
                 new SqlParameter("@LastActiveTime",  DateTime.Now.AddHours(-activeHour).ToString("yyyy-MM-dd HH:mm:ss")),
                 new SqlParameter("@LoginTime", DateTime.Now.AddDays(-loginDay).ToString("yyyy-MM-dd HH:mm:ss"))
             };

@@ -122,8 +122,8 @@ namespace Obremex.CRM.DAL.Dummy
         protected SqlParameter[] Model2SqlParam(TradeOrderModel model)
         {
             // One array serves Insert and Update, so every placeholder used by either statement
-            // must appear here; a null string property is passed as a null value, which SqlClient
-            // treats as an unset parameter rather than DBNull.
+            // must appear here; a null string property is passed as a null value, which DALObject
+            // sends as DBNull, so the column is set to NULL.
             List<SqlParameter> parms = new List<SqlParameter>() { 
                 new SqlParameter("@ID", model.ID), 
                 new SqlParameter("@LoginName", model.LoginName), 

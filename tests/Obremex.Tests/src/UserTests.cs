@@ -38,6 +38,7 @@ namespace Obremex.Tests
             Assert.False(User.Register("e1-group@x", "n", "p", "10.1.2.1"));   // taken
             Assert.False(User.Register("e1-{x}@x", "n", "p", "10.1.2.2"));
             Assert.False(User.Register("e1-e@x", "", "p", "10.1.2.3"));
+            Assert.True(User.Register("e1-invite@x", "n", "p", "10.1.2.4", "0"));   // no inviter
             Assert.Equal("", User.GetLoginName(987654));
             Assert.Contains(User.GetModels(7), m => m.ID == u.ID);
         }

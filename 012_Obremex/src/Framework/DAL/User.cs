@@ -108,8 +108,8 @@ Where ID=@Id", _from);
         }
 
         /// <summary>
-        /// The current balance read from the row is passed with the amount, so the new balance is
-        /// computed from that earlier read.
+        /// The current balance read from the row is passed with the amount. The update adds the
+        /// amount to the stored balance.
         /// </summary>
         protected SqlParameter[] Model2SqlParamAccountBalance(Model.User model, decimal amount)
         {
@@ -196,12 +196,12 @@ Where ID=@Id", _from);
             entity.InviteUserId = 0;
             entity.ScoreBalance = scoreBalance;
             string sql = "";
-            // An invite code counts only when it parses as an integer. Otherwise the user is
+            // An invite code counts only when it parses as a positive integer. Otherwise the user is
             // registered with no inviter.
             if (!string.IsNullOrEmpty(inviteCode))
             {
                 int inviteUserId = 0;
-                if (int.TryParse(inviteCode, out inviteUserId))
+                if (int.TryParse(inviteCode, out inviteUserId) && inviteUserId > 0)
                 {
                     entity.InviteUserId = inviteUserId;
                     sql = string.Format(@"
@@ -209,7 +209,7 @@ Insert Into {0} (LoginName,NickName,Password,RegIP,RegTime,DepartmentId,EMail,Sc
                 }
             }
 
-            // Falls back to the insert without InviteUserId when the code is empty or not numeric.
+            // Falls back to the insert without InviteUserId when the code is empty or not a positive number.
             if (string.IsNullOrEmpty(sql))
             {
                 sql = string.Format(@"
@@ -270,15 +270,14 @@ Values(@LoginName,@NickName,@Password,@OrgID,@DepartmentID,@RegIP,@RegTime,@Last
         /// <returns></returns>
         public bool UpdateAccountBalance(int userId, decimal amount)
         {
-            // Reads the user by ID so the update can target the row by LoginName, using the
-            // balance from that read.
+            // Reads the user by ID so the update can target the row by LoginName.
             User d = new User();
             d.filter4ID(userId);
             Model.User entity = d.GetModel();
 
             // For example, a stored balance of 100 and an amount of -30 set the balance to 70. The
-            // update replaces the balance with the earlier read plus the amount.
-            string sql = string.Format(@"Update {0} Set AccountBalance=@AccountBalance+@Amount Where LoginName=@LoginName", _from, amount);
+            // update adds the amount to the stored balance in SQL.
+            string sql = string.Format(@"Update {0} Set AccountBalance=AccountBalance+@Amount Where LoginName=@LoginName", _from, amount);
             SqlParameter[] paras = Model2SqlParamAccountBalance(entity, amount);
             return this.Execute(sql, paras);
         }
@@ -296,7 +295,7 @@ Values(@LoginName,@NickName,@Password,@OrgID,@DepartmentID,@RegIP,@RegTime,@Last
             d.filter4Username(loginName);
             Model.User entity = d.GetModel();
 
-            string sql = string.Format(@"Update {0} Set AccountBalance=@AccountBalance+@Amount Where LoginName=@LoginName", _from, amount);
+            string sql = string.Format(@"Update {0} Set AccountBalance=AccountBalance+@Amount Where LoginName=@LoginName", _from, amount);
             SqlParameter[] paras = Model2SqlParamAccountBalance(entity, amount);
             return this.Execute(sql, paras);
         }

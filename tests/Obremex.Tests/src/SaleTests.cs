@@ -33,6 +33,16 @@ namespace Obremex.Tests
             Assert.True(Order.setStatus("E7-002", "已付款"));
             Assert.Equal("已付款", Order.getModel("E7-002").Status);
             Assert.Equal(new[] { "E7-001" }, Order.getModels("E7", "e7", "新订单", DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "E7").Select(o => o.Number));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");   // dates written day first
+            try
+            {
+                Assert.Equal(new[] { "E7-001" }, Order.getModels("E7", "e7", "新订单", DateTime.Now.AddHours(-1), DateTime.Now.AddHours(1), "E7").Select(o => o.Number));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
             Assert.Single(Order.getModels("E7", "e7@x", "已付款", null, null, isNeedInvoice: false));
             Assert.Empty(Order.getModels("E7", "e7", "新订单", null, null, "E7-none"));    // a product without price rules
         }

@@ -2,6 +2,7 @@ using Obremex.CommonLib.Architecture.DAL;
 using Obremex.Sale.DAL.Dummy;
 using System;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 
 namespace Obremex.Sale.DAL
@@ -52,11 +53,11 @@ namespace Obremex.Sale.DAL
             // Either bound may be left open; both present gives an inclusive range.
             if (dtBegin.HasValue)
             {
-                this.appendWhere("", string.Format("OrderTime >= '{0}'", dtBegin.Value));
+                this.appendWhere("", string.Format("OrderTime >= '{0}'", dtBegin.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)));
             }
             if (dtEnd.HasValue)
             {
-                this.appendWhere("", string.Format("OrderTime <= '{0}'", dtEnd.Value));
+                this.appendWhere("", string.Format("OrderTime <= '{0}'", dtEnd.Value.ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)));
             }
         }
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace Obremex.CRM.DAL
 {
@@ -40,12 +41,12 @@ namespace Obremex.CRM.DAL
         }
 
         /// <summary>
-        /// The cutoff is written into the SQL as text in the current culture's date format, so the
-        /// server must read that format the same way.
+        /// The cutoff is written into the SQL as text in a format that reads the same in every
+        /// culture.
         /// </summary>
         public void filter4LessThanGenerateTime(int days)
         {
-            appendWhere("", string.Format("GenerateTime < '{0}'",DateTime.Now.AddDays(-days).ToString()));
+            appendWhere("", string.Format("GenerateTime < '{0}'",DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)));
         }
 
         /// <summary>
@@ -54,7 +55,7 @@ namespace Obremex.CRM.DAL
         /// </summary>
         public void filter4GenerateTime(int days)
         {
-            appendWhere("", string.Format("GenerateTime > '{0}'", DateTime.Now.AddDays(-days).ToString()));
+            appendWhere("", string.Format("GenerateTime > '{0}'", DateTime.Now.AddDays(-days).ToString("yyyy-MM-dd'T'HH:mm:ss.fff", CultureInfo.InvariantCulture)));
 
         }
 

@@ -338,15 +338,16 @@ namespace Obremex.Download.Album
                 string newContent = webRequest.getStringData(nexturl, cc, CurrentTemplate.CharSet, 2, true);
                 if (!string.IsNullOrEmpty(newContent))
                 {
-                    // The verification check looks at the page just parsed. If it asked for
-                    // verification, login is requested against this page's url before the next
-                    // page is parsed.
-                    if(content.Contains(@"""sm"""))
+                    // The verification check looks at the page just fetched. If it asks for
+                    // verification, login is requested against this page's url and the next page
+                    // is fetched again.
+                    if(newContent.Contains(@"""sm"""))
                     {
                         if (!this.DoLogin(this.Surffix, "_tb_token_", _("album.taobao.mustlogin.tip", "请登录淘宝账号或输入验证码，然后点“确认已获得权限”按钮后开始下载"), true, "", url))
                         {
                             return;
                         }
+                        newContent = webRequest.getStringData(nexturl, cc, CurrentTemplate.CharSet, 2, true);
                     }
                     // Each further result page adds one recursion level.
                     _detach_items(nexturl, newContent, curpage + 1);

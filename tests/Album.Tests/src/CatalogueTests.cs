@@ -11,7 +11,7 @@ using Xunit;
 namespace Album.Tests
 {
     /// <summary>
-    /// Job B1: the template catalogue from the rules the web service stand-in serves
+    /// The template catalogue from the rules the web service stand-in serves
     /// (tests/Album.Tests/data/webservice/rules: Shop, Biz with a private rule, Art).
     /// </summary>
     public class CatalogueTests : IDisposable

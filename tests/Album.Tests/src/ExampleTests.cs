@@ -9,7 +9,7 @@ using BLL = Obremex.Download.BLL;
 namespace Album.Tests
 {
     /// <summary>
-    /// Job A3: the example program, run as a user runs it, downloads an album that the websites
+    /// The example program, run as a user runs it, downloads an album that the websites
     /// stand-in serves (reached through the proxy setting), with the catalogue from the web service
     /// stand-in, and records the request and save history in its local store.
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace CommonLib.Tests
 {
     /// <summary>
-    /// Job D2: C# compiled at run time (CodeDOM, Mono's mcs), then created and called.
+    /// C# compiled at run time (CodeDOM, Mono's mcs), then created and called.
     /// </summary>
     public class CSharpAssemblyTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace CommonLib.Tests
 {
     /// <summary>
-    /// Job D1: AES, Base64, MD5 and Unicode on given values; the licence checks refuse a made-up code.
+    /// AES, Base64, MD5 and Unicode on given values; the licence checks refuse a made-up code.
     /// </summary>
     public class CryptoTests
     {

@@ -13,7 +13,7 @@ using Language = Obremex.CommonLib.Sqlite.BAL.MultiLanguage;
 namespace CommonLib.Tests
 {
     /// <summary>
-    /// Job D5: the WinForms helpers and forms, shown under Xvfb and driven from code.
+    /// The WinForms helpers and forms, shown under Xvfb and driven from code.
     /// </summary>
     public class FormsTests
     {

@@ -79,7 +79,7 @@ namespace CommonLib.Tests
     }
 
     /// <summary>
-    /// Job D3: PIWebRequest, Download, WebRequestHelper, CookieManager and 001's DMHttpRequest against the local server.
+    /// PIWebRequest, Download, WebRequestHelper, CookieManager and 001's DMHttpRequest against the local server.
     /// </summary>
     public class HttpTests : IClassFixture<WebServerFixture>
     {

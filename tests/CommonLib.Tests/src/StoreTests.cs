@@ -13,7 +13,7 @@ using Xml = Obremex.CommonLib.IO.Xml;
 namespace CommonLib.Tests
 {
     /// <summary>
-    /// Job D4: config, log, thread managers, caches, tree and XML attributes.
+    /// Config, log, thread managers, caches, tree and XML attributes.
     /// </summary>
     public class StoreTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Download.Tests
 {
     /// <summary>
-    /// Job B6: the downloader's local SQLite store (004), on a database file made for each test.
+    /// The downloader's local SQLite store (004), on a database file made for each test.
     /// </summary>
     [Collection("sqlite")]
     public class StoreTests : IDisposable

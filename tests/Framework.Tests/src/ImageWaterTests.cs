@@ -9,7 +9,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C4: watermark, compress, thumbnail and cut images made here (ImageWater, WaterMarkEntity).
+    /// Watermark, compress, thumbnail and cut images made here (ImageWater, WaterMarkEntity).
     /// </summary>
     [Collection("service")]
     public class ImageWaterTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C2: activate, show licence info, bind a licence. The service refuses every licence and the
+    /// Activate, show licence info, bind a licence. The service refuses every licence and the
     /// checks stay in force, so the program stays a trial.
     /// </summary>
     [Collection("service")]

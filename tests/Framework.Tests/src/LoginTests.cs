@@ -8,7 +8,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C1: log in, register, try without logging in (LoginFormV1, UserRegFormV1 -> User.Login/Reg).
+    /// Log in, register, try without logging in (LoginFormV1, UserRegFormV1 -> User.Login/Reg).
     /// </summary>
     [Collection("service")]
     public class LoginTests

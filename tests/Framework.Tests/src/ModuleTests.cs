@@ -8,7 +8,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C3: modules the service delivers (PythonManager, CSharpManager) and language packs (MultiLanguage).
+    /// Modules the service delivers (PythonManager, CSharpManager) and language packs (MultiLanguage).
     /// </summary>
     [Collection("service")]
     public class ModuleTests

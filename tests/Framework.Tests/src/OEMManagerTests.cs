@@ -8,7 +8,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C6: OEMManager reads the identity of the program it runs in from the exe's version information.
+    /// OEMManager reads the identity of the program it runs in from the exe's version information.
     /// The test builds a small rebranded program beside the framework and runs it.
     /// </summary>
     public class OEMManagerTests

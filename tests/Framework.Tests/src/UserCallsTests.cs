@@ -11,7 +11,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C7: the other account calls of User reach the service and give back its answers.
+    /// The other account calls of User reach the service and give back its answers.
     /// </summary>
     [Collection("service")]
     public class UserCallsTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Framework.Tests
 {
     /// <summary>
-    /// Job C5: a settings form built from an XML pattern; its values go to config.xml.
+    /// A settings form built from an XML pattern; its values go to config.xml.
     /// </summary>
     [Collection("service")]
     public class XMLUIFormTests

@@ -6,7 +6,7 @@ using M = Obremex.Gather.Model;
 
 namespace Gather.Tests
 {
-    /// <summary>F2: values out of a page with a stored rule: patterns, JavaScript run(x), Python.</summary>
+    /// <summary>Values out of a page with a stored rule: patterns, JavaScript run(x), Python.</summary>
     [Collection("db")]
     public class ExtractTests
     {

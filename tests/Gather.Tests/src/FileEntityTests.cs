@@ -6,7 +6,7 @@ using Files = Obremex.Gather.BLL.FileEntity;
 
 namespace Gather.Tests
 {
-    /// <summary>F4: gathered files saved in one batch.</summary>
+    /// <summary>Gathered files saved in one batch.</summary>
     [Collection("db")]
     public class FileEntityTests
     {

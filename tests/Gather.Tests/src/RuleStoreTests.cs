@@ -6,7 +6,7 @@ using M = Obremex.Gather.Model;
 
 namespace Gather.Tests
 {
-    /// <summary>F1: the rule store.</summary>
+    /// <summary>The rule store.</summary>
     [Collection("db")]
     public class RuleStoreTests
     {

@@ -7,7 +7,7 @@ using Users = Obremex.Framework.BLL.User;
 
 namespace Gather.Tests
 {
-    /// <summary>F3: download requests paid with points.</summary>
+    /// <summary>Download requests paid with points.</summary>
     [Collection("db")]
     public class UserRequestTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace LiveUpdate.Tests
 {
     /// <summary>
-    /// Job A1: LiveUpdate.exe as the installed program starts it, the update server from stubs/web.
+    /// LiveUpdate.exe as the installed program starts it, the update server from stubs/web.
     /// </summary>
     public class LiveUpdateTest : IDisposable
     {

@@ -8,7 +8,7 @@ using M = Obremex.CRM.Model;
 
 namespace Obremex.Tests
 {
-    /// <summary>E4 licences, E5 online sessions, E6 feedback</summary>
+    /// <summary>Licences, online sessions, feedback</summary>
     [Collection("db")]
     public class CrmTests
     {
@@ -25,7 +25,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E4_LicenceLookupAndExtension()
+        public void LicenceLookupAndExtension()
         {
             var u = Seed.NewUser("e4@x");
             M.CRMLicense a = Licence(u.ID, 1, "E4P", 10), b = Licence(u.ID, 1, "E4P.Pro", 20);
@@ -48,7 +48,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E4_LicenceList_TakesMaxCount()
+        public void LicenceList_TakesMaxCount()
         {
             var u = Seed.NewUser("e4l@x");
             Licence(u.ID, 1, "E4L", 10);
@@ -57,14 +57,14 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E4_AdminSearch_WithCategory()
+        public void AdminSearch_WithCategory()
         {
             M.CRMLicense a = Licence(Seed.NewUser("e4c@x").ID, 1, "E4C", 10);
             Assert.Equal(a.ID, CRMLicense.getLicense("", null, null, 0, a.OrderNumber, null).Single().ID);
         }
 
         [Fact]
-        public void E4_SoftDogs_ByOrderNumber()
+        public void SoftDogs_ByOrderNumber()
         {
             foreach (string n in new[] { "E4D-1", "E4D-2" })
                 Assert.True(CRMSoftDog.Insert(new M.CRMSoftDog { ProductCode = "E4D", HardwareId = "HW", MachineCode = "MC", OrderNumber = n,
@@ -74,7 +74,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E4_BindLicense_RefusesWhileNoKeyExists()
+        public void BindLicense_RefusesWhileNoKeyExists()
         {
             var u = Seed.NewUser("e4b@x");
             Assert.True(Obremex.Sale.BLL.Product.Insert(new Obremex.Sale.Model.Product { Name = "p", Number = "E4B" }));
@@ -91,7 +91,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E4_TXBConsume_BuysALicenceWithScore_OrNothing()
+        public void TXBConsume_BuysALicenceWithScore_OrNothing()
         {
             var u = Seed.NewUser("e4t@x");                                  // 10 on registration
             Func<string, M.CRMLicense> order = n => new M.CRMLicense { UserId = u.ID, ProductCode = "E4T", OrderFrom = "TXB",
@@ -111,7 +111,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E5_Pump_OneZeroMinusOne()
+        public void Pump_OneZeroMinusOne()
         {
             var s = new M.CRMOnline { LoginName = "e5@x", LoginTime = DateTime.Now, LastActiveTime = DateTime.Now.AddHours(-1),
                 Token = Guid.NewGuid().ToString(), ProductCode = "E5" };
@@ -141,7 +141,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E6_FeedbackStates()
+        public void FeedbackStates()
         {
             foreach (string body in new[] { "E6 好用", "E6 慢", "E6 广告" })
                 Assert.True(CRMFeedback.AddFeedback(new M.CRMFeedback { MainBody = body, PostUserId = 6, PostUserLoginName = "e6@x",

@@ -7,7 +7,7 @@ using Xunit;
 namespace Obremex.Tests
 {
     /// <summary>
-    /// The plain save / get / delete of every generated BLL (E1-E10 "the rest"): insert, find, update, read back,
+    /// The plain save / get / delete of every generated BLL ("the rest"): insert, find, update, read back,
     /// delete, for each table, with every column filled.
     /// </summary>
     [Collection("db")]

@@ -6,12 +6,12 @@ using M = Obremex.Framework.Model;
 
 namespace Obremex.Tests
 {
-    /// <summary>E8 category tree, departments, settings, attachments, Sys; E9 tasks; E10 OEM, SCM, script modules</summary>
+    /// <summary>Category tree, departments, settings, attachments, Sys; tasks; OEM, SCM, script modules</summary>
     [Collection("db")]
     public class FrameworkTests
     {
         [Fact]
-        public void E8_CategoryTree()
+        public void CategoryTree()
         {
             foreach (string n in new[] { "01", "01.01", "01.01.01", "01.02", "02" })
                 Assert.True(Category.Insert(new M.Category { BizCode = "E8", Number = n, Name = "n" + n, Description = "d" + n }));
@@ -33,7 +33,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E8_SettingsAttachmentsAndSys()
+        public void SettingsAttachmentsAndSys()
         {
             Assert.True(Setting.Insert(new M.Setting { ProductID = 8, Key = "E8.Key", Value = "a" }));
             Assert.True(Setting.setValue(8, "E8.Key", "b"));
@@ -56,14 +56,14 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E8_SetValue_CreatesAMissingSetting()
+        public void SetValue_CreatesAMissingSetting()
         {
             Assert.True(Setting.setValue(8, "E8.New", "x"));
             Assert.Equal("x", Setting.getValue(8, "E8.New"));
         }
 
         [Fact]
-        public void E8_HasRecord_OfALeaf()
+        public void HasRecord_OfALeaf()
         {
             Assert.True(Category.Insert(new M.Category { BizCode = "E8.Leaf", Number = "01", Name = "n" }));
             Assert.True(Category.hasRecord("E8.Leaf", "01"));
@@ -71,7 +71,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E9_Tasks_DeDuplicated()
+        public void Tasks_DeDuplicated()
         {
             DateTime t = DateTime.Now;
             var task = new Obremex.Task.Model.TMTask { Type = "E9", Title = "采集", PosterId = 9, PostTime = t, Status = "New" };
@@ -89,7 +89,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E10_OemProducts_Supply_ScriptModules()
+        public void OemProducts_Supply_ScriptModules()
         {
             foreach (int order in new[] { 1, 5 })
                 Assert.True(ModuleScript.Insert(new M.ModuleScript { CategoryNumber = "E10", ModuleKey = "E10.Key", Caption = "v" + order, Order = order, SourceCode = "print(1)" }));

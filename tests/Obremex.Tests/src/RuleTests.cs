@@ -6,7 +6,7 @@ using M = Obremex.Framework.Model;
 
 namespace Obremex.Tests
 {
-    /// <summary>Rules the jobs rest on: menus by right (E2), transactions spanning several tables (E3)</summary>
+    /// <summary>Rules the calls rest on: menus by right, transactions spanning several tables</summary>
     [Collection("db")]
     public class RuleTests
     {
@@ -17,7 +17,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E2_Menus_PublicAndByRight()
+        public void Menus_PublicAndByRight()
         {
             AddMenu("首页", 0, 1, 2, "0");
             AddMenu("帮助", 0, 1, 1, "0");
@@ -37,7 +37,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E3_Charge_OrderAndCategoryRules()
+        public void Charge_OrderAndCategoryRules()
         {
             M.User u = Seed.NewUser("e3c@x");
             Assert.True(Obremex.Sale.BLL.Order.Insert(new Obremex.Sale.Model.Order { Number = "E3C-1", OrderTime = DateTime.Now, Status = "已付款" }));

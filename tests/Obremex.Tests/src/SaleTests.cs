@@ -6,12 +6,12 @@ using M = Obremex.Sale.Model;
 
 namespace Obremex.Tests
 {
-    /// <summary>E7 catalogue, price rules and orders</summary>
+    /// <summary>Catalogue, price rules and orders</summary>
     [Collection("db")]
     public class SaleTests
     {
         [Fact]
-        public void E7_PriceRulesAndOrders()
+        public void PriceRulesAndOrders()
         {
             Assert.Null(PriceSetting.RequestCallbackModel("E7", "Std", "Y", 1, 1, 1, 99m));      // no base rule
             Assert.True(PriceSetting.Insert(new M.PriceSetting { Name = "基础版", ProductNumber = "E7", SerialNumber = "Std",
@@ -48,7 +48,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E7_Catalogue_LooksUpByNumber()
+        public void Catalogue_LooksUpByNumber()
         {
             Assert.True(Product.Insert(new M.Product { Name = "E7 产品", Number = "E7C" }));
             int pid = Product.getModel("E7C").ID;

@@ -6,12 +6,12 @@ using M = Obremex.Framework.Model;
 
 namespace Obremex.Tests
 {
-    /// <summary>E1 users, E2 roles and rights, E3 score balances</summary>
+    /// <summary>Users, roles and rights, score balances</summary>
     [Collection("db")]
     public class UserTests
     {
         [Fact]
-        public void E1_RegisterAndLogIn_WithPerIpLimit()
+        public void RegisterAndLogIn_WithPerIpLimit()
         {
             for (int i = 1; i <= 4; i++)
                 Assert.True(User.Register("e1-" + i + "@x", "nick", "secret", "10.1.1.1"));
@@ -30,7 +30,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E1_Register_Refusals_AndDefaultGroup()
+        public void Register_Refusals_AndDefaultGroup()
         {
             Assert.True(Setting.Insert(new M.Setting { Key = "User.Deafult.Group", Value = "7", ProductID = 0 }));
             M.User u = Seed.NewUser("e1-group@x");
@@ -44,7 +44,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E1_UpdateUserInfo_WithUnsetDates()
+        public void UpdateUserInfo_WithUnsetDates()
         {
             M.User u = Seed.NewUser("e1-info@x");                     // JoinDate, LeaveDate NULL
             u.Mobile = "13800000000";
@@ -53,7 +53,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E2_HasRight_ThroughRolesAndRights()
+        public void HasRight_ThroughRolesAndRights()
         {
             M.User boss = Seed.NewUser("e2-boss@x"), clerk = Seed.NewUser("e2-clerk@x");
             Assert.True(RightCode.Insert(new M.RightCode { Number = "E2.01", Name = "r", GroupNumber = "E2" }));
@@ -76,7 +76,7 @@ namespace Obremex.Tests
         }
 
         [Fact]
-        public void E3_ScoreDebit_RollsBackOnLowBalance()
+        public void ScoreDebit_RollsBackOnLowBalance()
         {
             M.User u = Seed.NewUser("e3@x");                            // 10 on registration
             Assert.False(User.TXBChange("E3.Consume", u.ID, -11, "买模板"));  // 账户余额不足

@@ -6,7 +6,7 @@ using Xunit;
 namespace Scripted.Tests
 {
     /// <summary>
-    /// B3: templates whose site runs what the web service serves (the rules of its category "Shop"):
+    /// Templates whose site runs what the web service serves (the rules of its category "Shop"):
     /// a Python module (pySite), C# compiled at run time (csharpSite), a gather rule (AISite), each
     /// picked by the album example for the URL; and the cloud gather (CloudSite), picked by its Number.
     /// </summary>

@@ -14,7 +14,7 @@ using Xunit;
 namespace Scripted.Tests
 {
     /// <summary>
-    /// B5: Template.CallSetting of the catalogue's templates that offer settings opens their form
+    /// Template.CallSetting of the catalogue's templates that offer settings opens their form
     /// (under Xvfb), which shows the values config.xml holds and saves what the user changes: a server
     /// rule's XMLUIForm, szwego's SettingForm, mytxSettingForm, and a local XML template's
     /// CustomTemplateSettingForm (which saves the template's file).

@@ -5,7 +5,7 @@ using Xunit;
 namespace Scripted.Tests
 {
     /// <summary>
-    /// B4: a user's XML template in Rules\ beside the album example (the catalogue loads it with
+    /// A user's XML template in Rules\ beside the album example (the catalogue loads it with
     /// XmlTemplate.LoadFromXml; the user picks it by its Number, which is its Name), run by CustomSite
     /// with its JavaScript (the template's shared script and each variant's own) through the
     /// MSScriptControl stand-in; then saved, and the saved file run in its place.

@@ -3,7 +3,7 @@ using Xunit;
 namespace Sites.Tests
 {
     /// <summary>
-    /// Job B2: each template whose site has its own code, run through the album example on pages made in
+    /// Each template whose site has its own code, run through the album example on pages made in
     /// the shape its code reads (tests/Sites.Tests/web/HOST/PATH) with the patterns and scripts it asks
     /// the web service for (tests/Sites.Tests/service): the sets and files that land in the folder.
     /// </summary>

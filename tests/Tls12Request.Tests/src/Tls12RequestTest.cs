@@ -11,7 +11,7 @@ using Xunit;
 namespace Tls12Request.Tests
 {
     /// <summary>
-    /// Job A2: Tls12Request.exe started as a user starts it, a local web server, a local caller.
+    /// Tls12Request.exe started as a user starts it, a local web server, a local caller.
     /// </summary>
     public class Tls12RequestFixture : IDisposable
     {

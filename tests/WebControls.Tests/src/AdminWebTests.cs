@@ -94,7 +94,7 @@ namespace WebControls.Tests
     }
 
     /// <summary>
-    /// Job C8: Default.aspx (a BaseManagerPage reading Action and Id) with a CategoryTreeView, a TreeViewWithFolder,
+    /// Default.aspx (a BaseManagerPage reading Action and Id) with a CategoryTreeView, a TreeViewWithFolder,
     /// a MultiStateText and a grid with a GridTemplate column.
     /// </summary>
     public class AdminWebTests : IClassFixture<AdminSite>

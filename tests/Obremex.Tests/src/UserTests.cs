@@ -87,5 +87,21 @@ namespace Obremex.Tests
             Assert.Equal(6, User.GetScoreBalance(u.ID));
             Assert.Single(Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "E3.Consume"));
         }
+
+        [Fact]
+        public void ScoreDebitsAtOnceNeverOverdraw()
+        {
+            M.User u = Seed.NewUser("e3-par@x");                        // 10 on registration
+            int paid = 0;
+            var debits = Enumerable.Range(0, 8).Select(i => new System.Threading.Thread(() =>
+            {
+                if (User.TXBChange("E3.Par", u.ID, -4, "买模板")) System.Threading.Interlocked.Increment(ref paid);
+            })).ToList();
+            debits.ForEach(t => t.Start());
+            debits.ForEach(t => t.Join());
+            Assert.Equal(2, paid);
+            Assert.Equal(2, User.GetScoreBalance(u.ID));
+            Assert.Equal(2, Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "E3.Par").Count);
+        }
     }
 }

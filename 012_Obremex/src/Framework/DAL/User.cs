@@ -433,14 +433,14 @@ Values(@LoginName,@NickName,@Password,@OrgID,@DepartmentID,@RegIP,@RegTime,@Last
 
         /// <summary>
         /// Adds amount to ScoreBalance within the caller's transaction. A negative amount lowers
-        /// it.
+        /// it, but never below 0: then no row is updated and false is returned.
         /// </summary>
         public bool UpdateScoreBalance(int userId, decimal amount, ref SqlConnection conn, ref SqlTransaction tran)
         {
-            // The increment is done in SQL, so concurrent updates each apply to the current stored
-            // value.
+            // The increment and the balance check are done in SQL, so concurrent updates each
+            // apply to the current stored value.
             string sql = string.Format(@"
-Update {0} Set ScoreBalance=ScoreBalance+@Amount Where Id=@Id", _from);
+Update {0} Set ScoreBalance=ScoreBalance+@Amount Where Id=@Id And ScoreBalance+@Amount>=0", _from);
             List<SqlParameter> paras = new List<SqlParameter>();
             paras.Add(new SqlParameter("@ID", userId));
             paras.Add(new SqlParameter("@Amount", amount));

@@ -608,6 +608,7 @@ namespace Obremex.Download.Album.Custom
                     abort_content = RegexHelper.MatchOnceSingleLine(page_content, variant.AbortPattern);
                     if (String.IsNullOrEmpty(abort_content)) break;
 
+                    page_content = this.webRequest.getStringData(this.replace_url_format(url_format), this.cc, template.CharSet, 2);
                     this.detach_photos_in_current_page(set, page_content, variant);
 
                     // Sleeps 100 ms by default. If PageDelay is present but not a number, TryParse

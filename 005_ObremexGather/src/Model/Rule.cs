@@ -68,12 +68,12 @@ namespace Obremex.Gather.Model
 
             // Each line holds one rule, "old new" to replace or just "old" to delete. Carriage
             // returns are stripped, so CRLF text works. Lines with more than one space are
-            // ignored, which means neither side can contain a space.
+            // ignored, which means neither side can contain a space, and so are blank lines.
             string[] ss = replace.Split('\n');
             foreach (string s in ss)
             {
                 string[] sss = s.Replace("\r", "").Split(' ');
-                if (sss.Length == 0 || sss.Length > 2)
+                if (sss.Length == 0 || sss.Length > 2 || string.IsNullOrEmpty(sss[0]))
                     continue;
                 if (sss.Length == 1)
                 {

@@ -36,6 +36,23 @@ namespace Gather.Tests
         }
 
         [Fact]
+        public void EntitiesCutTheCountToTheLimitAndSkipBlankReplaceLines()
+        {
+            var rule = new M.Rule();
+            rule.cacheListRegexPatternDataGroup.Add(new M.RegexPattern { Number = "total", Pattern = "count:(?<=共 )\\d+" });
+            string page = "<p>共 7 件</p><span>¥12.50</span>";
+            Assert.Equal("2", new Obremex.Gather.FileEntity().detach_values(rule, page, 2));
+            Assert.Equal("2", new Obremex.Gather.SetEntity().detach_values(rule, page, 2));
+
+            // replace rules typed one per line, the last one ended with a newline
+            rule.cacheListRegexPatternDetachValue.Add(new M.RegexPattern { Number = "price", ResultSelect = "All", Pattern = "(?<=<span>).*?(?=</span>)", Replace = "¥\r\n" });
+            Assert.Equal("12.50", rule.detach_value(page).GetValue("price"));
+            rule.cacheListRegexPatternDataGroup[0].Pattern = "<span>";
+            Assert.Contains("\"12.50\"", new Obremex.Gather.FileEntity().detach_values(rule, page));
+            Assert.Contains("\"12.50\"", new Obremex.Gather.SetEntity().detach_values(rule, page));
+        }
+
+        [Fact]
         public void PythonScriptOfTheRuleRuns()
         {
             string url;

@@ -328,9 +328,9 @@ namespace Obremex.Gather
             foreach (string v in replaceArray)
             {
                 // Carriage returns are stripped so CRLF text behaves like LF. A blank line splits
-                // to {""}, and Replace with an empty old value throws.
+                // to {""} and is skipped, as Replace with an empty old value throws.
                 string[] replaceValues = v.Replace("\r", "").Split(' ');
-                if (replaceValues.Length == 0 || replaceValues.Length > 2)
+                if (replaceValues.Length == 0 || replaceValues.Length > 2 || string.IsNullOrEmpty(replaceValues[0]))
                 {
                     continue;
                 }
@@ -402,7 +402,7 @@ namespace Obremex.Gather
                         string count_value = Obremex.CommonLib.Util.RegexHelper.MatchOnceMultiLine(content, key);
                         int.TryParse(count_value, out count);
                         count = Math.Min(detachCount, count);
-                        return Newtonsoft.Json.JsonConvert.SerializeObject(count_value);
+                        return Newtonsoft.Json.JsonConvert.SerializeObject(count);
                     }
                     catch (Exception ex)
                     {
@@ -640,7 +640,7 @@ namespace Obremex.Gather
             foreach (string v in replaceArray)
             {
                 string[] replaceValues = v.Replace("\r", "").Split(' ');
-                if (replaceValues.Length == 0 || replaceValues.Length > 2)
+                if (replaceValues.Length == 0 || replaceValues.Length > 2 || string.IsNullOrEmpty(replaceValues[0]))
                 {
                     continue;
                 }
@@ -707,7 +707,7 @@ namespace Obremex.Gather
                         string count_value = Obremex.CommonLib.Util.RegexHelper.MatchOnceMultiLine(content, key);
                         int.TryParse(count_value, out count);
                         count = Math.Min(detachCount, count);
-                        return Newtonsoft.Json.JsonConvert.SerializeObject(count_value);
+                        return Newtonsoft.Json.JsonConvert.SerializeObject(count);
                     }
                     catch (Exception ex)
                     {

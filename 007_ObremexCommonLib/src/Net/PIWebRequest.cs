@@ -321,7 +321,8 @@ namespace Obremex.CommonLib.Net
                         break;
                 }
                 arrayRes = ms.ToArray();
-                content = encoding.GetString(arrayRes);
+                // A cancelled read is cut short, so it gives no content.
+                if (!CancelDownload) content = encoding.GetString(arrayRes);
             }
             catch (Exception ex)
             {
@@ -612,7 +613,8 @@ namespace Obremex.CommonLib.Net
                         break;
                 }
                 var arrayRes = ms.ToArray();
-                responseData.RawData = arrayRes;
+                // A cancelled read is cut short, so it gives no data.
+                if (!CancelDownload) responseData.RawData = arrayRes;
             }
             catch (WebException webEx)
             {

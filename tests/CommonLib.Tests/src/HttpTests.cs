@@ -12,13 +12,15 @@ namespace CommonLib.Tests
 {
     /// <summary>
     /// A local web server: /page (gb2312 text, echoes the Cookie header), /post (echoes the body),
-    /// /headers (echoes Content-Type and Accept), /file (bytes), /login (sets two cookies), /moved (302 to /page).
+    /// /headers (echoes Content-Type and Accept), /file (bytes), /login (sets two cookies), /moved (302 to /page),
+    /// /slow (three parts of zeros, the second sent when SlowGo is set).
     /// </summary>
     public class WebServerFixture : IDisposable
     {
         private readonly HttpListener _web = new HttpListener();
         public readonly string Root;
         public static readonly byte[] FileBytes = { 0x89, 0x50, 0x4E, 0x47, 0, 1, 2, 3, 255 };
+        public static readonly AutoResetEvent SlowGo = new AutoResetEvent(false);
 
         public WebServerFixture()
         {
@@ -63,6 +65,20 @@ namespace CommonLib.Tests
                     case "/file":
                         body = FileBytes;
                         break;
+                    case "/slow":
+                        try
+                        {
+                            resp.ContentLength64 = 3 * 10240;
+                            for (int part = 0; part < 3; part++)
+                            {
+                                resp.OutputStream.Write(new byte[10240], 0, 10240);
+                                resp.OutputStream.Flush();
+                                if (part == 0) SlowGo.WaitOne(5000); else Thread.Sleep(500);
+                            }
+                            resp.Close();
+                        }
+                        catch { }
+                        continue;
                     default:
                         body = Encoding.GetEncoding("gb2312").GetBytes("<html>相册 " + req.Headers["Cookie"] + "</html>");
                         break;
@@ -107,6 +123,28 @@ namespace CommonLib.Tests
             Assert.Equal(_root + "/page", req.GetMovedUrl(_root + "/moved"));
             req.IsAllowAutoRedirect = true;
             Assert.Equal("<html>相册 </html>", req.getStringData(_root + "/moved", null, "gb2312", 1, false));
+        }
+
+        [Fact]
+        public void ADownloadCancelledMidwayIsNoSuccess()
+        {
+            string file = Path.Combine(TestPaths.NewFolder(), "slow.bin");
+            bool saved = true;
+            var download = new Thread(() => saved = new PIWebRequest().Download2File(_root + "/slow", file, null, 1));
+            download.Start();
+            Thread.Sleep(1000);
+            PIWebRequest.CancelDownload = true;
+            try
+            {
+                WebServerFixture.SlowGo.Set();
+                download.Join();
+            }
+            finally
+            {
+                PIWebRequest.CancelDownload = false;
+            }
+            Assert.False(saved);
+            Assert.False(File.Exists(file));
         }
 
         [Fact]

@@ -128,6 +128,9 @@ namespace CommonLib.Tests
                 // a new translation, and the Chinese text of the same row
                 grid[2, 1].Value = "Download";
                 grid[1, 1].Value = "下载图片";
+                // Simplified Chinese selected, its text edited in the target column
+                Field<ComboBox>(f, "cbxLanguage").Text = "简体中文";
+                grid[2, 0].Value = "相册集";
                 // renaming a key: clicked first, so the old key is known
                 Call(f, "dgvLanguage_CellMouseClick", new DataGridViewCellMouseEventArgs(0, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)));
                 grid[0, 0].Value = "albums";
@@ -135,6 +138,7 @@ namespace CommonLib.Tests
             Assert.Equal("Download", Language.get_value("English", "download"));
             Assert.Equal("下载图片", Language.get_value("简体中文", "download"));
             Assert.Equal("Album", Language.get_value("English", "albums"));
+            Assert.Equal("相册集", Language.get_value("简体中文", "albums"));
             Assert.Null(Language.get_value("English", "album"));
             Assert.Equal(new[] { "简体中文", "English" }, Language.get_categorys());
         }
@@ -150,6 +154,9 @@ namespace CommonLib.Tests
                 ok.Tick += (s, e) => { for (int i = 0; i < Application.OpenForms.Count; i++) if (Application.OpenForms[i].GetType().Name == "MessageBoxForm") Application.OpenForms[i].DialogResult = DialogResult.OK; };
                 ok.Start();
                 var grid = Field<DataGridView>(f, "dgvLanguage");
+                grid.ClearSelection();
+                Call(f, "tsmiDelete_Click", EventArgs.Empty);   // nothing selected: nothing deleted
+                Assert.Equal("退出", Language.get_value("简体中文", "exit"));
                 grid.CurrentCell = grid[1, 0];
                 Call(f, "tsmiDelete_Click", EventArgs.Empty);
                 ok.Stop();

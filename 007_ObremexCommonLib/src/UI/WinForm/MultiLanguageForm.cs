@@ -73,6 +73,9 @@ namespace Obremex.CommonLib.UI.WinForm
                 Sqlite.BAL.MultiLanguage.update_model(ml);
 
                 //修改默认值
+                // With Simplified Chinese selected both columns show its text, so an edit of the
+                // target column is the new default value.
+                if (category == "简体中文" && e.ColumnIndex == 2) { valueCN = value; }
                 ml = Sqlite.BAL.MultiLanguage.get_model("简体中文", key);
                 if (ml == null)
                 {
@@ -250,6 +253,7 @@ namespace Obremex.CommonLib.UI.WinForm
 
         private void tsmiDelete_Click(object sender, EventArgs e)
         {
+            if (dgvLanguage.SelectedCells.Count == 0) { return; }
             delete();
         }
 

@@ -192,9 +192,8 @@ namespace Obremex.CommonLib.IO
         /// <returns></returns>
         public static string GetFileMD5(string filename)
         {
-            // The digest is taken over the text decoded by readEntireFileContent, not the raw
-            // bytes. A missing file passes "".
-            return App.Cryptography.MD5.Encrypt(readEntireFileContent(filename));
+            // The digest is taken over the file's bytes. A missing file passes no bytes.
+            return App.Cryptography.MD5.Encrypt(readEntireFileContent4Stream(filename).ToArray());
         }
 
 

@@ -158,8 +158,8 @@ namespace Obremex.CommonLib.IO
             string folder = getFolder(filepath);
             string fileName = getFileName(filepath);
             if (fileName == filepath) fileName = getFullFileName(filepath);
-            // If getFolder returned the input unchanged, the full path is repeated before the
-            // backslash.
+            // A bare file name has no folder, so only its extension changes.
+            if (filepath.IndexOf('\\') < 0) return fileName + newExtName;
             return string.Format("{0}\\{1}{2}", folder, fileName, newExtName);
         }
     }

@@ -217,5 +217,14 @@ namespace CommonLib.Tests
             Assert.Equal(@"C:\dir\file.jpg", Obremex.CommonLib.IO.Path.changeExtName(@"C:\dir\file", ".jpg"));
             Assert.Equal(@"C:\a.b\file.jpg", Obremex.CommonLib.IO.Path.changeExtName(@"C:\a.b\file", ".jpg"));
         }
+
+        [Fact]
+        public void BareFileNameAndBinaryFileContent()
+        {
+            Assert.Equal("photo.jpg", Obremex.CommonLib.IO.Path.changeExtName("photo.png", ".jpg"));
+            string file = Path.Combine(TestPaths.NewFolder(), "photo.png");
+            File.WriteAllBytes(file, WebServerFixture.FileBytes);
+            Assert.Equal("d7784ea2c03167e330e201e4d8de5a30", Obremex.CommonLib.IO.File.GetFileMD5(file));   // md5sum
+        }
     }
 }

@@ -22,7 +22,10 @@ namespace Obremex.Tests
             Assert.NotNull(u);
             Assert.Equal(MD5.Encrypt("secret"), u.Password);
             Assert.Equal("e1-1@x", u.EMail);
-            Assert.True(User.getModelByLoginName("e1-1@x").LastLoginTime.Year > 2000);
+            System.DateTime login = User.getModelByLoginName("e1-1@x").LastLoginTime;
+            Assert.True(login.Year > 2000);
+            Assert.Single(User.GetModels("e1-1@x", login.AddMinutes(-1), login.AddMinutes(1), null));
+            Assert.Empty(User.GetModels("e1-1@x", login.AddDays(-2), login.AddDays(-1), null));
             Assert.Null(User.Login("e1-1@x", "wrong"));
             Assert.Equal(10, User.GetScoreBalance(u.ID));
             var gift = Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "Charge").Single();

@@ -34,6 +34,10 @@ namespace Obremex.Framework.BLL
             Obremex.Framework.DAL.User dao = new Obremex.Framework.DAL.User();
             dao.setSelect(string.Format("Top {0} *", maxCount));      //注意：大括号就最好都带上，
             dao.filterLike(keyword);
+            if (LoginTimeBegin.HasValue && LoginTimeEnd.HasValue)
+            {
+                dao.appendDateTimeWhere("LastLoginTime", LoginTimeBegin.Value, LoginTimeEnd.Value);
+            }
 
             dao.setOrder("RegTime DESC");   //按注册时间降序正排序
 

@@ -194,7 +194,7 @@ namespace Obremex.Download.Album.Taobao
             while (true)
             {
                 // Pages are numbered from 1.
-                string url2 = string.Format("https://mm.taobao.com/self/album/open_album_list.htm?_charset=utf-8&user_id%20={0}&page={1}", this.UserId,pageIndex);
+                string url2 = string.Format("https://mm.taobao.com/self/album/open_album_list.htm?_charset=utf-8&user_id={0}&page={1}", this.UserId,pageIndex);
                 string charset = "gbk";
                 string html = this.webRequest.getStringData(url2
                     , this.cc, charset, 2,true);

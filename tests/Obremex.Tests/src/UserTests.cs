@@ -22,7 +22,10 @@ namespace Obremex.Tests
             Assert.NotNull(u);
             Assert.Equal(MD5.Encrypt("secret"), u.Password);
             Assert.Equal("e1-1@x", u.EMail);
-            Assert.True(User.getModelByLoginName("e1-1@x").LastLoginTime.Year > 2000);
+            System.DateTime login = User.getModelByLoginName("e1-1@x").LastLoginTime;
+            Assert.True(login.Year > 2000);
+            Assert.Single(User.GetModels("e1-1@x", login.AddMinutes(-1), login.AddMinutes(1), null));
+            Assert.Empty(User.GetModels("e1-1@x", login.AddDays(-2), login.AddDays(-1), null));
             Assert.Null(User.Login("e1-1@x", "wrong"));
             Assert.Equal(10, User.GetScoreBalance(u.ID));
             var gift = Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "Charge").Single();
@@ -86,6 +89,22 @@ namespace Obremex.Tests
             Assert.True(User.TXBChange("E3.Consume", u.ID, -4, "买模板"));
             Assert.Equal(6, User.GetScoreBalance(u.ID));
             Assert.Single(Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "E3.Consume"));
+        }
+
+        [Fact]
+        public void ScoreDebitsAtOnceNeverOverdraw()
+        {
+            M.User u = Seed.NewUser("e3-par@x");                        // 10 on registration
+            int paid = 0;
+            var debits = Enumerable.Range(0, 8).Select(i => new System.Threading.Thread(() =>
+            {
+                if (User.TXBChange("E3.Par", u.ID, -4, "买模板")) System.Threading.Interlocked.Increment(ref paid);
+            })).ToList();
+            debits.ForEach(t => t.Start());
+            debits.ForEach(t => t.Join());
+            Assert.Equal(2, paid);
+            Assert.Equal(2, User.GetScoreBalance(u.ID));
+            Assert.Equal(2, Obremex.CRM.BLL.CRMScoreHistory.getModels(u.ID, null, null, "E3.Par").Count);
         }
     }
 }

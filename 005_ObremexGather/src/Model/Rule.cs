@@ -68,7 +68,7 @@ namespace Obremex.Gather.Model
 
             // Each line holds one rule, "old new" to replace or just "old" to delete. Carriage
             // returns are stripped, so CRLF text works. Lines with more than one space are
-            // ignored, which means neither side can contain a space, and so are blank lines.
+            // ignored, which means neither side can contain a space; blank lines are ignored too.
             string[] ss = replace.Split('\n');
             foreach (string s in ss)
             {
